@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using CCWin.SkinControl;
+using System.Drawing.Drawing2D;
+using W3PEOa4bnPXsg61MF7M;
+namespace CCWin.SkinControl
+{
+    public partial class FrmCapture : Form
+    {
+		/// <summary>
+		/// Runs on every close path, since CancelDialog and AbortDialog both end in Close, which
+		/// raises FormClosing. The hook is unloaded before the images are freed.
+		/// </summary>
+		private void OnFormClosingStopHook(object sender, FormClosingEventArgs e)
+		{
+			UnloadMouseHook(mouseHook);
+			DisposeBitmaps();
+		}
+		private void OnLoadSetDefaultCursor(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Default;
+		}
+		/// <summary>
+		/// Does the same cleanup as OnFormClosingStopHook. Both hook removal and image disposal
+		/// happen here.
+		/// </summary>
+		private void OnFormClosingReleaseHook(object sender, FormClosingEventArgs e)
+		{
+			UnloadMouseHook(mouseHook);
+			DisposeBitmaps();
+		}
+		private void OnShownSetDefaultCursor(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Default;
+		}
+		private void PaintLeftPanelBorder(object sender, PaintEventArgs e)
+		{
+			// DrawRectangle covers width + 1 pixels, so the minus 1 keeps the right and bottom
+			// edges inside the panel. A 200 wide panel gets a border spanning x 0 to 199.
+			e.Graphics.DrawRectangle((Pen)GetSteelBluePen(), 0, 0, HeaderPanel.Width - 1, HeaderPanel.Height - 1);
+		}
+		private void PaintRightPanelBorder(object sender, PaintEventArgs e)
+		{
+			// Same one-pixel inset as the header border, measured on canvasPanel.
+			e.Graphics.DrawRectangle((Pen)GetSteelBluePen(), 0, 0, canvasPanel.Width - 1, canvasPanel.Height - 1);
+		}
+		private void CancelDialog(object sender, EventArgs e)
+		{
+			// Setting DialogResult ends a modal ShowDialog with Cancel. Close also handles a form
+			// opened with Show, where DialogResult alone does not close it.
+			DialogResult = DialogResult.Cancel;
+			Close();
+		}
+		private void OnColorChangedUpdateText(object sender, ColorChangedEventArgs e)
+		{
+			// Keeps the caption text in the colour just picked.
+			captionBox.ForeColor = e.Color;
+		}
+		private void DisableControl()
+		{
+			// Disabling the form also disables every child control.
+			Enabled = false;
+		}
+		private void AbortDialog()
+		{
+			DialogResult = DialogResult.Cancel;
+			Close();
+		}
+        /// <summary>
+        /// These helpers take object and cast it. A wrong type throws InvalidCastException, and a
+        /// null throws NullReferenceException.
+        /// </summary>
+        internal static void SetFormBorderStyle(object form, FormBorderStyle style)
+        {
+            ((Form)form).FormBorderStyle = style;
+        }
+        internal static void SetFormLocation(object form, Point location)
+        {
+            ((Form)form).Location = location;
+        }
+        internal static object GetPrimaryScreen()
+        {
+            // Only the primary monitor is covered, not the whole virtual desktop.
+            return Screen.PrimaryScreen;
+        }
+        internal static Rectangle GetScreenBounds(object screen)
+        {
+            // Bounds includes the taskbar area, unlike WorkingArea.
+            return ((Screen)screen).Bounds;
+        }
+        internal static void SetFormSize(object form, Size size)
+        {
+            ((Form)form).Size = size;
+        }
+        internal static void SetFormTopMost(object form, bool value)
+        {
+            ((Form)form).TopMost = value;
+        }
+        internal static void SetFormShowInTaskbar(object form, bool value)
+        {
+            ((Form)form).ShowInTaskbar = value;
+        }
+        internal static void AddFormClosingHandler(object form, object handler)
+        {
+            ((Form)form).FormClosing += (FormClosingEventHandler)handler;
+        }
+        internal static void AddControlMouseLeaveHandler(object control, object handler)
+        {
+            ((Control)control).MouseLeave += (EventHandler)handler;
+        }
+        internal static bool AlwaysTrue() { return true; }
+        internal static bool AlwaysFalse() { return false; }
+        /// <summary>
+        /// The image must not be drawn or read after this call.
+        /// </summary>
+        internal static void DisposeImage(object image) { ((Image)image).Dispose(); }
+        /// <summary>
+        /// Clear only drops references and does not dispose the bitmaps. Dispose each one first.
+        /// </summary>
+        internal static void ClearBitmapList(object list) { ((List<Bitmap>)list).Clear(); }
+        internal static void InvokeHookCleanup(object canvas) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).hwCBCXCOkv(); }
+        /// <summary>
+        /// Forces a full blocking collection, which can stall the UI thread briefly.
+        /// </summary>
+        internal static void CollectGarbage() { GC.Collect(); }
+        internal static bool GetEnabledFlag(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).z30BJHYu5r; }
+        internal static void SetEnabledFlag(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).z30BJHYu5r = value; }
+        internal static Color GetPrimaryColor(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).osBBhpQrBF; }
+        internal static void SetPrimaryColor(object canvas, Color color) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).osBBhpQrBF = color; }
+        internal static Color GetSecondaryColor(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).RjPBaFjn0w; }
+        internal static void SetSecondaryColor(object canvas, Color color) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).RjPBaFjn0w = color; }
+        internal static Size GetItemSize(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).f7IBkh9Qqj; }
+        internal static void SetItemSize(object canvas, Size size) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).f7IBkh9Qqj = size; }
+        internal static int GetLevel(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).kjEBBXX4hc; }
+        internal static void SetLevel(object canvas, int level) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).kjEBBXX4hc = level; }
+        internal static void SetControlVisible(object control, bool value) { ((Control)control).Visible = value; }
+        internal static Color GetWhiteColor() { return Color.White; }
+        internal static void SetControlBackColor(object control, Color color) { ((Control)control).BackColor = color; }
+        internal static int GetControlBottom(object control) { return ((Control)control).Bottom; }
+        internal static void SetControlHeight(object control, int height) { ((Control)control).Height = height; }
+        internal static int GetControlRight(object control) { return ((Control)control).Right; }
+        internal static void SetControlWidth(object control, int width) { ((Control)control).Width = width; }
+        internal static int GetControlHeight2(object control) { return ((Control)control).Height; }
+        internal static void AddControlPaintHandler(object control, object handler) { ((Control)control).Paint += (PaintEventHandler)handler; }
+        internal static void AddControlClickHandler(object control, object handler) { ((Control)control).Click += (EventHandler)handler; }
+        internal static void SetTextBoxBorderStyle(object textBox, BorderStyle style) { ((TextBoxBase)textBox).BorderStyle = style; }
+        internal static Color GetRedColor() { return Color.Red; }
+        internal static void SetControlForeColor(object control, Color color) { ((Control)control).ForeColor = color; }
+        internal static void RegisterColorListener(object colorBox, object handler) { ((ColorBoxControls.ColorBoxControl)colorBox).KCMkEEoLMh((ColorBoxControls.ColorBoxControl.ColorChangedHandler)handler); }
+        internal static object ResolveFlag(bool first, bool second) { return CaptureScreenRegion(first, second); }
+        internal static void SetBackgroundImage(object canvas, object image) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).NmMBtO4G0Z = (Image)image; }
+        internal static bool InstallHook(object hook) { return ((MouseHook)hook).SetHook(); }
+        internal static void AddMouseHookHandler(object hook, object handler) { ((MouseHook)hook).MHookEvent += (MouseHook.MHookEventHandler)handler; }
+        internal static void SetActiveFlag(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).vy6BTOlbcP = value; }
+        /// <summary>
+        /// Queues the call on the control's UI thread and returns at once. The control's handle
+        /// must already exist.
+        /// </summary>
+        internal static object BeginInvokeDelegate(object control, object method) { return ((Control)control).BeginInvoke((Delegate)method); }
+        internal static void SetTimerInterval(object timer, int interval) { ((Timer)timer).Interval = interval; }
+        internal static void SetTimerEnabled(object timer, bool value) { ((Timer)timer).Enabled = value; }
+        internal static bool GetControlEnabled(object control) { return ((Control)control).Enabled; }
+        /// <summary>
+        /// Gives screen coordinates, while GetMouseLocation returns client coordinates of the
+        /// control that raised the event.
+        /// </summary>
+        internal static Point GetMousePosition() { return Control.MousePosition; }
+        internal static void SetLocationXY(object canvas, int x, int y) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).sMuBQfRjXO(x, y); }
+        internal static ButtonStatus GetMouseButton(object args) { return ((MHookEventArgs)args).MButton; }
+        internal static void SetControlEnabled(object control, bool value) { ((Control)control).Enabled = value; }
+        internal static bool GetReadyFlag(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).uB5BXkR0VX; }
+        internal static bool IsEngaged(object button) { return ((SYom614lHkOQdYhIb4k.SkinButton2)button).hSSUTGiZDf(); }
+        internal static bool GetControlVisible(object control) { return ((Control)control).Visible; }
+        internal static void SetHookPaused(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).IOHBwE9Im8 = value; }
+        internal static int GetBitmapCount(object list) { return ((List<Bitmap>)list).Count; }
+        internal static object GetControlCursor(object control) { return ((Control)control).Cursor; }
+        internal static object GetSizeAllCursor() { return Cursors.SizeAll; }
+        internal static bool CursorsDiffer(object first, object second) { return (Cursor)first != (Cursor)second; }
+        internal static object GetDefaultCursor() { return Cursors.Default; }
+        internal static MouseButtons GetMouseButtons(object args) { return ((MouseEventArgs)args).Button; }
+        internal static Rectangle GetHookBounds(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).iOABn43qW4; }
+        internal static Point GetMouseLocation(object args) { return ((MouseEventArgs)args).Location; }
+        internal static void SetControlLocation(object control, Point location) { ((Control)control).Location = location; }
+        internal static bool FocusControl(object control) { return ((Control)control).Focus(); }
+        /// <summary>
+        /// Uses screen coordinates. Rectangle.Empty removes the clip, so the clip must be cleared
+        /// when capture ends.
+        /// </summary>
+        internal static void SetCursorClip(Rectangle bounds) { Cursor.Clip = bounds; }
+        internal static object GetCrossCursor() { return Cursors.Cross; }
+        internal static void SetControlCursor(object control, object cursor) { ((Control)control).Cursor = (Cursor)cursor; }
+        internal static bool IsHookActive(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).xV0BSZDOEe; }
+        /// <summary>
+        /// The caller owns the returned Graphics and must dispose it. Images with an indexed pixel
+        /// format make FromImage throw.
+        /// </summary>
+        internal static object CreateGraphics(object image) { return Graphics.FromImage((Image)image); }
+        internal static Color GetColorValue(object colorBox) { return ((ColorBoxControls.ColorBoxControl)colorBox).GetSelectedColor(); }
+        internal static void SetSmoothingMode(object graphics, SmoothingMode mode) { ((Graphics)graphics).SmoothingMode = mode; }
+        internal static int GetMouseX(object args) { return ((MouseEventArgs)args).X; }
+        internal static int GetMouseY(object args) { return ((MouseEventArgs)args).Y; }
+        internal static Color GetTransparentColor() { return Color.Transparent; }
+        /// <summary>
+        /// The result is transparent only if the image has an alpha channel.
+        /// </summary>
+        internal static void ClearGraphics(object graphics, Color color) { ((Graphics)graphics).Clear(color); }
+        /// <summary>
+        /// Turns a drag in either direction into a positive extent, e.g. Abs(-200) = 200.
+        /// Math.Abs(int.MinValue) throws OverflowException.
+        /// </summary>
+        internal static int GetAbsoluteValue(int value) { return Math.Abs(value); }
+        internal static void DrawRectangleOn(object graphics, object pen, int x, int y, int width, int height) { ((Graphics)graphics).DrawRectangle((Pen)pen, x, y, width, height); }
+        internal static void InvalidateControl(object control) { ((Control)control).Invalidate(); }
+        /// <summary>
+        /// Pens.Red is a shared system pen. Changing it, for example with SetPenEndCap, throws
+        /// ArgumentException.
+        /// </summary>
+        internal static object GetRedPen() { return Pens.Red; }
+        internal static void DrawLineOn(object graphics, object pen, int x1, int y1, int x2, int y2) { ((Graphics)graphics).DrawLine((Pen)pen, x1, y1, x2, y2); }
+        internal static void DrawEllipseOn(object graphics, object pen, int x, int y, int width, int height) { ((Graphics)graphics).DrawEllipse((Pen)pen, x, y, width, height); }
+        /// <summary>
+        /// The pen must be one the caller created, not a system pen from Pens.
+        /// </summary>
+        internal static void SetPenEndCap(object pen, object cap) { ((Pen)pen).CustomEndCap = (CustomLineCap)cap; }
+        internal static Size PointToSize(Point point) { return (Size)point; }
+        /// <summary>
+        /// Used with PointToSize to get an offset, e.g. (150,90) minus (50,30) gives (100,60). The
+        /// result is negative when the second point is further right or lower.
+        /// </summary>
+        internal static Size SubtractSizes(Size first, Size second) { return first - second; }
+        internal static Point SizeToPoint(Size size) { return (Point)size; }
+        internal static void DrawLineBetween(object graphics, object pen, Point start, Point end) { ((Graphics)graphics).DrawLine((Pen)pen, start, end); }
+    }
+}
