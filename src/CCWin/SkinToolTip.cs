@@ -7,6 +7,7 @@ using System.Drawing.Drawing2D;
 using CCWin.Win32;
 using CCWin.Win32.Struct;
 using CCWin.SkinClass;
+using InterpolationModeGraphics = CCWin.SkinControl.InterpolationModeGraphics;
 
 namespace CCWin
 {

@@ -31,12 +31,22 @@ namespace ColorBoxControls
 			return selectedColor;
 		}
 
+		public Color SelectedColor
+		{
+			get { return selectedColor; }
+		}
+
+		public event ColorChangedHandler ColorChanged
+		{
+			add { colorChangedHandler = CombineHandlers(colorChangedHandler, value); }
+			remove { colorChangedHandler = RemoveHandler(colorChangedHandler, value); }
+		}
+
 		public ColorBoxControl()
 		{
 			// This image is kept for pixel lookups on mouse move and click. OnPaint loads a fresh
 			// one each time.
 			pickerImage = GetPickerImage();
-			InitializeBase(this);
 			InitializeComponent();
 			selectedColor = GetDefaultColor();
 			// The frame starts off-screen, and 14x14 matches one cell drawn with a one-pixel

@@ -53,6 +53,8 @@ namespace FileTransfers
 			InitializeResources();
 			OnCreated(this);
 		}
+		partial void OnCreated(FileTransferItemText item);
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void InitializeResources()
 		{

@@ -18,7 +18,6 @@ namespace CCWin.SkinControl
 
 		public ColorBoxDesginer()
 		{
-			InitializeBase(this);
 		}
 	}
 }

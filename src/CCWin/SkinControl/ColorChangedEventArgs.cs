@@ -20,7 +20,6 @@ namespace CCWin.SkinControl
 		/// </summary>
 		public ColorChangedEventArgs(Color clr)
 		{
-			InitializeBase(this);
 			color = clr;
 		}
 	}
