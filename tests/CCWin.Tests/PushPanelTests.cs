@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel.Design;
 using System.Diagnostics;
 using System.Drawing;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
