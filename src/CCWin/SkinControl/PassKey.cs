@@ -63,7 +63,7 @@ namespace CCWin.SkinControl
             // a control of another type, or a button with a null Tag, would throw here.
             foreach (SkinButton c in this.Controls)
             {
-                if (c.Tag.ToString() == StringTable.StringResources.GetString(5880))
+                if (c.Tag.ToString() == StringResources.StringResources.GetString(5880))
                 {
                     // Upper or lower case is re-applied from CaseMark each time, so the letters
                     // follow the flag rather than flipping one by one.
@@ -75,15 +75,15 @@ namespace CCWin.SkinControl
             // when it is turned off.
             if (mark)
             {
-                normal_image = this.cc_btn.NormalBack;
+                normal_image = this.cc_btn.NormlBack;
                 mark_image = this.cc_btn.MouseBack;
-                this.cc_btn.NormalBack = this.cc_btn.DownBack;
+                this.cc_btn.NormlBack = this.cc_btn.DownBack;
                 this.cc_btn.MouseBack = this.cc_btn.DownBack;
                 return;
             }
             // The images restored here are the ones saved on the last switch-on. This only works
             // if every "off" follows an "on".
-            this.cc_btn.NormalBack = normal_image;
+            this.cc_btn.NormlBack = normal_image;
             this.cc_btn.MouseBack = mark_image;
         }
 
@@ -95,7 +95,7 @@ namespace CCWin.SkinControl
             // changes. The case toggle's own pressed image is left as it was.
             foreach (SkinButton c in this.Controls)
             {
-                if (c.Tag.ToString() == StringTable.StringResources.GetString(5880))
+                if (c.Tag.ToString() == StringResources.StringResources.GetString(5880))
                 {
                     c.Text = CaseMark ? c.Text.ToUpper() : c.Text.ToLower();
                 }
@@ -105,20 +105,20 @@ namespace CCWin.SkinControl
                 // Only buttons whose Tag begins with this marker string take part. The rest of the
                 // Tag holds two faces: one character at index 1, shown while the symbol toggle is
                 // on, and everything from index 2 onward, shown while it is off.
-                if (c.Tag.ToString().Substring(0, 1) == StringTable.StringResources.GetString(5874))
+                if (c.Tag.ToString().Substring(0, 1) == StringResources.StringResources.GetString(5874))
                 {
                     c.Text = dot == true ? c.Tag.ToString().Substring(1, 1) : c.Tag.ToString().Substring(2);
                 }
             }
             if (dot)
             {
-                normal_imgae_qh = this.dot_radio.NormalBack;
+                normal_imgae_qh = this.dot_radio.NormlBack;
                 qh_image = this.dot_radio.MouseBack;
-                this.dot_radio.NormalBack = this.dot_radio.DownBack;
+                this.dot_radio.NormlBack = this.dot_radio.DownBack;
                 this.dot_radio.MouseBack = this.dot_radio.DownBack;
                 return;
             }
-            this.dot_radio.NormalBack = normal_imgae_qh;
+            this.dot_radio.NormlBack = normal_imgae_qh;
             this.dot_radio.MouseBack = qh_image;
         }
 

@@ -84,12 +84,11 @@ namespace CCWin.SkinControl
         {
             // This local array hides the week field of weekday names within this method only.
             SkinLabel[] week = new SkinLabel[7];
-            string[] weekText = new string[7];
             for (int i = 0; i < 7; i++)
             {
                 week[i] = new SkinLabel();
                 week[i].ArtTextStyle = ArtTextStyle.None;
-                week[i].Text = weekText[i];
+                week[i].Text = this.week[i];
                 week[i].Size = new Size(20, 16);
                 week[i].Font = new System.Drawing.Font("微软雅黑", 9.5f);
                 week[i].Location = new System.Drawing.Point(3 + i * 25, 25);
@@ -118,6 +117,9 @@ namespace CCWin.SkinControl
                 span[i].Font = new System.Drawing.Font("微软雅黑", 8);
                 span[i].Location = new System.Drawing.Point(x, y);
                 span[i].TextAlign = ContentAlignment.MiddleRight;
+                span[i].MouseEnter += new EventHandler(SkinDateTimePicker_MouseEnter);
+                span[i].MouseLeave += new EventHandler(SkinDateTimePicker_MouseLeave);
+                span[i].MouseClick += new MouseEventHandler(SkinDateTimePicker_MouseClick);
                 this.Controls.Add(span[i]);
             }
         }
@@ -171,11 +173,11 @@ namespace CCWin.SkinControl
             if (SkinTimerPicker != null)
             {
 
-                // The day number is taken from the clicked label's text, while the year and month
-                // come from Currentdate. With Currentdate in March 2024, clicking a label showing
-                // "5" writes "2024-3-5". Clicking a grid cell whose text is a day of a
-                // neighbouring month still pairs it with Currentdate's month.
-                SkinTimerPicker.text = Currentdate.Year + "-" + Currentdate.Month + "-" + span.Text;
+                // The date is the one HandleMounth kept in the clicked cell's Tag, so a day of a
+                // neighbouring month is written with its own month: clicking "5" in March 2024
+                // writes "2024-3-5".
+                DateTime dt = Convert.ToDateTime(span.Tag);
+                SkinTimerPicker.text = dt.Year + "-" + dt.Month + "-" + dt.Day;
                 SkinTimerPicker.SkinDropDownClose();
             }
         }
