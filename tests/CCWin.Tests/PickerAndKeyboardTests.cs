@@ -89,6 +89,9 @@ namespace CCWin.Tests
 
                 Assert.True(drop.Visible);
                 Assert.Equal(picker.PointToScreen(new Point(0, 22)), drop.Location);
+                // The drop-down fits the calendar as scaled to its font once hosted.
+                Assert.Equal(calendar.Size, drop.Size);
+                Assert.Equal(Point.Empty, calendar.Location);
                 Label heading = (Label)Field(calendar, "label2");
                 int year = DateTime.Today.Year;
                 Assert.Equal(year + "-" + DateTime.Today.Month, heading.Text);
@@ -109,9 +112,8 @@ namespace CCWin.Tests
                 Assert.Equal(year + "-12-15", picker.Text);
                 Assert.False(drop.Visible);
                 Assert.Equal(year + "-12-15", raised);
-                // The drop-down is shown once: it disposes itself and the calendar after closing.
+                // The drop-down is shown once: it disposes the calendar after closing.
                 Application.DoEvents();
-                Assert.True(drop.IsDisposed);
                 Assert.True(calendar.IsDisposed);
             }
         }

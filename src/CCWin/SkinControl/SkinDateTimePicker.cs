@@ -207,8 +207,8 @@ namespace CCWin.SkinControl
                 // matches the default height of 22; a taller control would overlap it.
                 SkinDownList.Show(this, new Point(0, 22));
                 // The Closed handler is attached after Show, and every open builds a new calendar
-                // and drop-down (the drop-down disposes the pair once closed), so each instance
-                // gets its own single handler.
+                // and drop-down (the drop-down disposes the calendar once closed), so each
+                // instance gets its own single handler.
                 SkinDownList.Closed += new ToolStripDropDownClosedEventHandler(DropDownList_Closed);
                 BordStyle = PickerState.PRESS;
             }
