@@ -14,6 +14,13 @@ namespace CCWin
         private System.Drawing.Rectangle messageRect;
         private System.Windows.Forms.Button[] buttons;
         private CCWin.SkinControl.SkinButton[] skinButtons;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public MessageBoxForm()
+        {
+            this.InitializeComponent();
+        }
+
         protected MessageBoxArgs Message
         {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -295,7 +302,7 @@ namespace CCWin
                 case MessageBoxButtons.AbortRetryIgnore:
                     {
                         this.skinButtons = new SkinButton[]{
-							CreateButton((string)StringConstants.ConstantStrings.StringConstantAbort, DialogResult.Abort),
+							CreateButton((string)StringConstants.ConstantStrings.StringConstant3606, DialogResult.Abort),
 							CreateButton((string)StringConstants.ConstantStrings.StringConstant3592, DialogResult.Retry),
 							CreateButton((string)StringConstants.ConstantStrings.StringConstant3570, DialogResult.Ignore)};
                         this.CancelButton = this.skinButtons[2];

@@ -7,13 +7,18 @@ namespace CCWin
     using System.Runtime.CompilerServices;
 
     /// <summary>
-    /// Window skin built on CCSkinMain; only InitializeComponent sets its look, but no constructor
-    /// is shown calling it.
+    /// Window skin built on CCSkinMain; its constructor applies the look set in
+    /// InitializeComponent.
     /// </summary>
     public class Skin_DevExpress : CCSkinMain
     {
         
         private IContainer components;
+
+        public Skin_DevExpress()
+        {
+            this.InitializeComponent();
+        }
         
 
 

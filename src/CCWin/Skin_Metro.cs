@@ -14,9 +14,14 @@ namespace CCWin
     /// </summary>
     public class Skin_Metro : CCSkinMain
     {
-        private Color internalBorderColor;
-        private Color internalBackColor;
+        private Color internalBorderColor = Color.FromArgb(100, 255, 255, 255);
+        private Color internalBackColor = Color.FromArgb(240, 240, 240);
         private System.ComponentModel.IContainer components;
+
+        public Skin_Metro()
+        {
+            this.InitializeComponent();
+        }
 
         [Category("Metro"), Description("内部边框颜色"), DefaultValue(typeof(Color), "100, 255, 255, 255")]
         public Color InternalBorderColor
