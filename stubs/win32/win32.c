@@ -8,6 +8,7 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 #include <X11/Xlib.h>
 
 typedef int BOOL;
@@ -265,8 +266,82 @@ BOOL ReleaseCapture(void)
     return 1;
 }
 
+/* The top-level window holding hwnd: among its ancestors, the one whose parent is the root. */
+static Window toplevel(Display *d, Window w)
+{
+    Window root, parent, *children;
+    unsigned n;
+    for (;;) {
+        if (!XQueryTree(d, w, &root, &parent, &children, &n))
+            return w;
+        if (children)
+            XFree(children);
+        if (!parent || parent == root)
+            return w;
+        w = parent;
+    }
+}
+
+/* Windows' move and size loop: follows the pointer until the left button is released.
+ * edge 0 moves the window; 1..8 (WMSZ_LEFT..WMSZ_BOTTOMRIGHT) drag that edge or corner. */
+static void track(uintptr_t hwnd, int edge)
+{
+    Display *d = stub_display();
+    Window root, top, child, r, c;
+    XWindowAttributes a;
+    int x0, y0, px, py, nx, ny, wx, wy, x, y, w, h, lx, ly, lw, lh;
+    unsigned mask;
+    if (!d)
+        return;
+    root = DefaultRootWindow(d);
+    top = toplevel(d, (Window)hwnd);
+    if (!XGetWindowAttributes(d, top, &a))
+        return;
+    XTranslateCoordinates(d, top, root, 0, 0, &x0, &y0, &child);
+    if (!XQueryPointer(d, root, &r, &c, &px, &py, &wx, &wy, &mask) || !(mask & Button1Mask))
+        return;
+    lx = x0, ly = y0, lw = a.width, lh = a.height;
+    for (;;) {
+        struct timespec ts = { 0, 10 * 1000 * 1000 };
+        if (!XQueryPointer(d, root, &r, &c, &nx, &ny, &wx, &wy, &mask))
+            break;
+        x = x0, y = y0, w = a.width, h = a.height;
+        if (edge == 0) {
+            x += nx - px;
+            y += ny - py;
+        } else {
+            if (edge == 1 || edge == 4 || edge == 7) { x += nx - px; w -= nx - px; }
+            if (edge == 2 || edge == 5 || edge == 8) w += nx - px;
+            if (edge == 3 || edge == 4 || edge == 5) { y += ny - py; h -= ny - py; }
+            if (edge == 6 || edge == 7 || edge == 8) h += ny - py;
+            if (w < 1) w = 1;
+            if (h < 1) h = 1;
+        }
+        if (x != lx || y != ly || w != lw || h != lh) {
+            XMoveResizeWindow(d, top, x, y, (unsigned)w, (unsigned)h);
+            XFlush(d);
+            lx = x, ly = y, lw = w, lh = h;
+        }
+        if (!(mask & Button1Mask))
+            break;
+        nanosleep(&ts, NULL);
+    }
+}
+
+#define WM_SYSCOMMAND 0x0112
+#define SC_SIZE 0xF000
+#define SC_MOVE 0xF010
+
 int SendMessage(uintptr_t hwnd, unsigned msg, int wparam, int lparam)
 {
+    /* WM_SYSCOMMAND SC_MOVE (e.g. SC_MOVE | HTCAPTION) and SC_SIZE + WMSZ_* run the loop as
+     * Windows does and return when the button is let go. Other messages are not handled. */
+    if (msg == WM_SYSCOMMAND && hwnd) {
+        if ((wparam & 0xFFF0) == SC_MOVE)
+            track(hwnd, 0);
+        else if ((wparam & 0xFFF0) == SC_SIZE && (wparam & 0xF) >= 1 && (wparam & 0xF) <= 8)
+            track(hwnd, wparam & 0xF);
+    }
     return 0;
 }
 
@@ -294,6 +369,20 @@ BOOL UpdateLayeredWindow(uintptr_t hwnd, uintptr_t dst, POINT *pos, SIZE *size, 
     if (size)
         layered[i].size = *size;
     layered[i].blend = *blend;
+    /* As on Windows, the window is moved to pos and sized to size. */
+    if (pos || size) {
+        Display *d = stub_display();
+        RECT r;
+        if (d && window_rect(hwnd, &r)) {
+            Window top = toplevel(d, (Window)hwnd);
+            int x = pos ? pos->x : r.left, y = pos ? pos->y : r.top;
+            int w = size ? size->cx : r.right - r.left, h = size ? size->cy : r.bottom - r.top;
+            if (w > 0 && h > 0 && (x != r.left || y != r.top || w != r.right - r.left || h != r.bottom - r.top)) {
+                XMoveResizeWindow(d, top, x, y, (unsigned)w, (unsigned)h);
+                XFlush(d);
+            }
+        }
+    }
     return 1;
 }
 

@@ -75,15 +75,15 @@ namespace CCWin.SkinControl
             // when it is turned off.
             if (mark)
             {
-                normal_image = this.cc_btn.NormalBack;
+                normal_image = this.cc_btn.NormlBack;
                 mark_image = this.cc_btn.MouseBack;
-                this.cc_btn.NormalBack = this.cc_btn.DownBack;
+                this.cc_btn.NormlBack = this.cc_btn.DownBack;
                 this.cc_btn.MouseBack = this.cc_btn.DownBack;
                 return;
             }
             // The images restored here are the ones saved on the last switch-on. This only works
             // if every "off" follows an "on".
-            this.cc_btn.NormalBack = normal_image;
+            this.cc_btn.NormlBack = normal_image;
             this.cc_btn.MouseBack = mark_image;
         }
 
@@ -112,13 +112,13 @@ namespace CCWin.SkinControl
             }
             if (dot)
             {
-                normal_imgae_qh = this.dot_radio.NormalBack;
+                normal_imgae_qh = this.dot_radio.NormlBack;
                 qh_image = this.dot_radio.MouseBack;
-                this.dot_radio.NormalBack = this.dot_radio.DownBack;
+                this.dot_radio.NormlBack = this.dot_radio.DownBack;
                 this.dot_radio.MouseBack = this.dot_radio.DownBack;
                 return;
             }
-            this.dot_radio.NormalBack = normal_imgae_qh;
+            this.dot_radio.NormlBack = normal_imgae_qh;
             this.dot_radio.MouseBack = qh_image;
         }
 
