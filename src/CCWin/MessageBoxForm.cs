@@ -364,6 +364,9 @@ namespace CCWin
                 }
             }
 
+            // 默认焦点: the default button also takes the focus, so Enter presses it.
+            this.ActiveControl = this.AcceptButton as Control;
+
             // The array is kept as both SkinButton[] and Button[]. SetFormSize iterates the
             // Button[] field and casts each item back to SkinButton.
             this.buttons = this.skinButtons;

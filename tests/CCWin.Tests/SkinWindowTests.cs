@@ -327,5 +327,118 @@ namespace CCWin.Tests
             }
         }
         #endregion
+        #region MessageBoxForm
+        /// <summary>Shows the dialog as a caller does; <paramref name="act"/> runs once it is up.</summary>
+        private static DialogResult RunDialog(MessageBoxArgs args, Action<MessageBoxForm> act)
+        {
+            var box = new MessageBoxForm();
+            // A dialog that does not close would hang the run, so it is ended after a while with
+            // a result no test expects.
+            var guard = new System.Windows.Forms.Timer { Interval = 8000 };
+            guard.Tick += (s, e) => { guard.Stop(); box.DialogResult = DialogResult.Abort; };
+            box.Shown += (s, e) =>
+            {
+                guard.Start();
+                box.BeginInvoke(new Action(() => { Pump(300); act(box); }));
+            };
+            try
+            {
+                return box.ShowMessageBoxDialog(args);
+            }
+            finally
+            {
+                guard.Dispose();
+                box.Dispose();
+            }
+        }
+
+        private static SkinButton[] Buttons(Form box)
+        {
+            return box.Controls.OfType<SkinButton>().OrderBy(b => b.Left).ToArray();
+        }
+
+        private static Rectangle MessageRect(MessageBoxForm box)
+        {
+            return (Rectangle)typeof(MessageBoxForm).GetProperty("MessageRect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box, null);
+        }
+
+        [Theory]
+        [InlineData(MessageBoxButtons.OK, "3584", new[] { DialogResult.OK })]
+        [InlineData(MessageBoxButtons.OKCancel, "3584 3562", new[] { DialogResult.OK, DialogResult.Cancel })]
+        [InlineData(MessageBoxButtons.AbortRetryIgnore, "3606 3592 3570", new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore })]
+        [InlineData(MessageBoxButtons.YesNo, "3600 3578", new[] { DialogResult.Yes, DialogResult.No })]
+        [InlineData(MessageBoxButtons.YesNoCancel, "3600 3578 3562", new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel })]
+        [InlineData(MessageBoxButtons.RetryCancel, "3592 3562", new[] { DialogResult.Retry, DialogResult.Cancel })]
+        public void EachButtonSetShowsItsButtonsAndAClickReturnsThatButtonsResult(MessageBoxButtons buttons, string captions, DialogResult[] results)
+        {
+            SkinButton[] shown = null;
+            Size client = Size.Empty;
+            DialogResult result = RunDialog(new MessageBoxArgs(null, "Some text", "Caption", buttons, null, MessageBoxDefaultButton.Button1), box =>
+            {
+                shown = Buttons(box);
+                client = box.ClientSize;
+                Point p = shown[shown.Length - 1].PointToScreen(new Point(10, 10));
+                XdoPumping(string.Format("mousemove {0} {1} click 1", p.X, p.Y));
+            });
+            Assert.Equal(captions, string.Join(" ", shown.Select(b => b.Text)));
+            Assert.Equal(results, shown.Select(b => b.DialogResult).ToArray());
+            Assert.Equal(results[results.Length - 1], result);
+            Assert.True(shown[0].Left >= 12 && shown[shown.Length - 1].Right <= client.Width);
+        }
+
+        [Fact]
+        public void EscReturnsTheLastButtonsResultAndEnterTheDefaultButtons()
+        {
+            var args = new MessageBoxArgs(null, "Text", "Caption", MessageBoxButtons.YesNoCancel, null, MessageBoxDefaultButton.Button2);
+            // Mono's modal loop does not hand keys to PreProcessMessage (so neither to
+            // ProcessDialogKey); each key goes the way Windows' loop sends it, to the focused control.
+            Func<Keys, Action<MessageBoxForm>> press = key => box =>
+            {
+                Message m = Message.Create(box.ActiveControl.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+                box.ActiveControl.PreProcessMessage(ref m);
+            };
+            Assert.Equal(DialogResult.Cancel, RunDialog(args, press(Keys.Escape)));
+            Assert.Equal(DialogResult.No, RunDialog(args, press(Keys.Return)));
+        }
+
+        [Fact]
+        public void CtrlCPutsCaptionBlankLineAndTextOnTheClipboard()
+        {
+            string copied = null;
+            RunDialog(new MessageBoxArgs(null, "Text", "Caption", MessageBoxButtons.OK, null, MessageBoxDefaultButton.Button1), box =>
+            {
+                XdoPumping("key ctrl+c");
+                copied = Clipboard.GetText();
+                box.Close();
+            });
+            Assert.Equal("Caption" + Environment.NewLine + Environment.NewLine + "Text", copied);
+        }
+
+        [Fact]
+        public void TheDialogIsSizedToItsTextAndAnEmptyTextShowsTheButtonsOnly()
+        {
+            Func<string, Tuple<Size, Rectangle, int>> measure = text =>
+            {
+                Tuple<Size, Rectangle, int> seen = null;
+                RunDialog(new MessageBoxArgs(null, text, "Caption", MessageBoxButtons.OK, null, MessageBoxDefaultButton.Button1), box =>
+                {
+                    seen = Tuple.Create(box.Size, MessageRect(box), Buttons(box)[0].Top);
+                    box.Close();
+                });
+                return seen;
+            };
+            var small = measure("Short text");
+            var large = measure(string.Join(" ", Enumerable.Repeat("A much longer line of message text", 40)));
+            var empty = measure("");
+
+            Assert.True(large.Item1.Width > small.Item1.Width);
+            Assert.True(large.Item2.Height > small.Item2.Height);
+            Assert.True(large.Item2.Right <= large.Item1.Width && large.Item3 > large.Item2.Bottom);
+            Assert.True(small.Item2.Right <= small.Item1.Width && small.Item3 > small.Item2.Bottom);
+
+            Assert.Equal(0, empty.Item2.Width);
+            Assert.True(empty.Item1.Height < small.Item1.Height);
+        }
+        #endregion
     }
 }
