@@ -440,5 +440,39 @@ namespace CCWin.Tests
             Assert.True(empty.Item1.Height < small.Item1.Height);
         }
         #endregion
+        #region SkinMain, SkinButton
+        [Fact]
+        public void SkinMainTakesThePicturesShapeFadesInAndMovesWithALeftDrag()
+        {
+            var picture = Solid(new Size(200, 150), Color.Red);
+            using (Graphics g = Graphics.FromImage(picture))
+                g.FillRectangle(Brushes.Magenta, 0, 0, 40, 40);
+            var m = new SkinMain { SkinBack = picture, SkinTrankColor = Color.Magenta, Size = new Size(200, 150) };
+            m.StartPosition = FormStartPosition.Manual;
+            m.Location = new Point(300, 300);
+            m.Show();
+            try
+            {
+                Assert.Equal(0, m.Opacity);
+                Pump(600);
+                Assert.Equal(1, m.Opacity);
+
+                Assert.False(m.Region.IsVisible(10, 10));
+                Assert.True(m.Region.IsVisible(100, 100));
+                Assert.Same(m.skin, m.Owner);
+                Assert.Equal(m.Bounds, m.skin.Bounds);
+
+                Point from = m.PointToScreen(new Point(100, 100));
+                XdoPumping(Drag(from, new Point(from.X + 50, from.Y + 30)));
+                Assert.Equal(new Point(350, 330), m.Location);
+                Assert.Equal(m.Bounds, m.skin.Bounds);
+            }
+            finally
+            {
+                m.Dispose();
+                m.skin.Dispose();
+            }
+        }
+        #endregion
     }
 }
