@@ -407,7 +407,8 @@ namespace CCWin.Tests
             string copied = null;
             RunDialog(new MessageBoxArgs(null, "Text", "Caption", MessageBoxButtons.OK, null, MessageBoxDefaultButton.Button1), box =>
             {
-                XdoPumping("key ctrl+c");
+                Point p = box.PointToScreen(new Point(box.Width / 2, box.Height / 2));
+                XdoPumping(string.Format("mousemove {0} {1} key ctrl+c", p.X, p.Y));
                 copied = Clipboard.GetText();
                 box.Close();
             });
@@ -471,6 +472,35 @@ namespace CCWin.Tests
             {
                 m.Dispose();
                 m.skin.Dispose();
+            }
+        }
+        [Fact]
+        public void SkinButtonDrawsItsStateImageAndWithoutOneItsColourFill()
+        {
+            using (var f = Show(new Form { Size = new Size(200, 100) }, new Point(50, 50)))
+            {
+                var b = new SkinButton { DrawType = DrawStyle.Img, RoundStyle = RoundStyle.None, BaseColor = Color.Blue, Bounds = new Rectangle(10, 10, 80, 30) };
+                b.NormlBack = Solid(b.Size, Color.Red);
+                b.MouseBack = Solid(b.Size, Color.Lime);
+                f.Controls.Add(b);
+                Point mid = new Point(40, 15);
+                Func<Color> pixel = () => { using (Bitmap shot = Snap(b)) return shot.GetPixel(mid.X, mid.Y); };
+                Assert.Equal(Color.Red.ToArgb(), pixel().ToArgb());
+
+                Call(b, "OnMouseEnter", EventArgs.Empty);
+                Assert.Equal(ControlState.Hover, b.ControlState);
+                Assert.Equal(Color.Lime.ToArgb(), pixel().ToArgb());
+
+                Call(b, "OnMouseDown", Mouse(MouseButtons.Left, mid));
+                Assert.Equal(ControlState.Pressed, b.ControlState);
+                b.NormlBack = b.MouseBack = null;
+                Color fill = pixel();
+                Assert.True(fill.B > fill.R + 60 && fill.B > fill.G + 60, fill.ToString());
+
+                Call(b, "OnMouseUp", Mouse(MouseButtons.Left, mid));
+                Assert.Equal(ControlState.Hover, b.ControlState);
+                Call(b, "OnMouseLeave", EventArgs.Empty);
+                Assert.Equal(ControlState.Normal, b.ControlState);
             }
         }
         #endregion
