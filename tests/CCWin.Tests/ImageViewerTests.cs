@@ -383,6 +383,19 @@ namespace CCWin.Tests
                 using (Bitmap shot = Snapshot(strip))
                     AssertColor(Color.Cyan, shot.GetPixel(inButton.X, inButton.Y));
 
+                // An item whose drop-down is open is drawn in the title colour.
+                var dropDown = new ToolStripDropDownButton { AutoSize = false, Size = new Size(40, 30), DisplayStyle = ToolStripItemDisplayStyle.None, ShowDropDownArrow = false };
+                dropDown.DropDownItems.Add("x");
+                strip.Items.Add(dropDown);
+                strip.TitleColor = Color.Teal;
+                strip.TitleRadius = 0;
+                strip.PerformLayout();
+                dropDown.ShowDropDown();
+                Pump(100);
+                using (Bitmap shot = Snapshot(strip))
+                    AssertColor(Color.Teal, shot.GetPixel(dropDown.Bounds.X + 20, dropDown.Bounds.Y + 15));
+                dropDown.HideDropDown();
+
                 // Without SkinAllColor the strip takes the professional look.
                 strip.SkinAllColor = false;
                 using (Bitmap shot = Snapshot(strip))

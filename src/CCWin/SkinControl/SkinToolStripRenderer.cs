@@ -19,11 +19,6 @@ namespace CCWin.SkinControl
             _colorTable = colorTable;
         }
 
-        public ToolStripColorTable ColorTable
-        {
-            get { return _colorTable; }
-        }
-
         protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
         {
             if (!_colorTable.SkinAllColor)
