@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using CCWin.SkinControl;
 
 namespace CCWin.SkinClass
 {
@@ -15,6 +16,48 @@ namespace CCWin.SkinClass
             using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, roundType))
             {
                 g.FillPath(brush, path);
+            }
+        }
+
+        /// <summary>Fills the block (a rounded rectangle, or an ellipse) in one colour.</summary>
+        public static void RenderFlatBackground(Graphics g, Rectangle rect, Color backColor, ButtonBorderType borderType, int radius, RoundStyle roundType)
+        {
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
+            using (SolidBrush brush = new SolidBrush(backColor))
+            {
+                if (borderType == ButtonBorderType.Ellipse)
+                {
+                    using (NewSmoothModeGraphics smooth = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
+                        g.FillEllipse(brush, rect);
+                    return;
+                }
+                using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, roundType))
+                {
+                    g.FillPath(brush, path);
+                }
+            }
+        }
+
+        /// <summary>Outlines the block (a rounded rectangle, or an ellipse) inside its rectangle.</summary>
+        public static void RenderBorder(Graphics g, Rectangle rect, Color borderColor, ButtonBorderType borderType, int radius, RoundStyle roundType)
+        {
+            // A pen draws right of and below its path, so the outline is taken one pixel in.
+            Rectangle outline = new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+            if (outline.Width <= 0 || outline.Height <= 0)
+                return;
+            using (Pen pen = new Pen(borderColor))
+            {
+                if (borderType == ButtonBorderType.Ellipse)
+                {
+                    using (NewSmoothModeGraphics smooth = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
+                        g.DrawEllipse(pen, outline);
+                    return;
+                }
+                using (GraphicsPath path = SkinTools.CreateRoundPath(outline, radius, roundType))
+                {
+                    g.DrawPath(pen, path);
+                }
             }
         }
     }
