@@ -111,9 +111,35 @@ static int handle_kind(uintptr_t h)
     return handles[h - HANDLE_BASE].kind;
 }
 
+/*
+ * The DC of a window (not the screen's) is a libgdiplus graphics on that X window, which
+ * Graphics.FromHdc accepts, so what is drawn through it reaches the window. The screen's DC
+ * (GetDC(0), GetDC of the desktop) is a handle of the table above, as the memory DCs are.
+ */
+extern int GdipCreateFromXDrawable_linux(Drawable drawable, Display *display, void **graphics);
+extern int GdipDeleteGraphics(void *graphics);
+#define MAX_WINDOW_DCS 64
+static void *window_dcs[MAX_WINDOW_DCS];
+
 void *GetDC(uintptr_t hwnd)
 {
-    uintptr_t h = new_handle(H_DC);
+    Display *d = stub_display();
+    uintptr_t h;
+    if (hwnd && d && hwnd != DefaultRootWindow(d)) {
+        XWindowAttributes a;
+        void *graphics = NULL;
+        if (XGetWindowAttributes(d, (Window)hwnd, &a)
+                && GdipCreateFromXDrawable_linux((Drawable)hwnd, d, &graphics) == 0 && graphics) {
+            for (int i = 0; i < MAX_WINDOW_DCS; i++)
+                if (!window_dcs[i]) {
+                    window_dcs[i] = graphics;
+                    return graphics;
+                }
+            GdipDeleteGraphics(graphics);
+            return NULL;
+        }
+    }
+    h = new_handle(H_DC);
     if (h)
         handles[h - HANDLE_BASE].hwnd = hwnd;
     return (void *)h;
@@ -121,6 +147,13 @@ void *GetDC(uintptr_t hwnd)
 
 int ReleaseDC(uintptr_t hwnd, uintptr_t hdc)
 {
+    for (int i = 0; hdc && i < MAX_WINDOW_DCS; i++)
+        if ((uintptr_t)window_dcs[i] == hdc) {
+            GdipDeleteGraphics(window_dcs[i]);
+            window_dcs[i] = NULL;
+            XFlush(stub_display());
+            return 1;
+        }
     if (handle_kind(hdc) != H_DC)
         return 0;
     handles[hdc - HANDLE_BASE].kind = H_FREE;
