@@ -264,5 +264,400 @@ namespace CCWin.Tests
         }
 
         #endregion
+
+        #region SkinProgressBar
+        // Under Mono a SkinProgressBar is never pumped with DoEvents while it has a handle: it
+        // handles WM_PAINT without the base, so Mono sends WM_PAINT again without end. Each test
+        // disposes its bar before anything pumps messages.
+
+        /// <summary>
+        /// Sends the bar a WM_PAINT and returns what it drew. Under Mono the drawing stays in the
+        /// bar's buffer: BufferedGraphics.Render(IntPtr) throws NotImplementedException.
+        /// </summary>
+        private static Bitmap PaintProgress(SkinProgressBar bar)
+        {
+            object[] args = { Message.Create(bar.Handle, 0x000F, IntPtr.Zero, IntPtr.Zero) };
+            typeof(SkinProgressBar).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, args);
+            BufferedGraphics buffer = (BufferedGraphics)typeof(SkinProgressBar).GetField("bufferGraph", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+            Bitmap b = new Bitmap(bar.Width, bar.Height);
+            using (Graphics g = Graphics.FromImage(b))
+                buffer.Render(g);
+            return b;
+        }
+
+        private static readonly Color Fore = Color.FromArgb(15, 181, 43);
+        private static readonly Color Track = Color.FromArgb(185, 185, 185);
+
+        [Fact]
+        public void ValueFillsItsShareOfTheTrack()
+        {
+            using (SkinProgressBar bar = new SkinProgressBar { Size = new Size(200, 24), TextFormat = SkinProgressBar.TxtFormat.None })
+            {
+                bar.Value = 25;
+                // The bar area is 198 px wide from x 1: a quarter of it ends at x 50.
+                using (Bitmap b = PaintProgress(bar))
+                {
+                    Assert.True(Near(b.GetPixel(30, 18), Fore), b.GetPixel(30, 18).ToString());
+                    Assert.True(Near(b.GetPixel(47, 18), Fore));
+                    Assert.True(Near(b.GetPixel(53, 18), Track));
+                }
+                // Minimum is taken off: 200 of 100..300 is half.
+                bar.Maximum = 300;
+                bar.Minimum = 100;
+                bar.Value = 200;
+                using (Bitmap b = PaintProgress(bar))
+                {
+                    Assert.True(Near(b.GetPixel(96, 18), Fore));
+                    Assert.True(Near(b.GetPixel(103, 18), Track));
+                }
+            }
+        }
+
+        /// <summary>First and last column holding red text pixels.</summary>
+        private static Point RedSpan(Bitmap b)
+        {
+            int first = -1, last = -1;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                {
+                    Color c = b.GetPixel(x, y);
+                    if (c.R - c.G > 90 && c.R - c.B > 90)
+                    {
+                        if (first < 0)
+                            first = x;
+                        last = x;
+                        break;
+                    }
+                }
+            return new Point(first, last);
+        }
+
+        /// <summary>The columns the text takes when drawn as the bar draws it.</summary>
+        private static Point ExpectedSpan(SkinProgressBar bar, string text)
+        {
+            using (Bitmap b = new Bitmap(bar.Width, bar.Height))
+            {
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    g.Clear(Color.White);
+                    TextRenderer.DrawText(g, text, bar.Font, new Rectangle(Point.Empty, bar.Size), Color.Red,
+                        TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.WordEllipsis);
+                }
+                return RedSpan(b);
+            }
+        }
+
+        [Fact]
+        public void TextShowsThePercentageOrTheProportion()
+        {
+            using (SkinProgressBar bar = new SkinProgressBar { Size = new Size(200, 24), Maximum = 200, Value = 30 })
+            {
+                // The default format is applied to the fraction: 30 of 0..200 prints 15.0%.
+                Assert.Equal(SkinProgressBar.TxtFormat.Percentage, bar.TextFormat);
+                Point shown;
+                using (Bitmap b = PaintProgress(bar))
+                    shown = RedSpan(b);
+                Point expected = ExpectedSpan(bar, "15.0%");
+                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
+                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+
+                bar.FormatString = "{0:0%}";
+                using (Bitmap b = PaintProgress(bar))
+                    shown = RedSpan(b);
+                expected = ExpectedSpan(bar, "15%");
+                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
+                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+
+                bar.TextFormat = SkinProgressBar.TxtFormat.Proportion;
+                using (Bitmap b = PaintProgress(bar))
+                    shown = RedSpan(b);
+                expected = ExpectedSpan(bar, "30 / 200");
+                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
+                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+
+                bar.TextFormat = SkinProgressBar.TxtFormat.None;
+                using (Bitmap b = PaintProgress(bar))
+                    Assert.Equal(-1, RedSpan(b).X);
+            }
+        }
+
+        /// <summary>Middle of the green band along the bar's middle row, or -1.</summary>
+        private static int BandMiddle(Bitmap b)
+        {
+            int first = -1, last = -1;
+            for (int x = 0; x < b.Width; x++)
+            {
+                Color c = b.GetPixel(x, 12);
+                if (c.G - c.R > 60)
+                {
+                    if (first < 0)
+                        first = x;
+                    last = x;
+                }
+            }
+            return first < 0 ? -1 : (first + last) / 2;
+        }
+
+        [Fact]
+        public void MarqueeMovesTheBand()
+        {
+            using (SkinProgressBar bar = new SkinProgressBar { Size = new Size(200, 24), Value = 50 })
+            {
+                bar.Style = ProgressBarStyle.Marquee;
+                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(SkinProgressBar).GetField("Timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+                Assert.True(timer.Enabled);
+                MethodInfo tick = typeof(SkinProgressBar).GetMethod("Timer_Tick", BindingFlags.Instance | BindingFlags.NonPublic);
+                object[] args = { timer, EventArgs.Empty };
+
+                // The 100 px band starts hidden at -100; it moves ceil(200 / 100) = 2 px a tick.
+                using (Bitmap b = PaintProgress(bar))
+                    Assert.Equal(-1, BandMiddle(b));
+                for (int i = 0; i < 60; i++)
+                    tick.Invoke(bar, args);
+                int first;
+                using (Bitmap b = PaintProgress(bar))
+                    first = BandMiddle(b);
+                Assert.InRange(first, 65, 75);
+                for (int i = 0; i < 25; i++)
+                    tick.Invoke(bar, args);
+                using (Bitmap b = PaintProgress(bar))
+                    Assert.InRange(BandMiddle(b), first + 48, first + 52);
+                // Past the right edge it starts again hidden on the left.
+                for (int i = 0; i < 70; i++)
+                    tick.Invoke(bar, args);
+                using (Bitmap b = PaintProgress(bar))
+                    Assert.Equal(-1, BandMiddle(b));
+
+                bar.Style = ProgressBarStyle.Blocks;
+                Assert.Null(typeof(SkinProgressBar).GetField("Timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar));
+            }
+        }
+
+        [Fact]
+        public void RadiusAndRadiusStyleShapeTheWindow()
+        {
+            using (SkinProgressBar bar = new SkinProgressBar { Size = new Size(200, 24) })
+            {
+                bar.Radius = 8;
+                Assert.False(bar.Region.IsVisible(0, 0));
+                Assert.False(bar.Region.IsVisible(199, 23));
+                Assert.True(bar.Region.IsVisible(0, 12));
+                Assert.True(bar.Region.IsVisible(100, 12));
+
+                bar.RadiusStyle = CCWin.SkinClass.RoundStyle.Left;
+                Assert.False(bar.Region.IsVisible(0, 0));
+                Assert.True(bar.Region.IsVisible(198, 0));
+
+                bar.RadiusStyle = CCWin.SkinClass.RoundStyle.None;
+                Assert.True(bar.Region.IsVisible(0, 0));
+
+                // The radius never goes below 1.
+                bar.Radius = 0;
+                Assert.Equal(1, bar.Radius);
+            }
+        }
+        #endregion
+
+        #region SkinTextBox
+        /// <summary>
+        /// Clicks into the box on the X display and types the text there, then moves the pointer
+        /// off the forms so that it sends the next test no mouse moves.
+        /// </summary>
+        private static void TypeInto(SkinTextBox box, string text)
+        {
+            Point p = box.SkinTxt.PointToScreen(new Point(box.SkinTxt.Width / 2, box.SkinTxt.Height / 2));
+            Process.Start("sh", "-c \"xdotool mousemove " + p.X + " " + p.Y + " click 1; sleep 0.2; xdotool type --delay 30 " + text + "; xdotool mousemove 1200 1000\"").WaitForExit();
+            Pump(300);
+        }
+
+        [Fact]
+        public void TypedTextReachesText()
+        {
+            SkinTextBox box = new SkinTextBox();
+            using (Form f = Show(box))
+            {
+                string changed = null;
+                box.SkinTxt.TextChanged += (s, e) => changed = box.Text;
+                TypeInto(box, "abc");
+                Assert.Equal("abc", box.Text);
+                Assert.Equal("abc", changed);
+            }
+        }
+
+        private static int Bluish(Bitmap b)
+        {
+            int n = 0;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                {
+                    Color c = b.GetPixel(x, y);
+                    if (c.B - c.R > 80)
+                        n++;
+                }
+            return n;
+        }
+
+        [Fact]
+        public void TheWatermarkShowsWhileEmptyAndUnfocused()
+        {
+            SkinTextBox box = new SkinTextBox { WaterText = "3584", WaterColor = Color.FromArgb(20, 90, 255) };
+            Button other = new Button { Location = new Point(10, 60) };
+            using (Form f = Show(box))
+            {
+                f.Controls.Add(other);
+                other.Focus();
+                Pump(200);
+                using (Bitmap b = Screen(box.SkinTxt))
+                    Assert.True(Bluish(b) > 10);
+
+                // Focused, the box shows no watermark even while empty.
+                box.Focus();
+                Pump(200);
+                using (Bitmap b = Screen(box.SkinTxt))
+                    Assert.Equal(0, Bluish(b));
+
+                TypeInto(box, "abc");
+                other.Focus();
+                Pump(200);
+                Assert.Equal("abc", box.Text);
+                using (Bitmap b = Screen(box.SkinTxt))
+                    Assert.Equal(0, Bluish(b));
+            }
+        }
+
+        [Fact]
+        public void SettingsPassToTheInnerBox()
+        {
+            SkinTextBox box = new SkinTextBox { IsPasswordChat = '*', ReadOnly = true, MaxLength = 5, Multiline = true };
+            using (Form f = Show(box))
+            {
+                Assert.Equal('*', box.SkinTxt.PasswordChar);
+                Assert.True(box.SkinTxt.ReadOnly);
+                Assert.True(box.SkinTxt.Multiline);
+                TypeInto(box, "abc");
+                Assert.Equal("", box.Text);
+
+                box.ReadOnly = false;
+                TypeInto(box, "abcdefg");
+                Assert.Equal("abcde", box.Text);
+
+                // Every resize decides Multiline from the height: above 28 it is on, else off.
+                box.Height = 60;
+                Assert.True(box.SkinTxt.Multiline);
+                box.Height = 28;
+                Assert.False(box.SkinTxt.Multiline);
+            }
+        }
+
+        [Fact]
+        public void ClickingTheIconRaisesIconClickWhenItIsAButton()
+        {
+            SkinTextBox box = new SkinTextBox { Icon = new Bitmap(20, 20) };
+            using (Form f = Show(box))
+            {
+                int clicks = 0;
+                box.IconClick += (s, e) => clicks++;
+                // The icon takes a 23 px strip on the right, reserved once.
+                Assert.Equal(28, box.Padding.Right);
+                box.Icon = new Bitmap(16, 16);
+                Assert.Equal(28, box.Padding.Right);
+                Point icon = new Point(box.Width - 13, 13);
+
+                Call(box, "OnMouseDown", Mouse(icon.X, icon.Y));
+                Call(box, "OnMouseUp", Mouse(icon.X, icon.Y));
+                Assert.Equal(0, clicks);
+
+                box.IconIsButton = true;
+                Call(box, "OnMouseDown", Mouse(icon.X, icon.Y));
+                Assert.Equal(CCWin.SkinClass.ControlState.Pressed, box.IconMouseState);
+                Call(box, "OnMouseUp", Mouse(icon.X, icon.Y));
+                Assert.Equal(CCWin.SkinClass.ControlState.Hover, box.IconMouseState);
+                Assert.Equal(1, clicks);
+                // A release outside the icon is no click; one inside is, wherever the press began.
+                Call(box, "OnMouseDown", Mouse(icon.X, icon.Y));
+                Call(box, "OnMouseUp", Mouse(5, 5));
+                Assert.Equal(1, clicks);
+                Call(box, "OnMouseDown", Mouse(5, 5));
+                Call(box, "OnMouseUp", Mouse(icon.X, icon.Y));
+                Assert.Equal(2, clicks);
+
+                box.Icon = null;
+                Assert.Equal(5, box.Padding.Right);
+            }
+        }
+
+        private static Bitmap Solid(Color c)
+        {
+            Bitmap b = new Bitmap(24, 24);
+            using (Graphics g = Graphics.FromImage(b))
+                g.Clear(c);
+            return b;
+        }
+
+        [Fact]
+        public void TheFrameIsDrawnForNormalHoverAndPressed()
+        {
+            SkinTextBox box = new SkinTextBox { NormlBack = Solid(Color.Red), MouseBack = Solid(Color.Lime) };
+            using (Form f = Show(box))
+            {
+                Action<Color, string> frame = (expected, step) =>
+                {
+                    using (Bitmap b = Draw(box))
+                        Assert.True(Near(expected, b.GetPixel(10, 14)), step + ": " + b.GetPixel(10, 14));
+                };
+                frame(Color.Red, "step 1");
+                Call(box, "OnMouseEnter", EventArgs.Empty);
+                frame(Color.Lime, "step 2");
+                // Without a pressed picture the hover one is used.
+                Call(box, "OnMouseDown", Mouse(2, 2));
+                Assert.Equal(CCWin.SkinClass.ControlState.Pressed, box.MouseState);
+                frame(Color.Lime, "step 3");
+                box.DownBack = Solid(Color.Blue);
+                frame(Color.Blue, "step 4");
+                Call(box, "OnMouseLeave", EventArgs.Empty);
+                frame(Color.Red, "step 5");
+
+                // A StopState other than NoStop pins the drawn state.
+                box.StopState = StopStates.Hover;
+                Call(box, "OnMouseDown", Mouse(2, 2));
+                frame(Color.Lime, "step 6");
+                box.StopState = StopStates.NoStop;
+                Call(box, "OnMouseLeave", EventArgs.Empty);
+                frame(Color.Red, "step 7");
+            }
+        }
+        #endregion
+
+        #region SkinToolTip
+        [Fact]
+        public void OwnerDrawnTipsStopAtTheHandleReflectionOnMono()
+        {
+            Button target = new Button { Size = new Size(80, 30) };
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) => { if (thrown == null) thrown = e.Exception; };
+            Application.ThreadException += handler;
+            try
+            {
+                using (Form f = Show(target))
+                using (SkinToolTip tip = new SkinToolTip())
+                {
+                    tip.ToolTipTitle = "3584";
+                    tip.Image = new Bitmap(16, 16);
+                    tip.Show("3585", target, 0, 40);
+                    Pump(500);
+                    tip.Hide(target);
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= handler;
+            }
+            // Mono's ToolTip has no non-public Handle property, so SkinToolTip.Handle reads a null
+            // PropertyInfo and every owner-drawn paint of the tip throws before drawing.
+            Assert.Null(typeof(ToolTip).GetProperty("Handle", BindingFlags.NonPublic | BindingFlags.Instance));
+            Assert.IsType<NullReferenceException>(thrown);
+            Assert.Contains("SkinToolTip.get_Handle", thrown.StackTrace);
+        }
+        #endregion
     }
 }
