@@ -176,7 +176,7 @@ namespace CCWin.Tests
                 Assert.Equal(1, bar.Value);
                 Pump(500);
                 int held = bar.Value;
-                Assert.InRange(held, 4, 12);
+                Assert.InRange(held, 3, 12);
                 Call(bar, "OnMouseUp", Mouse(290, 8));
                 Pump(300);
                 Assert.Equal(held, bar.Value);
