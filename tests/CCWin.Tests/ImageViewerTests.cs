@@ -316,6 +316,8 @@ namespace CCWin.Tests
                 form.Controls.Add(panel);
                 form.Show();
                 Pump(100);
+                // The pointer may be left where the panel maps; start from the normal state.
+                Call(panel, "OnMouseLeave", EventArgs.Empty);
                 using (Bitmap shot = Snapshot(panel))
                     AssertColor(Color.Yellow, shot.GetPixel(50, 30));
 
