@@ -17,16 +17,16 @@ namespace CCWin.SkinControl
             Rectangle selection = ShadowController.SelectedRectangle;
             if (!selection.Contains(e.Location))
                 this.Cursor = Cursors.Default;
-            else if (JIpffag7YR() && ShadowController.IsDrawn)
+            else if (IsAnyAnchorActive() && ShadowController.IsDrawn)
                 this.Cursor = Cursors.Cross;
 
             if (ShadowController.IsResizing && HeaderPanel.Visible)
                 LayoutControls();
 
-            if (!isDragging || oT0fqNmop2 == null)
+            if (!isDragging || layerImage == null)
                 return;
 
-            using (Graphics g = Graphics.FromImage(oT0fqNmop2))
+            using (Graphics g = Graphics.FromImage(layerImage))
             {
                 // With both buttons selected the later check wins, giving width 5.
                 int penWidth = 1;
@@ -43,8 +43,8 @@ namespace CCWin.SkinControl
                     // Take the smaller of the start and current coordinates as the corner so a
                     // drag up or left still gives a positive size. For example, start (100,80) and
                     // mouse (60,120) give a corner of (60,80) and a 40×40 box.
-                    int left = e.X - ifafeRpMBv.X > 0 ? ifafeRpMBv.X : e.X;
-                    int top = e.Y - ifafeRpMBv.Y > 0 ? ifafeRpMBv.Y : e.Y;
+                    int left = e.X - startPoint.X > 0 ? startPoint.X : e.X;
+                    int top = e.Y - startPoint.Y > 0 ? startPoint.Y : e.Y;
                     // Clear on every move so only the current preview shape remains, not one per
                     // mouse position.
                     g.Clear(Color.Transparent);
@@ -52,14 +52,14 @@ namespace CCWin.SkinControl
                     // by the selection's top-left. A point at (250,170) in a selection at
                     // (200,150) lands at (50,20).
                     g.DrawRectangle(pen, left - area.Left, top - area.Top,
-                        Math.Abs(e.X - ifafeRpMBv.X), Math.Abs(e.Y - ifafeRpMBv.Y));
+                        Math.Abs(e.X - startPoint.X), Math.Abs(e.Y - startPoint.Y));
                     ShadowController.Invalidate();
                 }
                 if (TopLeftAnchor.IsSelected)
                 {
                     g.Clear(Color.Transparent);
-                    g.DrawEllipse(pen, ifafeRpMBv.X - area.Left, ifafeRpMBv.Y - area.Top,
-                        e.X - ifafeRpMBv.X, e.Y - ifafeRpMBv.Y);
+                    g.DrawEllipse(pen, startPoint.X - area.Left, startPoint.Y - area.Top,
+                        e.X - startPoint.X, e.Y - startPoint.Y);
                     ShadowController.Invalidate();
                 }
                 if (BottomLeftAnchor.IsSelected)
@@ -69,7 +69,7 @@ namespace CCWin.SkinControl
                     AdjustableArrowCap arrowCap = new AdjustableArrowCap(5f, 5f, true);
                     pen.CustomEndCap = arrowCap;
                     g.DrawLine(pen,
-                        new Point(ifafeRpMBv.X - area.Left, ifafeRpMBv.Y - area.Top),
+                        new Point(startPoint.X - area.Left, startPoint.Y - area.Top),
                         new Point(endPoint.X - area.Left, endPoint.Y - area.Top));
                     ShadowController.Invalidate();
                 }
@@ -77,11 +77,11 @@ namespace CCWin.SkinControl
                 // stroke builds up.
                 if (BottomRightAnchor.IsSelected)
                 {
-                    Point lastPoint = new Point(ifafeRpMBv.X - area.Left, ifafeRpMBv.Y - area.Top);
+                    Point lastPoint = new Point(startPoint.X - area.Left, startPoint.Y - area.Top);
                     pen.LineJoin = LineJoin.Round;
                     g.DrawLine(pen, lastPoint, new Point(e.X - area.Left, e.Y - area.Top));
                     // Move the start point along so the next segment continues from here.
-                    ifafeRpMBv = e.Location;
+                    startPoint = e.Location;
                     ShadowController.Invalidate();
                 }
                 pen.Dispose();
@@ -103,7 +103,7 @@ namespace CCWin.SkinControl
                 ShadowController.ShowHandles = false;
                 CapturedImages.Clear();
                 SourceImage = null;
-                oT0fqNmop2 = null;
+                layerImage = null;
                 SwapAnchorStates();
                 HeaderPanel.Visible = false;
                 canvasPanel.Visible = false;
@@ -118,7 +118,7 @@ namespace CCWin.SkinControl
                     LayoutControls();
                     HeaderPanel.Visible = true;
                     SourceImage = (Bitmap)ShadowController.GetResultImage();
-                    oT0fqNmop2 = new Bitmap(SourceImage.Width, SourceImage.Height);
+                    layerImage = new Bitmap(SourceImage.Width, SourceImage.Height);
                 }
             }
             else
@@ -129,7 +129,7 @@ namespace CCWin.SkinControl
 
             // Re-read the result image when the press is away from the last drag start, so the
             // base image matches the selection.
-            if (ShadowController.Cursor != Cursors.Default && ifafeRpMBv != e.Location)
+            if (ShadowController.Cursor != Cursors.Default && startPoint != e.Location)
             {
                 SourceImage.Dispose();
                 SourceImage = (Bitmap)ShadowController.GetResultImage();
@@ -142,7 +142,7 @@ namespace CCWin.SkinControl
             Cursor.Clip = Rectangle.Empty;
             isDragging = false;
             // A click with no movement records nothing, except in freehand mode.
-            if (e.Location == ifafeRpMBv && !BottomRightAnchor.IsSelected)
+            if (e.Location == startPoint && !BottomRightAnchor.IsSelected)
                 return;
             AddOverlayedCapture();
         }
@@ -154,8 +154,8 @@ namespace CCWin.SkinControl
             // Draw the newest committed image first, then the live preview overlay on top of it.
             if (CapturedImages.Count > 0)
                 g.DrawImage(CapturedImages[CapturedImages.Count - 1], ShadowController.SelectedRectangle.Location);
-            if (oT0fqNmop2 != null)
-                g.DrawImage(oT0fqNmop2, ShadowController.SelectedRectangle.Location);
+            if (layerImage != null)
+                g.DrawImage(layerImage, ShadowController.SelectedRectangle.Location);
         }
 
         private void AdjustCaptionSize(object sender, EventArgs e)
@@ -204,7 +204,7 @@ namespace CCWin.SkinControl
         private void UndoLastCapture(object sender, EventArgs e)
         {
             // Wipe any leftover preview before going back a step.
-            using (Graphics g = Graphics.FromImage(oT0fqNmop2))
+            using (Graphics g = Graphics.FromImage(layerImage))
             {
                 g.SmoothingMode = SmoothingMode.HighQuality;
                 g.Clear(Color.Transparent);
@@ -221,7 +221,7 @@ namespace CCWin.SkinControl
                     SourceImage = (Bitmap)ShadowController.GetResultImage();
                 ShadowController.Invalidate();
                 // Reset is allowed only when no marks remain.
-                ShadowController.CanReset = CapturedImages.Count == 0 && !JIpffag7YR();
+                ShadowController.CanReset = CapturedImages.Count == 0 && !IsAnyAnchorActive();
             }
             else
             {

@@ -53,12 +53,11 @@ namespace CCWin.SkinControl
         {
             if (this.SourceImage != null)
             {
-                // The source image is disposed before closing. Callers must not use it after this
-                // handler runs.
-                this.SourceImage.Dispose();
-                if (this.Nwifr7mkBT != null)
+                // The selected image stays for the caller in BmpLayerCurrent; only the preview
+                // overlay is freed.
+                if (this.layerImage != null)
                 {
-                    this.Nwifr7mkBT.Dispose();
+                    this.layerImage.Dispose();
                 }
             }
             base.DialogResult = DialogResult.OK;
@@ -78,10 +77,9 @@ namespace CCWin.SkinControl
         {
             if (this.SourceImage != null)
             {
-                this.SourceImage.Dispose();
-                if (this.Nwifr7mkBT != null)
+                if (this.layerImage != null)
                 {
-                    this.Nwifr7mkBT.Dispose();
+                    this.layerImage.Dispose();
                 }
             }
             base.DialogResult = DialogResult.OK;
@@ -93,7 +91,7 @@ namespace CCWin.SkinControl
             // The shadow follows the cursor only while the mouse is outside the current selection.
             if (!this.ContainsMouse())
             {
-                this.ShadowController.SetNewMousePoint(Cursor.Position.X, Cursor.Position.Y);
+                this.ShadowController.SetMousePoint(Cursor.Position.X, Cursor.Position.Y);
             }
         }
 
@@ -224,26 +222,26 @@ namespace CCWin.SkinControl
 
         private void LayoutControls()
         {
-            int x = this.ShadowController.Bounds.Left;
-            int y = this.ShadowController.Bounds.Bottom + 5;
+            int x = this.ShadowController.SelectedRectangle.Left;
+            int y = this.ShadowController.SelectedRectangle.Bottom + 5;
             int menuHeight = this.canvasPanel.Visible ? this.canvasPanel.Height + 2 : 0;
             // If the toolbar would fall below the bottom edge of the form, it is moved above the
             // selection instead.
             if (y + this.HeaderPanel.Height + menuHeight >= base.Height)
             {
-                y = this.ShadowController.Bounds.Top - this.HeaderPanel.Height - 10 - this.ShadowController.Padding.Top;
+                y = this.ShadowController.SelectedRectangle.Top - this.HeaderPanel.Height - 10 - this.ShadowController.Padding.Top;
             }
             // If placing it above runs off the top edge, the toolbar is drawn just inside the
             // selection's top.
             if (y - menuHeight <= 0)
             {
-                if (this.ShadowController.Bounds.Top - 5 - this.ShadowController.Padding.Top < 0)
+                if (this.ShadowController.SelectedRectangle.Top - 5 - this.ShadowController.Padding.Top < 0)
                 {
-                    y = this.ShadowController.Bounds.Top + 10 + this.ShadowController.Padding.Top;
+                    y = this.ShadowController.SelectedRectangle.Top + 10 + this.ShadowController.Padding.Top;
                 }
                 else
                 {
-                    y = this.ShadowController.Bounds.Top + 5;
+                    y = this.ShadowController.SelectedRectangle.Top + 5;
                 }
             }
             if (x + this.HeaderPanel.Width >= base.Width)
@@ -255,7 +253,7 @@ namespace CCWin.SkinControl
             this.HeaderPanel.Top = y;
             // When the toolbar sits above the selection, the menu panel goes above the toolbar.
             // Otherwise it goes just below it.
-            this.canvasPanel.Top = this.ShadowController.Bounds.Top > y ? y - menuHeight : this.HeaderPanel.Bottom + 2;
+            this.canvasPanel.Top = this.ShadowController.SelectedRectangle.Top > y ? y - menuHeight : this.HeaderPanel.Bottom + 2;
         }
 
         private bool IsAnyAnchorActive()
@@ -284,7 +282,7 @@ namespace CCWin.SkinControl
             try
             {
                 graphic.SmoothingMode = SmoothingMode.HighQuality;
-                graphic.DrawImage(this.oT0fqNmop2, 0, 0);
+                graphic.DrawImage(this.layerImage, 0, 0);
             }
             finally
             {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CCWin.SkinControl;
 using System.Drawing.Drawing2D;
-using W3PEOa4bnPXsg61MF7M;
 namespace CCWin.SkinControl
 {
     public partial class FrmCapture : Form
@@ -68,6 +67,37 @@ namespace CCWin.SkinControl
 			DialogResult = DialogResult.Cancel;
 			Close();
 		}
+		/// <summary>
+		/// Draws the selection surface at once.
+		/// </summary>
+		private void UpdateCaptureView()
+		{
+			ShadowController.Refresh();
+		}
+		/// <summary>
+		/// Whether the cursor is inside the current selection.
+		/// </summary>
+		private bool ContainsMouse()
+		{
+			return ShadowController.SelectedRectangle.Contains(ShadowController.PointToClient(Cursor.Position));
+		}
+		/// <summary>
+		/// The clipboard's image, shown over the dimmed screen in clipboard mode; null when the
+		/// clipboard holds none.
+		/// </summary>
+		private static Image GetUserScreenBitmap()
+		{
+			return Clipboard.ContainsImage() ? Clipboard.GetImage() : null;
+		}
+		/// <summary>
+		/// Puts the selected image on the clipboard and ends the capture with OK.
+		/// </summary>
+		private void CopyButton_Click(object sender, EventArgs e)
+		{
+			Clipboard.SetImage(SourceImage);
+			DialogResult = DialogResult.OK;
+			Close();
+		}
         /// <summary>
         /// These helpers take object and cast it. A wrong type throws InvalidCastException, and a
         /// null throws NullReferenceException.
@@ -120,21 +150,21 @@ namespace CCWin.SkinControl
         /// Clear only drops references and does not dispose the bitmaps. Dispose each one first.
         /// </summary>
         internal static void ClearBitmapList(object list) { ((List<Bitmap>)list).Clear(); }
-        internal static void InvokeHookCleanup(object canvas) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).hwCBCXCOkv(); }
+        internal static void InvokeHookCleanup(object canvas) { ((CanvasPanel)canvas).Dispose(); }
         /// <summary>
         /// Forces a full blocking collection, which can stall the UI thread briefly.
         /// </summary>
         internal static void CollectGarbage() { GC.Collect(); }
-        internal static bool GetEnabledFlag(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).z30BJHYu5r; }
-        internal static void SetEnabledFlag(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).z30BJHYu5r = value; }
-        internal static Color GetPrimaryColor(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).osBBhpQrBF; }
-        internal static void SetPrimaryColor(object canvas, Color color) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).osBBhpQrBF = color; }
-        internal static Color GetSecondaryColor(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).RjPBaFjn0w; }
-        internal static void SetSecondaryColor(object canvas, Color color) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).RjPBaFjn0w = color; }
-        internal static Size GetItemSize(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).f7IBkh9Qqj; }
-        internal static void SetItemSize(object canvas, Size size) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).f7IBkh9Qqj = size; }
-        internal static int GetLevel(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).kjEBBXX4hc; }
-        internal static void SetLevel(object canvas, int level) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).kjEBBXX4hc = level; }
+        internal static bool GetEnabledFlag(object canvas) { return ((CanvasPanel)canvas).IsShowInfo; }
+        internal static void SetEnabledFlag(object canvas, bool value) { ((CanvasPanel)canvas).IsShowInfo = value; }
+        internal static Color GetPrimaryColor(object canvas) { return ((CanvasPanel)canvas).DotColor; }
+        internal static void SetPrimaryColor(object canvas, Color color) { ((CanvasPanel)canvas).DotColor = color; }
+        internal static Color GetSecondaryColor(object canvas) { return ((CanvasPanel)canvas).LineColor; }
+        internal static void SetSecondaryColor(object canvas, Color color) { ((CanvasPanel)canvas).LineColor = color; }
+        internal static Size GetItemSize(object canvas) { return ((CanvasPanel)canvas).MagnifySize; }
+        internal static void SetItemSize(object canvas, Size size) { ((CanvasPanel)canvas).MagnifySize = size; }
+        internal static int GetLevel(object canvas) { return ((CanvasPanel)canvas).MagnifyTimes; }
+        internal static void SetLevel(object canvas, int level) { ((CanvasPanel)canvas).MagnifyTimes = level; }
         internal static void SetControlVisible(object control, bool value) { ((Control)control).Visible = value; }
         internal static Color GetWhiteColor() { return Color.White; }
         internal static void SetControlBackColor(object control, Color color) { ((Control)control).BackColor = color; }
@@ -148,12 +178,12 @@ namespace CCWin.SkinControl
         internal static void SetTextBoxBorderStyle(object textBox, BorderStyle style) { ((TextBoxBase)textBox).BorderStyle = style; }
         internal static Color GetRedColor() { return Color.Red; }
         internal static void SetControlForeColor(object control, Color color) { ((Control)control).ForeColor = color; }
-        internal static void RegisterColorListener(object colorBox, object handler) { ((ColorBoxControls.ColorBoxControl)colorBox).KCMkEEoLMh((ColorBoxControls.ColorBoxControl.ColorChangedHandler)handler); }
+        internal static void RegisterColorListener(object colorBox, object handler) { ((ColorBoxControls.ColorBoxControl)colorBox).ColorChanged += (ColorBoxControls.ColorBoxControl.ColorChangedHandler)handler; }
         internal static object ResolveFlag(bool first, bool second) { return CaptureScreenRegion(first, second); }
-        internal static void SetBackgroundImage(object canvas, object image) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).NmMBtO4G0Z = (Image)image; }
+        internal static void SetBackgroundImage(object canvas, object image) { ((CanvasPanel)canvas).BaseImage = (Image)image; }
         internal static bool InstallHook(object hook) { return ((MouseHook)hook).SetHook(); }
         internal static void AddMouseHookHandler(object hook, object handler) { ((MouseHook)hook).MHookEvent += (MouseHook.MHookEventHandler)handler; }
-        internal static void SetActiveFlag(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).vy6BTOlbcP = value; }
+        internal static void SetActiveFlag(object canvas, bool value) { ((CanvasPanel)canvas).Enabled = value; }
         /// <summary>
         /// Queues the call on the control's UI thread and returns at once. The control's handle
         /// must already exist.
@@ -167,20 +197,20 @@ namespace CCWin.SkinControl
         /// control that raised the event.
         /// </summary>
         internal static Point GetMousePosition() { return Control.MousePosition; }
-        internal static void SetLocationXY(object canvas, int x, int y) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).sMuBQfRjXO(x, y); }
+        internal static void SetLocationXY(object canvas, int x, int y) { ((CanvasPanel)canvas).SetMousePoint(x, y); }
         internal static ButtonStatus GetMouseButton(object args) { return ((MHookEventArgs)args).MButton; }
         internal static void SetControlEnabled(object control, bool value) { ((Control)control).Enabled = value; }
-        internal static bool GetReadyFlag(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).uB5BXkR0VX; }
-        internal static bool IsEngaged(object button) { return ((SYom614lHkOQdYhIb4k.SkinButton2)button).hSSUTGiZDf(); }
+        internal static bool GetReadyFlag(object canvas) { return ((CanvasPanel)canvas).IsDrawn; }
+        internal static bool IsEngaged(object button) { return ((SkinButton2)button).IsSelected; }
         internal static bool GetControlVisible(object control) { return ((Control)control).Visible; }
-        internal static void SetHookPaused(object canvas, bool value) { ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).IOHBwE9Im8 = value; }
+        internal static void SetHookPaused(object canvas, bool value) { ((CanvasPanel)canvas).CanReset = value; }
         internal static int GetBitmapCount(object list) { return ((List<Bitmap>)list).Count; }
         internal static object GetControlCursor(object control) { return ((Control)control).Cursor; }
         internal static object GetSizeAllCursor() { return Cursors.SizeAll; }
         internal static bool CursorsDiffer(object first, object second) { return (Cursor)first != (Cursor)second; }
         internal static object GetDefaultCursor() { return Cursors.Default; }
         internal static MouseButtons GetMouseButtons(object args) { return ((MouseEventArgs)args).Button; }
-        internal static Rectangle GetHookBounds(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).iOABn43qW4; }
+        internal static Rectangle GetHookBounds(object canvas) { return ((CanvasPanel)canvas).SelectedRectangle; }
         internal static Point GetMouseLocation(object args) { return ((MouseEventArgs)args).Location; }
         internal static void SetControlLocation(object control, Point location) { ((Control)control).Location = location; }
         internal static bool FocusControl(object control) { return ((Control)control).Focus(); }
@@ -191,7 +221,7 @@ namespace CCWin.SkinControl
         internal static void SetCursorClip(Rectangle bounds) { Cursor.Clip = bounds; }
         internal static object GetCrossCursor() { return Cursors.Cross; }
         internal static void SetControlCursor(object control, object cursor) { ((Control)control).Cursor = (Cursor)cursor; }
-        internal static bool IsHookActive(object canvas) { return ((W3PEOa4bnPXsg61MF7M.CanvasPanel)canvas).xV0BSZDOEe; }
+        internal static bool IsHookActive(object canvas) { return ((CanvasPanel)canvas).IsResizing; }
         /// <summary>
         /// The caller owns the returned Graphics and must dispose it. Images with an indexed pixel
         /// format make FromImage throw.

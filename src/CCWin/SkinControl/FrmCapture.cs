@@ -69,8 +69,8 @@ namespace CCWin.SkinControl
             TopMost = true;
             ShowInTaskbar = false;
             mouseHook = new MouseHook();
-            FormClosing += FrmCapture_FormClosing;
-            ShadowController.CancelCutEvent += ShadowController_CancelCutEvent;
+            FormClosing += OnFormClosingStopHook;
+            ShadowController.CancelCutEvent += CancelDialog;
             CapturedImages = new List<Bitmap>();
         }
 
@@ -84,8 +84,8 @@ namespace CCWin.SkinControl
             TopMost = true;
             ShowInTaskbar = false;
             mouseHook = new MouseHook();
-            FormClosing += FrmCaptureText_FormClosing;
-            ShadowController.CancelCutEvent += ShadowControllerText_CancelCutEvent;
+            FormClosing += OnFormClosingReleaseHook;
+            ShadowController.CancelCutEvent += CancelDialog;
             CapturedImages = new List<Bitmap>();
         }
 
@@ -95,9 +95,9 @@ namespace CCWin.SkinControl
         /// </summary>
         private void DisposeBitmaps()
         {
-            if (SourceImage != null)
+            if (ShadowController.BaseImage != null)
             {
-                SourceImage.Dispose();
+                ShadowController.BaseImage.Dispose();
             }
 
             if (layerImage != null)
@@ -154,8 +154,8 @@ namespace CCWin.SkinControl
             HeaderPanel.Left = toolbarButton.Left + 3;
             HeaderPanel.Top = toolbarButton.Bottom + 3;
             canvasPanel.Left = lineStyle.Left;
-            HeaderPanel.Paint += new PaintEventHandler(HeaderPanel_Paint);
-            canvasPanel.Paint += new PaintEventHandler(CanvasPanel_Paint);
+            HeaderPanel.Paint += new PaintEventHandler(PaintLeftPanelBorder);
+            canvasPanel.Paint += new PaintEventHandler(PaintRightPanelBorder);
             TopRightAnchor.Click += new EventHandler(OnToolClick);
             TopLeftAnchor.Click += new EventHandler(OnToolClick);
             BottomLeftAnchor.Click += new EventHandler(OnToolClick);
@@ -165,7 +165,7 @@ namespace CCWin.SkinControl
             captionBox.BorderStyle = BorderStyle.None;
             captionBox.Visible = false;
             captionBox.ForeColor = Color.Red;
-            lineStyle.ColorChanged += new ColorBoxControl.ColorChangedHandler(LineStyle_ColorChanged);
+            lineStyle.ColorChanged += new ColorBoxControl.ColorChangedHandler(OnColorChangedUpdateText);
         }
 
         private void OnFormLoad(object a, EventArgs b)
@@ -173,7 +173,7 @@ namespace CCWin.SkinControl
             InitializeControls();
             // The frozen screen image is taken before the hook starts, so later input acts on a
             // fixed picture rather than the live desktop.
-            ShadowController.BaseImage = GetScreenImage(captureCursor, fromClipBoard);
+            ShadowController.BaseImage = CaptureScreenRegion(captureCursor, fromClipBoard);
             mouseHook.SetHook();
             mouseHook.MHookEvent += new MouseHook.MHookEventHandler(OnMouseHookEvent);
             ShadowController.Enabled = false;
@@ -203,11 +203,10 @@ namespace CCWin.SkinControl
                 ShadowController.SetMousePoint(MousePosition.X, MousePosition.Y);
             }
 
-            // Either button press enables the selection control and takes mouse capture, so the
-            // drag that follows stays with this form.
+            // Either button press enables the selection control, so the drag that follows goes to
+            // it.
             if (b.MButton == ButtonStatus.LeftDown || b.MButton == ButtonStatus.RightDown)
             {
-                Capture = true;
                 ShadowController.Enabled = true;
             }
 
@@ -215,7 +214,7 @@ namespace CCWin.SkinControl
             // region exists, right-up does not close the form here.
             if (b.MButton == ButtonStatus.RightUp && !ShadowController.IsDrawn)
             {
-                Invoke(new MethodInvoker(CancelCapture));
+                Invoke(new MethodInvoker(AbortDialog));
             }
 
             // CancelCapture may have closed and disposed the form, so this check stops
@@ -259,7 +258,7 @@ namespace CCWin.SkinControl
                 HeaderPanel.Visible = false;
             }
 
-            if (b.Button == MouseButtons.Left && ShadowController.IsDrawn && IsToolSelected())
+            if (b.Button == MouseButtons.Left && ShadowController.IsDrawn && IsAnyAnchorActive())
             {
                 Rectangle selection = ShadowController.SelectedRectangle;
                 if (selection.Contains(b.Location))

@@ -281,9 +281,9 @@ namespace CCWin.SkinControl
             this.ShadowController.Text = StringResources.StringResources.GetString(12472);
             this.ShadowController.Paint += new System.Windows.Forms.PaintEventHandler(this.OnCanvasPaint);
             this.ShadowController.DoubleClick += new System.EventHandler(this.ProcessCapture);
-            this.ShadowController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.HandleMouseSelection);
+            this.ShadowController.MouseDown += new System.Windows.Forms.MouseEventHandler(this.HandleMouseSelection);
             this.ShadowController.MouseMove += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseMove);
-            this.ShadowController.MouseDown += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseDown);
+            this.ShadowController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseDown);
             // 
             // FrmCapture
             // 
