@@ -154,7 +154,7 @@ namespace CCWin.Properties
 
         internal static Bitmap SeparatorImage
         {
-            get { return Blank(24, 24); }
+            get { return Blank(1, 17); }
         }
 
         internal static Bitmap ToolbarImage

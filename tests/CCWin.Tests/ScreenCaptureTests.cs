@@ -1,0 +1,290 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CCWin.SkinControl;
+using Xunit;
+
+namespace CCWin.Tests
+{
+    /// <summary>
+    /// FrmCapture, FrmOut and FrmSize driven by real pointer and key input (xdotool) on the X
+    /// display. FrmCapture's selection, drawn with a drag from (100,120) to (300,220), puts its
+    /// toolbar at (100,225) and, once a tool is picked, the pen and colour panel at (100,252).
+    /// </summary>
+    public class ScreenCaptureTests
+    {
+        // The stand-in hook reports a press after the window got it, so the press that enables
+        // the selection control reaches the form; the selection starts with the next press.
+        private static readonly string[] Select =
+        {
+            "mousemove 50 50 mousedown 1", "0.1", "mouseup 1", "0.3", Drag(100, 120, 300, 220), "0.3"
+        };
+
+        private static string Drag(int x1, int y1, int x2, int y2)
+        {
+            return "mousemove " + x1 + " " + y1 + " mousedown 1 sleep 0.1 mousemove " + (x1 + x2) / 2 + " " + (y1 + y2) / 2
+                + " sleep 0.1 mousemove " + x2 + " " + y2 + " sleep 0.1 mouseup 1";
+        }
+
+        private static string Click(int x, int y)
+        {
+            return "mousemove " + x + " " + y + " sleep 0.05 mousedown 1 sleep 0.1 mouseup 1";
+        }
+
+        /// <summary>
+        /// Starts xdotool in the background: each step is one xdotool command line, or a number
+        /// of seconds to wait.
+        /// </summary>
+        private static Process Xdo(params string[] steps)
+        {
+            string script = "sleep 1";
+            foreach (string step in steps)
+            {
+                script += "; " + (char.IsDigit(step[0]) ? "sleep " + step : "xdotool " + step);
+            }
+
+            return Process.Start(new ProcessStartInfo("bash", "-c \"" + script + "\"") { UseShellExecute = false });
+        }
+
+        /// <summary>
+        /// Shows the form modally and, once it is shown, runs the steps; a timer closes the form
+        /// should they not.
+        /// </summary>
+        private static DialogResult ShowModal(Form form, int seconds, Func<string[]> steps)
+        {
+            Process xdo = null;
+            form.Shown += (s, e) => xdo = Xdo(steps());
+            var timer = new Timer { Interval = seconds * 1000 };
+            timer.Tick += (s, e) => { timer.Stop(); form.Close(); };
+            timer.Start();
+            try
+            {
+                return form.ShowDialog();
+            }
+            finally
+            {
+                timer.Dispose();
+                if (xdo != null)
+                {
+                    xdo.WaitForExit(20000);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows FrmCapture over the screen as a caller does, draws the selection and runs the
+        /// steps. Mono places a form with the default start position at its own default spot, so
+        /// the tests pin it to the corner.
+        /// </summary>
+        private static DialogResult Capture(FrmCapture form, Func<Func<string, string>, string[]> steps)
+        {
+            form.StartPosition = FormStartPosition.Manual;
+            return ShowModal(form, 15, () => Select.Concat(steps(name => At(form, name))).ToArray());
+        }
+
+        /// <summary>
+        /// The screen point of a toolbar control once the selection is drawn: the toolbar sits
+        /// 5 pixels under the selection and the pen panel 2 pixels under the toolbar (the form
+        /// scales both to its font). "Colour" is a cell of the colour box.
+        /// </summary>
+        private static string At(FrmCapture form, string name)
+        {
+            Control header = Get<Control>(form, "HeaderPanel");
+            Control control = Get<Control>(form, name == "Colour" ? "lineStyle" : name);
+            int top = 225 + (control.Parent == header ? 0 : header.Height + 2);
+            Point centre = name == "Colour" ? new Point(control.Left + 105, control.Top + 9)
+                : new Point(control.Left + control.Width / 2, control.Top + control.Height / 2);
+            // Mono takes two clicks at the same point of two windows within the double-click
+            // time for a double click, so each click waits that long.
+            return "mousemove " + (100 + centre.X) + " " + (top + centre.Y) + " sleep 0.05 mousedown 1 sleep 0.1 mouseup 1 sleep 0.6";
+        }
+
+        private static T Get<T>(object target, string name)
+        {
+            Type type = target.GetType();
+            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+            if (field != null)
+            {
+                return (T)field.GetValue(target);
+            }
+
+            return (T)type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target, null);
+        }
+
+        private static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// How many pixels' worth of the colour row y holds from x0 to x1 over a black screen:
+        /// a pixel half covered by an anti-aliased stroke counts a half.
+        /// </summary>
+        private static double Ink(Bitmap image, Color color, int y, int x0, int x1)
+        {
+            double ink = 0;
+            for (int x = x0; x <= x1; x++)
+            {
+                Color c = image.GetPixel(x, y);
+                ink += (double)(c.R + c.G + c.B) / (color.R + color.G + color.B);
+            }
+
+            return ink;
+        }
+
+        private static Form ShowBackground(Color color, Rectangle bounds)
+        {
+            var back = new Form { FormBorderStyle = FormBorderStyle.None, BackColor = color, StartPosition = FormStartPosition.Manual, Bounds = bounds };
+            back.Show();
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+
+            return back;
+        }
+
+        [Fact]
+        public void LeftDragSelectsAndDoubleClickReturnsTheSelectedImage()
+        {
+            using (Form back = ShowBackground(Color.Blue, new Rectangle(150, 150, 300, 300)))
+            using (var form = new FrmCapture())
+            {
+                DialogResult result = Capture(form, at => new[] { "mousemove 200 170 click --repeat 2 --delay 80 1", "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Bitmap image = form.BmpLayerCurrent;
+                Assert.Equal(new Size(200, 100), image.Size);
+                // The blue form covers the selection from (150,150) on: (50,30) in the image.
+                Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(60, 40).ToArgb());
+                Assert.NotEqual(Color.Blue.ToArgb(), image.GetPixel(40, 20).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void RightClickWithNothingSelectedCancels()
+        {
+            using (var form = new FrmCapture())
+            {
+                form.StartPosition = FormStartPosition.Manual;
+                DialogResult result = ShowModal(form, 10, () => new[] { "mousemove 400 400 mousedown 3", "0.1", "mouseup 3", "1" });
+                Assert.Equal(DialogResult.Cancel, result);
+                Assert.Null(form.BmpLayerCurrent);
+            }
+        }
+
+        [Theory]
+        [InlineData("TopRightAnchor", 250, 200)]
+        [InlineData("TopLeftAnchor", 250, 200)]
+        [InlineData("BottomLeftAnchor", 150, 210)]
+        [InlineData("BottomRightAnchor", 150, 210)]
+        public void ToolsDrawInThePickedColourAndPenSize(string tool, int endX, int endY)
+        {
+            using (var form = new FrmCapture())
+            {
+                // closeButton is the 3-pixel pen; the rectangle, ellipse, arrow and freehand tools
+                // are the TopRight, TopLeft, BottomLeft and BottomRight anchors.
+                DialogResult result = Capture(form, at => new[] { at(tool), "0.3", at("closeButton"), "0.2", at("Colour"), "0.2",
+                    Drag(150, 140, endX, endY), "0.3", at("toolbarButton"), "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Color colour = Get<Color>(Get<Control>(form, "lineStyle"), "SelectedColor");
+                Assert.NotEqual(Color.Red.ToArgb(), colour.ToArgb());
+                // Every shape crosses screen row 170 (image row 50) upright at x 150 (image x 50).
+                Assert.Equal(3, Math.Round(Ink(form.BmpLayerCurrent, colour, 50, 40, 60)));
+            }
+        }
+
+        [Fact]
+        public void TextToolDrawsTheTypedTextInThePickedColour()
+        {
+            using (var form = new FrmCapture())
+            {
+                DialogResult result = Capture(form, at => new[] { at("CenterAnchor"), "0.3", at("Colour"), "0.2", Click(130, 140), "0.3",
+                    "type --delay 50 WWW", "0.2", "key Tab", "0.3", at("toolbarButton"), "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Color colour = Get<Color>(Get<Control>(form, "lineStyle"), "SelectedColor");
+                Bitmap image = form.BmpLayerCurrent;
+                Assert.NotEqual(Color.Red.ToArgb(), colour.ToArgb());
+                // The text starts where the box was placed, (30,20) in the image.
+                Assert.True(Ink(image, colour, 27, 28, 100) > 3);
+                Assert.Equal(0, Ink(image, colour, 27, 0, 27));
+            }
+        }
+
+        [Fact]
+        public void UndoRemovesTheLastMark()
+        {
+            using (var form = new FrmCapture())
+            {
+                // closeButton2 undoes.
+                DialogResult result = Capture(form, at => new[] { at("TopRightAnchor"), "0.3", Drag(110, 130, 150, 160), "0.3",
+                    Drag(200, 170, 280, 210), "0.3", at("closeButton2"), "0.3", at("toolbarButton"), "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Bitmap image = form.BmpLayerCurrent;
+                // The first rectangle's left edge stays at x 10; the second's, at x 100, is gone.
+                Assert.Equal(1, Math.Round(Ink(image, Color.Red, 25, 5, 15)));
+                Assert.Equal(0, Math.Round(Ink(image, Color.Red, 70, 95, 105)));
+            }
+        }
+
+        [Fact]
+        public void CopyPutsTheSelectedImageOnTheClipboard()
+        {
+            using (var form = new FrmCapture())
+            {
+                DialogResult result = Capture(form, at => new[] { at("TopRightAnchor"), "0.3", Drag(110, 130, 150, 160), "0.3", at("copyButton"), "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                using (var image = new Bitmap(Clipboard.GetImage()))
+                {
+                    Assert.Equal(new Size(200, 100), image.Size);
+                    Assert.Equal(1, Math.Round(Ink(image, Color.Red, 25, 5, 15)));
+                }
+            }
+        }
+
+        [Fact]
+        public void SaveWritesTheImageToTheChosenFile()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "capture-" + Guid.NewGuid().ToString("N"));
+            using (var form = new FrmCapture())
+            {
+                // undoButton saves; the dialog offers GIF first (filter index 2) and adds its extension.
+                DialogResult result = Capture(form, at => new[] { at("undoButton"), "1.5", "key ctrl+a", "type " + path, "key Return", "1" });
+                Assert.Equal(DialogResult.OK, result);
+                Assert.True(File.Exists(path + ".gif"));
+                using (var saved = new Bitmap(path + ".gif"))
+                {
+                    Assert.Equal(new Size(200, 100), saved.Size);
+                }
+
+                File.Delete(path + ".gif");
+            }
+        }
+
+        [Fact]
+        public void PinButtonOpensFrmOutWithTheImage()
+        {
+            using (var form = new FrmCapture())
+            {
+                // pencilButton pins the image.
+                DialogResult result = Capture(form, at => new[] { at("pencilButton"), "0.5" });
+                Assert.Equal(DialogResult.Cancel, result);
+                FrmOut pinned = Application.OpenForms.OfType<FrmOut>().Single();
+                try
+                {
+                    Assert.Equal(new Size(200, 100), pinned.Bmp.Size);
+                    Assert.Equal(new Size(202, 102), pinned.Size);
+                }
+                finally
+                {
+                    pinned.Close();
+                    pinned.Dispose();
+                }
+            }
+        }
+    }
+}
