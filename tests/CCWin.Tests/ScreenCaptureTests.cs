@@ -285,5 +285,180 @@ namespace CCWin.Tests
                 }
             }
         }
+
+        private static void Pump(int milliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        private static FrmOut ShowFrmOut()
+        {
+            var form = new FrmOut(new Bitmap(200, 100));
+            form.Show();
+            Pump(300);
+            return form;
+        }
+
+        /// <summary>
+        /// Runs a menu item of FrmOut while xdotool answers the dialog it opens, with the pointer
+        /// over the dialog (without a window manager the keys go to the window under it).
+        /// </summary>
+        private static void RunMenuItem(FrmOut form, int index, params string[] steps)
+        {
+            Process xdo = null;
+            var timer = new Timer { Interval = 500 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
+                if (dialog == null)
+                {
+                    return;
+                }
+
+                if (xdo == null)
+                {
+                    Point centre = new Point(dialog.Left + dialog.Width / 2, dialog.Top + dialog.Height / 2);
+                    xdo = Xdo(new[] { "mousemove " + centre.X + " " + centre.Y }.Concat(steps).ToArray());
+                    timer.Interval = 10000;
+                }
+                else
+                {
+                    dialog.Close();
+                }
+            };
+            timer.Start();
+            Get<ContextMenuStrip>(form, "contextMenuStrip1").Items[index].PerformClick();
+            timer.Dispose();
+            if (xdo != null)
+            {
+                xdo.WaitForExit(20000);
+            }
+        }
+
+        /// <summary>
+        /// Puts the pointer over the form: without a window manager the keys go to the window
+        /// under it.
+        /// </summary>
+        private static string[] Over(Form form)
+        {
+            return new[] { "mousemove " + (form.Left + form.Width / 2) + " " + (form.Top + form.Height / 2) };
+        }
+
+        private static string[] TypeSize(string width, string height)
+        {
+            return new[] { "key End", "key --repeat 6 BackSpace", "type " + width, "key Tab", "key End", "key --repeat 6 BackSpace", "type " + height, "key Tab", "0.2", "key space", "0.5" };
+        }
+
+        [Fact]
+        public void FrmOutShowsAtTheImageSizeAndKeysMoveAndResizeByOnePixel()
+        {
+            using (FrmOut form = ShowFrmOut())
+            {
+                Assert.Equal(new Size(202, 102), form.Size);
+                Point location = form.Location;
+                foreach (char key in "wwadddtghhf")
+                {
+                    Call(form, "OnKeyPress", new KeyPressEventArgs(key));
+                }
+
+                Assert.Equal(new Point(location.X + 2, location.Y - 2), form.Location);
+                Assert.Equal(new Size(203, 102), form.Size);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void WheelZoomsAroundTheCursorWithinTheLimits()
+        {
+            using (FrmOut form = ShowFrmOut())
+            {
+                Point cursor = new Point(form.Left + 50, form.Top + 40);
+                Process.Start("xdotool", "mousemove " + cursor.X + " " + cursor.Y).WaitForExit();
+                Pump(200);
+                Call(form, "OnMouseEnter", EventArgs.Empty);
+                Call(form, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 40, 120));
+                // Scale 1.1: the point under the cursor stays there.
+                Assert.Equal(new Size(222, 112), form.Size);
+                Assert.Equal(new Point(cursor.X - 55, cursor.Y - 44), form.Location);
+                for (int i = 0; i < 15; i++)
+                {
+                    Call(form, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 20, -120));
+                }
+
+                Assert.Equal(new Size(100, 30), form.Size);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void FrmOutMenuCopiesSavesAndSetsTheSize()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "pinned-" + Guid.NewGuid().ToString("N"));
+            using (FrmOut form = ShowFrmOut())
+            {
+                Clipboard.SetText("-");
+                RunMenuItem(form, 0);
+                Assert.True(Clipboard.ContainsImage());
+                // Size: FrmSize opens with the shown size; the typed one becomes the window's.
+                RunMenuItem(form, 6, TypeSize("150", "80"));
+                Assert.Equal(new Size(152, 82), form.Size);
+                // Save (original) and save current size; JPEG is offered first (index 2).
+                RunMenuItem(form, 3, "key ctrl+a", "type " + path + "-original", "key Return", "1");
+                RunMenuItem(form, 4, "key ctrl+a", "type " + path + "-current", "key Return", "1");
+                using (var original = new Bitmap(path + "-original.jpg"))
+                using (var current = new Bitmap(path + "-current.jpg"))
+                {
+                    Assert.Equal(new Size(200, 100), original.Size);
+                    Assert.Equal(new Size(150, 80), current.Size);
+                }
+
+                File.Delete(path + "-original.jpg");
+                File.Delete(path + "-current.jpg");
+                form.Close();
+            }
+        }
+
+        [Theory]
+        [InlineData(3, 100, 50)]
+        [InlineData(1, 190, 10)]
+        public void RightClickOrTheCornerBoxClosesFrmOut(int button, int x, int y)
+        {
+            using (FrmOut form = ShowFrmOut())
+            {
+                Process xdo = Xdo("mousemove " + (form.Left + x) + " " + (form.Top + y), "0.3", "click " + button);
+                Pump(2500);
+                xdo.WaitForExit(5000);
+                Assert.True(form.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void FrmSizeOkReturnsTheTypedSize()
+        {
+            using (var form = new FrmSize(new Size(200, 100)))
+            {
+                DialogResult result = ShowModal(form, 10, () => Over(form).Concat(TypeSize("150", "80")).ToArray());
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(new Size(150, 80), form.ImageSize);
+            }
+        }
+
+        [Fact]
+        public void FrmSizeMarksANonNumberAndRefusesOk()
+        {
+            using (var form = new FrmSize(new Size(200, 100)))
+            {
+                // OK shows a message; Return closes it, and the timer then cancels the dialog.
+                DialogResult result = ShowModal(form, 6, () => Over(form).Concat(TypeSize("abc", "80")).Concat(new[] { "key Return", "0.5" }).ToArray());
+                Assert.Equal(DialogResult.Cancel, result);
+                Assert.Equal(Color.Yellow, Get<TextBox>(form, "txtWidth").BackColor);
+                Assert.Equal(new Size(200, 80), form.ImageSize);
+            }
+        }
     }
 }
