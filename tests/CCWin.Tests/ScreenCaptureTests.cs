@@ -165,6 +165,23 @@ namespace CCWin.Tests
             }
         }
 
+        [Theory]
+        [InlineData(299, 219, 349, 259, 100, 120, 250, 140)]
+        [InlineData(200, 170, 250, 200, 150, 150, 200, 100)]
+        public void DraggingAHandleResizesTheSelectionAndItsInsideMovesIt(int x1, int y1, int x2, int y2, int left, int top, int width, int height)
+        {
+            using (Form back = ShowBackground(Color.Blue, new Rectangle(150, 150, 300, 300)))
+            using (var form = new FrmCapture())
+            {
+                DialogResult result = Capture(form, at => new[] { Drag(x1, y1, x2, y2), "0.3", "mousemove " + (x2 - 20) + " " + (y2 - 20) + " click --repeat 2 --delay 80 1", "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(new Rectangle(left, top, width, height), Get<CanvasPanel>(form, "ShadowController").SelectedRectangle);
+                Bitmap image = form.BmpLayerCurrent;
+                Assert.Equal(new Size(width, height), image.Size);
+                Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(width - 1, height - 1).ToArgb());
+            }
+        }
+
         [Fact]
         public void RightClickWithNothingSelectedCancels()
         {
