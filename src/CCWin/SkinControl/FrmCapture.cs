@@ -217,7 +217,7 @@ namespace CCWin.SkinControl
                 Invoke(new MethodInvoker(AbortDialog));
             }
 
-            // CancelCapture may have closed and disposed the form, so this check stops
+            // AbortDialog may have closed and disposed the form, so this check stops
             // FindWindowUnderCursor from touching disposed controls.
             if (IsDisposed)
             {
