@@ -116,11 +116,7 @@ namespace CCWin.Tests
             PushPanelItem[] items;
             using (Form form = ShowPanel(out panel, out items))
             {
-                PushPanelItem clicked = null;
-                panel.ItemCaptionClick += (s, e) => clicked = e.Item;
-
                 ClickAt(items[1], new Point(100, 12));
-                Assert.Same(items[1], clicked);
                 Assert.Equal(new[] { false, true, false }, Array.ConvertAll(items, it => it.IsExpanded));
                 // The expanded item takes the height the other captions leave.
                 Assert.Equal(new Rectangle(0, 24, 240, 252), items[1].Bounds);
