@@ -18,10 +18,6 @@ namespace Rendering
         {
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
-            if (basePosition < 0f)
-                basePosition = 0f;
-            if (basePosition > 1f)
-                basePosition = 1f;
 
             using (NewSmoothModeGraphics smooth = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
             {

@@ -429,31 +429,5 @@ namespace CCWin.Tests
             }
             finally { menu.Close(); menu.Dispose(); }
         }
-
-        [Fact]
-        public void ToolStripItemsSelectThePagesOfTheBoundTabControl()
-        {
-            using (var form = new Form())
-            {
-                var tabs = new TabControl();
-                tabs.TabPages.Add("a");
-                tabs.TabPages.Add("b");
-                var strip = new SkinToolStrip { BindTabControl = tabs };
-                var first = new ToolStripButton("1");
-                var second = new ToolStripButton("2");
-                var third = new ToolStripButton("3");
-                strip.Items.AddRange(new ToolStripItem[] { first, second, third });
-                form.Controls.Add(tabs);
-                form.Controls.Add(strip);
-                form.Show();
-                Call(strip, "OnItemClicked", new ToolStripItemClickedEventArgs(second));
-                Assert.Equal(1, tabs.SelectedIndex);
-                // An item with no page of its own leaves the selection.
-                Call(strip, "OnItemClicked", new ToolStripItemClickedEventArgs(third));
-                Assert.Equal(1, tabs.SelectedIndex);
-                Call(strip, "OnItemClicked", new ToolStripItemClickedEventArgs(first));
-                Assert.Equal(0, tabs.SelectedIndex);
-            }
-        }
     }
 }

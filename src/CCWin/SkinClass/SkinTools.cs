@@ -32,8 +32,6 @@ namespace CCWin.SkinClass
         /// </summary>
         public static void CreateControlRegion(Control control, Bitmap bitmap, int alpha)
         {
-            if (control == null || bitmap == null)
-                return;
             Region region = new Region();
             region.MakeEmpty();
             for (int y = 0; y < bitmap.Height; y++)

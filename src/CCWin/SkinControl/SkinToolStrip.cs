@@ -330,15 +330,5 @@ namespace CCWin.SkinControl
             get { return _colorTable.TitleRadiusStyle; }
             set { _colorTable.TitleRadiusStyle = value; Invalidate(); }
         }
-
-        protected override void OnItemClicked(ToolStripItemClickedEventArgs e)
-        {
-            base.OnItemClicked(e);
-            if (_bindTabControl == null)
-                return;
-            int index = Items.IndexOf(e.ClickedItem);
-            if (index >= 0 && index < _bindTabControl.TabCount)
-                _bindTabControl.SelectedIndex = index;
-        }
     }
 }

@@ -242,19 +242,9 @@ namespace CCWin.SkinControl
                     RenderHelper.RenderBackgroundInternal(g, rect, color, border, Color.FromArgb(150, Color.White), style, radius, drawBorder, true, LinearGradientMode.Vertical);
                     return;
                 }
-                using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, style))
-                using (SolidBrush brush = new SolidBrush(color))
-                {
-                    g.FillPath(brush, path);
-                }
+                BasicBlockPainter.RenderFlatBackground(g, rect, color, ButtonBorderType.Rectangle, radius, style);
                 if (drawBorder)
-                {
-                    using (GraphicsPath path = SkinTools.CreateRoundPath(new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1), radius, style))
-                    using (Pen pen = new Pen(border))
-                    {
-                        g.DrawPath(pen, path);
-                    }
-                }
+                    BasicBlockPainter.RenderBorder(g, rect, border, ButtonBorderType.Rectangle, radius, style);
             }
         }
     }

@@ -39,16 +39,8 @@ namespace CCWin.SkinControl
         /// <summary>The button's outline.</summary>
         public ButtonBorderType BorderType { get; set; }
 
-        /// <summary>The colours the button draws with.</summary>
-        public WLButtonTheme Theme
-        {
-            get { return theme; }
-        }
-
         public void SetNewTheme(WLButtonTheme theme)
         {
-            if (theme == null)
-                throw new ArgumentNullException("theme");
             this.theme = theme;
             Invalidate();
         }

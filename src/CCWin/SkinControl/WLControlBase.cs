@@ -21,8 +21,6 @@ namespace CCWin.SkinControl
         /// <param name="owner">The control that hosts and paints it.</param>
         protected WLControlBase(Control owner)
         {
-            if (owner == null)
-                throw new ArgumentNullException("owner");
             this.owner = owner;
         }
 
