@@ -19,19 +19,13 @@ namespace CCWin.SkinClass
             }
         }
 
-        /// <summary>Fills the block (a rounded rectangle, or an ellipse) in one colour.</summary>
+        /// <summary>Fills the block (a rounded rectangle) in one colour.</summary>
         public static void RenderFlatBackground(Graphics g, Rectangle rect, Color backColor, ButtonBorderType borderType, int radius, RoundStyle roundType)
         {
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
             using (SolidBrush brush = new SolidBrush(backColor))
             {
-                if (borderType == ButtonBorderType.Ellipse)
-                {
-                    using (NewSmoothModeGraphics smooth = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
-                        g.FillEllipse(brush, rect);
-                    return;
-                }
                 using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, roundType))
                 {
                     g.FillPath(brush, path);
@@ -39,7 +33,7 @@ namespace CCWin.SkinClass
             }
         }
 
-        /// <summary>Outlines the block (a rounded rectangle, or an ellipse) inside its rectangle.</summary>
+        /// <summary>Outlines the block (a rounded rectangle) inside its rectangle.</summary>
         public static void RenderBorder(Graphics g, Rectangle rect, Color borderColor, ButtonBorderType borderType, int radius, RoundStyle roundType)
         {
             // A pen draws right of and below its path, so the outline is taken one pixel in.
@@ -48,12 +42,6 @@ namespace CCWin.SkinClass
                 return;
             using (Pen pen = new Pen(borderColor))
             {
-                if (borderType == ButtonBorderType.Ellipse)
-                {
-                    using (NewSmoothModeGraphics smooth = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
-                        g.DrawEllipse(pen, outline);
-                    return;
-                }
                 using (GraphicsPath path = SkinTools.CreateRoundPath(outline, radius, roundType))
                 {
                     g.DrawPath(pen, path);

@@ -77,21 +77,6 @@ namespace CCWin.SkinControl
                 base.OnRenderDropDownButtonBackground(e);
         }
 
-        protected override void OnRenderSplitButtonBackground(ToolStripItemRenderEventArgs e)
-        {
-            if (!_colorTable.SkinAllColor)
-            {
-                base.OnRenderSplitButtonBackground(e);
-                return;
-            }
-            ToolStripSplitButton item = (ToolStripSplitButton)e.Item;
-            RenderItemBackground(e.Graphics, item, false);
-            using (SolidBrush brush = new SolidBrush(_colorTable.Arrow))
-            {
-                RenderHelper.RenderArrowInternal(e.Graphics, item.DropDownButtonBounds, ArrowDirection.Down, brush);
-            }
-        }
-
         protected override void OnRenderMenuItemBackground(ToolStripItemRenderEventArgs e)
         {
             if (_colorTable.SkinAllColor)

@@ -25,8 +25,7 @@ namespace CCWin.SkinControl
     /// <summary>The outline of a windowless button.</summary>
     public enum ButtonBorderType
     {
-        Rectangle,
-        Ellipse
+        Rectangle
     }
 
     /// <summary>Whether a button's fore path is filled or outlined.</summary>
