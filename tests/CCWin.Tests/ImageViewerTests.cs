@@ -427,7 +427,9 @@ namespace CCWin.Tests
                     AssertColor(Color.Purple, shot.GetPixel(second.Bounds.Right - 6, second.Bounds.Y + second.Height / 2));
                 }
             }
-            finally { menu.Close(); menu.Dispose(); }
+            // Not disposed: after a drop-down closes, Mono's keyboard capture still points at it, and
+            // a disposed one makes the next message of any later window throw (see the README).
+            finally { menu.Close(); }
         }
     }
 }
