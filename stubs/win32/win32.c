@@ -419,43 +419,6 @@ BOOL UpdateLayeredWindow(uintptr_t hwnd, uintptr_t dst, POINT *pos, SIZE *size, 
     return 1;
 }
 
-/* ---- hot keys: one registration per (window, id) and per key combination ---- */
-#define MAX_HOTKEYS 128
-static struct { uintptr_t hwnd; int id; unsigned mods, vk; int used; } hotkeys[MAX_HOTKEYS];
-
-BOOL RegisterHotKey(uintptr_t hwnd, int id, unsigned mods, unsigned vk)
-{
-    int free_slot = -1;
-    for (int i = 0; i < MAX_HOTKEYS; i++) {
-        if (!hotkeys[i].used) {
-            if (free_slot < 0)
-                free_slot = i;
-            continue;
-        }
-        if ((hotkeys[i].hwnd == hwnd && hotkeys[i].id == id) ||
-            (hotkeys[i].mods == mods && hotkeys[i].vk == vk))
-            return 0;
-    }
-    if (free_slot < 0)
-        return 0;
-    hotkeys[free_slot].hwnd = hwnd;
-    hotkeys[free_slot].id = id;
-    hotkeys[free_slot].mods = mods;
-    hotkeys[free_slot].vk = vk;
-    hotkeys[free_slot].used = 1;
-    return 1;
-}
-
-BOOL UnregisterHotKey(uintptr_t hwnd, int id)
-{
-    for (int i = 0; i < MAX_HOTKEYS; i++)
-        if (hotkeys[i].used && hotkeys[i].hwnd == hwnd && hotkeys[i].id == id) {
-            hotkeys[i].used = 0;
-            return 1;
-        }
-    return 0;
-}
-
 /* ---- the desktop's icon list: this host has no shell list view and no other process's
  * memory to reach, so these answer as Windows does when the window is not found. ---- */
 void *FindWindow(const char *cls, const char *name) { return NULL; }

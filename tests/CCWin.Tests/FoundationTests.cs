@@ -167,10 +167,13 @@ namespace CCWin.Tests
         }
 
         [Fact]
-        public void HotKeyRegistersThroughTheStandIn()
+        public void HotKeyRegistersAndPressesRaiseItsTrigger()
         {
             var first = new SkinHotKey();
             var second = new SkinHotKey();
+            var raised = new System.Collections.Generic.List<string>();
+            first.HotKeyTrigger += (s, e) => raised.Add("first " + e.Key);
+            second.HotKeyTrigger += (s, e) => raised.Add("second " + e.Key);
             first.Key = Keys.F7;
             first.KeyModifier = KeyModifiers.Ctrl;
             first.Enabled = true;
@@ -180,6 +183,18 @@ namespace CCWin.Tests
             second.KeyModifier = KeyModifiers.Ctrl;
             second.Enabled = true;
             Assert.False(second.IsRegistered);
+            second.Key = Keys.F8;
+            Assert.True(second.IsRegistered);
+
+            // The presses on the X display come back as WM_HOTKEY through the message loop.
+            var xdo = System.Diagnostics.Process.Start("bash", "-c \"sleep 0.3; xdotool key ctrl+F7; sleep 0.3; xdotool key ctrl+F8; sleep 0.5\"");
+            while (!xdo.HasExited)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Application.DoEvents();
+            Assert.Equal(new[] { "first F7", "second F8" }, raised);
 
             // Mono's NativeWindow.DestroyHandle throws InvalidCastException for a window that is
             // not a control's; the hot key is unregistered before that call.

@@ -539,6 +539,38 @@ namespace CCWin.Tests
             }
         }
 
+        [Fact]
+        public void ClickedLinksRaiseTheirItemsEvents()
+        {
+            var container = new SkinFileTansfersContainer();
+            using (Form form = ShowHost(container))
+            {
+                SkinFileTransfersItem send = container.AddItem("send1", "sending", "s.txt", null, 1, FileTransfersItemStyle.Send);
+                SkinFileTransfersItem offer = container.AddItem("offer1", "offered", "o.txt", null, 1, FileTransfersItemStyle.ReadyReceive);
+                var raised = new System.Collections.Generic.List<string>();
+                foreach (SkinFileTransfersItem item in new[] { send, offer })
+                {
+                    item.SaveClick += (s, e) => raised.Add(((Control)s).Name + " save");
+                    item.SaveToClick += (s, e) => raised.Add(((Control)s).Name + " save to");
+                    item.RefuseReceiveClick += (s, e) => raised.Add(((Control)s).Name + " refuse");
+                    item.CancelTransfersClick += (s, e) => raised.Add(((Control)s).Name + " cancel");
+                }
+                Application.DoEvents();
+
+                Point cancel = ((Control)Field(send, "linkCancel")).PointToScreen(new Point(5, 5));
+                Point refuse = ((Control)Field(offer, "linkRefuse")).PointToScreen(new Point(5, 5));
+                var xdo = System.Diagnostics.Process.Start("bash", "-c \"sleep 0.3; xdotool mousemove " + cancel.X + " " + cancel.Y
+                    + " click 1 sleep 0.6 mousemove " + refuse.X + " " + refuse.Y + " click 1 sleep 0.3\"");
+                while (!xdo.HasExited)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+
+                Assert.Equal(new[] { "send1 cancel", "offer1 refuse" }, raised);
+            }
+        }
+
         private static string[] Links(SkinFileTransfersItem item)
         {
             return item.Controls.OfType<LinkLabel>().Where(l => l.Visible).Select(l => l.Text).ToArray();

@@ -216,6 +216,19 @@ namespace CCWin.Tests
         }
 
         [Fact]
+        public void PickingAToolReleasesThePreviousOne()
+        {
+            using (var form = new FrmCapture())
+            {
+                // The arrow (BottomLeftAnchor), then the freehand brush (BottomRightAnchor).
+                DialogResult result = Capture(form, at => new[] { at("BottomLeftAnchor"), "0.3", at("BottomRightAnchor"), "0.3", at("toolbarButton"), "0.5" });
+                Assert.Equal(DialogResult.OK, result);
+                Assert.False(Get<SkinButton2>(form, "BottomLeftAnchor").IsSelected);
+                Assert.True(Get<SkinButton2>(form, "BottomRightAnchor").IsSelected);
+            }
+        }
+
+        [Fact]
         public void TextToolDrawsTheTypedTextInThePickedColour()
         {
             using (var form = new FrmCapture())
@@ -260,6 +273,28 @@ namespace CCWin.Tests
                 Assert.True(Clipboard.ContainsImage());
                 Assert.Equal(new Size(200, 100), form.BmpLayerCurrent.Size);
             }
+        }
+
+        [Fact]
+        public void ACaptureClosedButNotDisposedStaysQuiet()
+        {
+            var form = new FrmCapture();
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler record = (s, e) => thrown = e.Exception;
+            Application.ThreadException += record;
+            try
+            {
+                Assert.Equal(DialogResult.OK, Capture(form, at => new[] { at("copyButton"), "0.5" }));
+                // The refresh timer keeps ticking until the form is disposed.
+                Pump(1500);
+            }
+            finally
+            {
+                Application.ThreadException -= record;
+                form.Dispose();
+            }
+
+            Assert.Null(thrown);
         }
 
         [Fact]

@@ -75,11 +75,12 @@ namespace CCWin.SkinControl
 			ShadowController.Refresh();
 		}
 		/// <summary>
-		/// Whether the cursor is inside the current selection.
+		/// Whether the cursor is inside the current selection. Once the capture has closed, the
+		/// selection control is disposed and this answers true, so the refresh tick does nothing.
 		/// </summary>
 		private bool ContainsMouse()
 		{
-			return ShadowController.SelectedRectangle.Contains(ShadowController.PointToClient(Cursor.Position));
+			return ShadowController.IsDisposed || ShadowController.SelectedRectangle.Contains(ShadowController.PointToClient(Cursor.Position));
 		}
 		/// <summary>
 		/// The clipboard's image, shown over the dimmed screen in clipboard mode; null when the
