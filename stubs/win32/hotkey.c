@@ -26,7 +26,8 @@ static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static xcb_connection_t *conn;
 static xcb_window_t root;
 static xcb_atom_t post_atom;
-static uint16_t num_lock;
+/* The lock states each combination is grabbed in: none, Caps Lock, Num Lock, both. */
+static uint16_t locks[4];
 
 /* The X keysym of a Windows virtual key, or 0 when it has none. */
 static xcb_keysym_t vk_keysym(unsigned vk)
@@ -96,7 +97,7 @@ static void *deliver(void *arg)
     while ((ev = xcb_wait_for_event(conn)) != NULL) {
         if ((ev->response_type & 0x7f) == XCB_KEY_PRESS) {
             xcb_key_press_event_t *key = (xcb_key_press_event_t *)ev;
-            uint16_t state = key->state & 0xff & ~(XCB_MOD_MASK_LOCK | num_lock);
+            uint16_t state = key->state & 0xff & ~locks[3];
             pthread_mutex_lock(&lock);
             for (int i = 0; i < MAX_HOTKEYS; i++)
                 if (hotkeys[i].used && hotkeys[i].keycode == key->detail && hotkeys[i].xmods == state) {
@@ -137,16 +138,17 @@ static int connect_display(void)
     atom = xcb_intern_atom_reply(conn, xcb_intern_atom(conn, 0, strlen(POST_ATOM), POST_ATOM), NULL);
     post_atom = atom ? atom->atom : 0;
     free(atom);
-    num_lock = keycode_modifier(keysym_keycode(XK_Num_Lock));
+    locks[1] = XCB_MOD_MASK_LOCK;
+    locks[2] = keycode_modifier(keysym_keycode(XK_Num_Lock));
+    locks[3] = locks[1] | locks[2];
     if (pthread_create(&t, NULL, deliver, NULL) == 0)
         pthread_detach(t);
     return 1;
 }
 
-/* Releases the first n of the combination's four lock states: none, Caps, Num, both. */
+/* Releases the combination in the first n lock states. */
 static void ungrab(xcb_keycode_t code, uint16_t xmods, int n)
 {
-    uint16_t locks[4] = { 0, XCB_MOD_MASK_LOCK, num_lock, XCB_MOD_MASK_LOCK | num_lock };
     for (int i = 0; i < n; i++)
         xcb_ungrab_key(conn, code, root, xmods | locks[i]);
     xcb_flush(conn);
@@ -155,7 +157,6 @@ static void ungrab(xcb_keycode_t code, uint16_t xmods, int n)
 /* Grabs the combination in the four lock states; when one is held by another client, none. */
 static int grab(xcb_keycode_t code, uint16_t xmods)
 {
-    uint16_t locks[4] = { 0, XCB_MOD_MASK_LOCK, num_lock, XCB_MOD_MASK_LOCK | num_lock };
     for (int i = 0; i < 4; i++) {
         xcb_generic_error_t *e = xcb_request_check(conn, xcb_grab_key_checked(conn, 1, root, xmods | locks[i],
             code, XCB_GRAB_MODE_ASYNC, XCB_GRAB_MODE_ASYNC));
@@ -173,13 +174,15 @@ BOOL RegisterHotKey(uintptr_t hwnd, int id, unsigned mods, unsigned vk)
     int free_slot = -1, ok = 0;
     xcb_keysym_t sym = vk_keysym(vk);
     pthread_mutex_lock(&lock);
-    for (int i = 0; i < MAX_HOTKEYS && free_slot > -2; i++) {
+    for (int i = 0; i < MAX_HOTKEYS; i++) {
         if (!hotkeys[i].used) {
             if (free_slot < 0)
                 free_slot = i;
         } else if ((hotkeys[i].hwnd == hwnd && hotkeys[i].id == id) ||
-                   (hotkeys[i].mods == mods && hotkeys[i].vk == vk))
-            free_slot = -2;
+                   (hotkeys[i].mods == mods && hotkeys[i].vk == vk)) {
+            pthread_mutex_unlock(&lock);
+            return 0;
+        }
     }
     if (free_slot >= 0 && sym && connect_display()) {
         /* MOD_ALT, MOD_CONTROL, MOD_SHIFT and MOD_WIN are Mod1, Control, Shift and Mod4. */
