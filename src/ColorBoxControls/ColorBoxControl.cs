@@ -154,7 +154,7 @@ namespace ColorBoxControls
 			Graphics graphics = (Graphics)GetGraphics(e);
 			// The strip is drawn at the fixed 165x35 size that SetBoundsCore enforces, so client
 			// pixels map one-to-one onto image pixels.
-			DrawPickerImage(graphics, GetPickerImage(), new Rectangle(0, 0, 165, 35));
+			DrawPickerImage(graphics, pickerImage, new Rectangle(0, 0, 165, 35));
 			DrawOutline(graphics, GetSteelBluePen(), 0, 0, 164, 34);
 			using (SolidBrush brush = new SolidBrush(selectedColor))
 			{

@@ -187,19 +187,27 @@ namespace CCWin.Tests
             Assert.True(second.IsRegistered);
 
             // The presses on the X display come back as WM_HOTKEY through the message loop.
-            var xdo = System.Diagnostics.Process.Start("bash", "-c \"sleep 0.3; xdotool key ctrl+F7; sleep 0.3; xdotool key ctrl+F8; sleep 0.5\"");
-            while (!xdo.HasExited)
+            Action<string> press = keys =>
             {
+                var xdo = System.Diagnostics.Process.Start("bash", "-c \"sleep 0.3; " + keys + "; sleep 0.5\"");
+                while (!xdo.HasExited)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            Application.DoEvents();
+            };
+            press("xdotool key ctrl+F7; sleep 0.3; xdotool key ctrl+F8");
             Assert.Equal(new[] { "first F7", "second F8" }, raised);
 
             // Mono's NativeWindow.DestroyHandle throws InvalidCastException for a window that is
-            // not a control's; the hot key is unregistered before that call.
+            // not a control's; the hot key is unregistered before that call. Clearing the key
+            // first does not keep the old one registered.
+            first.Key = Keys.None;
             Record.Exception(() => first.Enabled = false);
             Assert.False(first.IsRegistered);
+            press("xdotool key ctrl+F7");
+            Assert.Equal(2, raised.Count);
             second.Key = Keys.F7;
             Assert.True(second.IsRegistered);
             Record.Exception(() => second.Dispose());

@@ -226,6 +226,23 @@ namespace CCWin.Tests
         }
 
         [Fact]
+        public void AMovedBarHitTestsItsThumbAtTheNewPlace()
+        {
+            using (Control owner = new Control())
+            {
+                WLScrollBar bar = new WLScrollBar(owner, Orientation.Horizontal);
+                bar.Bounds = new Rectangle(0, 0, 300, 17);
+                bar.Value = 50;
+                // Moved 100 px right, same length: the thumb moves from 123 to 223, so a press at
+                // 150 is on the track before it.
+                bar.Bounds = new Rectangle(100, 0, 300, 17);
+                bar.DoMouseDown(Mouse(150, 8));
+                bar.DoMouseUp(Mouse(150, 8));
+                Assert.Equal(40, bar.Value);
+            }
+        }
+
+        [Fact]
         public void DisablingHidesTheThumb()
         {
             SkinHScrollBar bar = new SkinHScrollBar { Size = new Size(300, 17) };

@@ -146,9 +146,10 @@ namespace CCWin.SkinControl
         /// </summary>
         private void createHotKey()
         {
-            // Runs on every change to Key, KeyModifier or Enabled; with no key, or inside the
-            // designer, nothing is registered or torn down.
-            if (key == Keys.None || DesignMode)
+            // Runs on every change to Key, KeyModifier or Enabled; inside the designer nothing is
+            // registered or torn down, and with no key nothing is registered, but disabling still
+            // unregisters the key registered before.
+            if (DesignMode || (enabled && key == Keys.None))
             {
                 return;
             }

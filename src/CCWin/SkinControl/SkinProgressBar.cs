@@ -63,7 +63,8 @@ namespace CCWin.SkinControl
             context.MaximumBuffer = new Size(this.Width + 1, this.Height + 1);
             // The buffer is tied to the control's size at construction. OnResize must reallocate
             // it whenever the size changes.
-            bufferGraph = context.Allocate(this.CreateGraphics(), new Rectangle(Point.Empty, this.Size));
+            using (Graphics g = this.CreateGraphics())
+                bufferGraph = context.Allocate(g, new Rectangle(Point.Empty, this.Size));
             this.ForeColor = Color.Red;
             SetStyles();
         }
@@ -87,6 +88,10 @@ namespace CCWin.SkinControl
                 if (create != value)
                 {
                     create = value;
+                    // The cached size no longer matches the window's region, so leaving Create
+                    // rebuilds the rounded rectangle at once.
+                    lastRect = Rectangle.Empty;
+                    MakeBitmap();
                     //必须重绘 
                     Invalidate();
                 }
@@ -448,7 +453,8 @@ namespace CCWin.SkinControl
                     bufferGraph.Dispose();
                     bufferGraph = null;
                 }
-                bufferGraph = context.Allocate(this.CreateGraphics(), new Rectangle(Point.Empty, this.Size));
+                using (Graphics g = this.CreateGraphics())
+                    bufferGraph = context.Allocate(g, new Rectangle(Point.Empty, this.Size));
             }
             protected override void WndProc(ref Message m)
             {
@@ -532,12 +538,14 @@ namespace CCWin.SkinControl
 
                 if (this.Back != null)
                 {
-                    Bitmap backBitmap = new Bitmap(this.Back, this.Size);
                     // With Create on, the window region is rebuilt from the stretched background
                     // image. MakeBitmap only rebuilds it when it is handed a different Bitmap
                     // object.
-                    if (Create)
-                        MakeBitmap(backBitmap);
+                    using (Bitmap backBitmap = new Bitmap(this.Back, this.Size))
+                    {
+                        if (Create)
+                            MakeBitmap(backBitmap);
+                    }
                     g.DrawImage(this.Back, rect);
                 }
                 else
@@ -562,8 +570,8 @@ namespace CCWin.SkinControl
                         // In every style except Zoom, the image is stretched to the whole control
                         // and then clipped to the filled part. The picture stays fixed and is
                         // uncovered as progress grows.
-                        Bitmap bitmap = new Bitmap(BarBack, this.Size);
-                        g.DrawImageUnscaledAndClipped(bitmap, barRect);
+                        using (Bitmap bitmap = new Bitmap(BarBack, this.Size))
+                            g.DrawImageUnscaledAndClipped(bitmap, barRect);
                     }
                     else
                     {

@@ -673,10 +673,14 @@ namespace CCWin.SkinControl
             int valueCount = Maximum - Minimum + 1;
             // Number of positions the thumb's top or left edge can take, counted from BeginDot.
             int pointCount = MiddleBtnMaxRelativeBeginDotOffsetValue;
-            // Skipping when both counts are unchanged keeps the thumb where it is after a layout
-            // refresh that alters nothing.
+            // With both counts unchanged the presenter is kept, but the thumb is still synced: a
+            // moved bar moves its track, and the thumb's position is absolute. A thumb still
+            // inside its value's run stays where it is.
             if (valueCount == presenter.ValueCount && pointCount == presenter.PointCount)
+            {
+                SyncMiddleButtonWithValue();
                 return;
+            }
 
             presenter.SetPointAndValueCount(pointCount, valueCount);
             SyncMiddleButtonWithValue();
