@@ -54,9 +54,9 @@ namespace PushPanelDesign
                             service = (ISelectionService)GetService(typeof(ISelectionService));
                             componenetlist = new ArrayList();
                             componenetlist.Add(item);
-                            // Add together with Remove replaces the current selection with just
-                            // this item rather than adding it to the selection.
-                            service.SetSelectedComponents(componenetlist, SelectionTypes.Add | SelectionTypes.Remove);
+                            // Replace makes this item the whole selection rather than adding it
+                            // to the selection.
+                            service.SetSelectedComponents(componenetlist, SelectionTypes.Replace);
                         }
                     }
                     break;
