@@ -230,6 +230,12 @@ namespace CCWin.Tests
                 Assert.NotEqual(first.ForeColor, before.ForeColor);
                 Assert.Equal(before.ForeColor, after.ForeColor);
                 Assert.Equal(new DateTime(2010, 3, 13), calendar.Controls["day41"].Tag);
+                // The month buttons move on from the month shown.
+                Label heading = (Label)Field(calendar, "label2");
+                Click((Control)Field(calendar, "SkinButton1"));
+                Assert.Equal("2010-1", heading.Text);
+                Click((Control)Field(calendar, "SkinButton4"));
+                Assert.Equal("2011-1", heading.Text);
             }
             var picker = new SkinDateTimePicker();
             using (var calendar = new SkinMonthCalendar(picker))

@@ -48,8 +48,10 @@ namespace CCWin.SkinControl
             this.BackgroundImage = normalbg;
             CreateDayLabels();
             // The parameterless constructor shows a fixed month and leaves SkinTimerPicker null.
-            // Clicks then change nothing, because every handler checks for a null picker first.
-            HandleMounth(2010, 2);
+            // The month and year buttons move on from that month; a day click and the close
+            // button change nothing, because their handlers check for a null picker first.
+            Currentdate = new DateTime(2010, 2, 1);
+            HandleMounth(Currentdate.Year, Currentdate.Month);
         }
 
         /// <summary>
