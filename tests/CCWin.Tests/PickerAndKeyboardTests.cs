@@ -450,10 +450,10 @@ namespace CCWin.Tests
 
                 Click(symbolKey);
                 // The marker text is "5874" with the stand-in, longer than the one character the
-                // handler compares, so the two-faced keys keep their face; the letters change case
-                // and the key shows pressed.
+                // handler compares, so the two-faced keys keep their face; the letters keep their
+                // case and the key shows pressed.
                 Assert.Equal(face, digit.Text);
-                Assert.Equal("Q", q.Text);
+                Assert.Equal("q", q.Text);
                 Assert.Same(symbolKey.DownBack, symbolKey.NormlBack);
 
                 Click(symbolKey);

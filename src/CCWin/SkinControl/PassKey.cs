@@ -89,10 +89,9 @@ namespace CCWin.SkinControl
 
         private void DotRadio_Click(object a, EventArgs b)
         {
-            CaseMark = !CaseMark;
             dot = !dot;
-            // Flipping CaseMark here as well changes letter case every time the symbol toggle
-            // changes. The case toggle's own pressed image is left as it was.
+            // The letters keep the case that CaseMark, and so the case toggle's pressed image,
+            // shows.
             foreach (SkinButton c in this.Controls)
             {
                 if (c.Tag.ToString() == StringResources.StringResources.GetString(5880))
