@@ -315,6 +315,9 @@ namespace CCWin.Tests
                     panel.DrawToBitmap(bmp, new Rectangle(Point.Empty, panel.Size));
                     Color ring = bmp.GetPixel(240, 47);
                     Assert.True(ring.R < 60 && ring.G < 60 && ring.B < 60, ring.ToString());
+                    // The spectrum starts at the left edge, where a click picks hue 0: red.
+                    Color left = bmp.GetPixel(0, 50);
+                    Assert.True(left.R > 200 && left.G < 60 && left.B < 60, left.ToString());
                 }
             }
         }

@@ -261,15 +261,15 @@ namespace CCWin.SkinControl
                 for (int x = 0; x < 360; x++)
                 {
                     paintHsl.Hue = x;
-                    // X is advanced before the first fill, so column zero starts at xUnit rather
-                    // than 0.
-                    rectangle.X += xUnit;
                     // Only the middle stop changes per column: white at the top, the pure hue at
                     // mid height, black at the bottom, matching luminance 1, 0.5, 0.
                     colorBlend.Colors[1] = CCWin.Imaging.ColorConverterEx.HSLToColor(paintHsl);
                     brush.InterpolationColors = colorBlend;
 
                     g.FillRectangle(brush, rectangle);
+                    // X is advanced after the fill, so column zero starts at 0 and hue x at
+                    // x * xUnit, where a click picks hue x.
+                    rectangle.X += xUnit;
                 }
 
             }
@@ -335,6 +335,18 @@ namespace CCWin.SkinControl
                 imageBuffer.Dispose();
                 imageBuffer = null;
             }
+        }
+
+        /// <summary>
+        /// Releases the cached spectrum with the control.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                RemoveImageBuffer();
+            }
+            base.Dispose(disposing);
         }
 
 
