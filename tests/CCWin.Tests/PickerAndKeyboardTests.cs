@@ -79,7 +79,7 @@ namespace CCWin.Tests
         [Fact]
         public void PickerOpensCalendarMovesMonthsAndPicksADay()
         {
-            var picker = new SkinDateTimePicker { Location = new Point(10, 10) };
+            var picker = new SkinDateTimePicker { Location = new Point(10, 10), Height = 30 };
             using (Form form = ShowHost(picker))
             {
                 string raised = null;
@@ -88,7 +88,8 @@ namespace CCWin.Tests
                 SkinMonthCalendar calendar = Open(picker, out drop);
 
                 Assert.True(drop.Visible);
-                Assert.Equal(picker.PointToScreen(new Point(0, 22)), drop.Location);
+                // It opens just below the control, which is taller than the default 22.
+                Assert.Equal(picker.PointToScreen(new Point(0, picker.Height)), drop.Location);
                 // The drop-down fits the calendar as scaled to its font once hosted.
                 Assert.Equal(calendar.Size, drop.Size);
                 Assert.Equal(Point.Empty, calendar.Location);
@@ -115,6 +116,11 @@ namespace CCWin.Tests
                 // The drop-down is shown once: it disposes the calendar after closing.
                 Application.DoEvents();
                 Assert.True(calendar.IsDisposed);
+                // The next open disposes the previous drop-down.
+                ToolStripDropDown next;
+                Open(picker, out next);
+                Assert.True(drop.IsDisposed);
+                picker.SkinDropDownClose();
             }
         }
 
@@ -194,6 +200,7 @@ namespace CCWin.Tests
                 Assert.Equal(8, box.MaxLength);
                 picker.DropDownStyle = ComboBoxStyle.DropDown;
                 Assert.True(box.Visible);
+                Assert.Equal(new TextBox().MaxLength, box.MaxLength);
 
                 Font font = new Font(FontFamily.GenericSansSerif, 12f);
                 picker.font = font;

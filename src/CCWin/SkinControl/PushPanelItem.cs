@@ -320,6 +320,7 @@ namespace CCWin.SkinControl
                     canvas.DrawString(this.Text, this.CaptionFont, Forebrush, textRect, textFormat);
                 }
             }
+            textFormat.Dispose();
 
             if (captionStyleIsImage)
             {

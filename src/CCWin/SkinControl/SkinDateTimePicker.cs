@@ -99,11 +99,12 @@ namespace CCWin.SkinControl
             set
             {
                 dropDownStyle = value;
-                // DropDown shows the editable text box; DropDownList hides it, sets an arrow
-                // cursor and caps MaxLength at the current text length.
+                // DropDown shows the editable text box at its full length; DropDownList hides it,
+                // sets an arrow cursor and caps MaxLength at the current text length.
                 if (dropDownStyle == ComboBoxStyle.DropDown)
                 {
                     _ReadOnly = true;
+                    txContent.MaxLength = 32767;
                     txContent.Visible = true;
                 }
                 if (dropDownStyle == ComboBoxStyle.DropDownList)
@@ -201,14 +202,19 @@ namespace CCWin.SkinControl
             else//初始打开
             {
                 isShow = true;
+                SkinDropDown closed = SkinDownList;
                 skinMonthCalendar = new SkinMonthCalendar(this);
                 SkinDownList = new SkinDropDown(skinMonthCalendar);
-                // The drop-down is placed 22 pixels below the control's top-left corner, which
-                // matches the default height of 22; a taller control would overlap it.
-                SkinDownList.Show(this, new Point(0, 22));
+                // The drop-down is placed just below the control, whatever its height.
+                SkinDownList.Show(this, new Point(0, this.Height));
+                // The previous drop-down (whose calendar it disposed once closed) is disposed now
+                // that Mono's keyboard capture has moved on to the new one (see the README).
+                if (closed != null)
+                {
+                    closed.Dispose();
+                }
                 // The Closed handler is attached after Show, and every open builds a new calendar
-                // and drop-down (the drop-down disposes the calendar once closed), so each
-                // instance gets its own single handler.
+                // and drop-down, so each instance gets its own single handler.
                 SkinDownList.Closed += new ToolStripDropDownClosedEventHandler(DropDownList_Closed);
                 BordStyle = PickerState.PRESS;
             }
@@ -277,26 +283,31 @@ namespace CCWin.SkinControl
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Cleanup of the image, drop-down and calendar sits inside the components check, so it
-        /// only runs when the designer container exists; since components stays null in the code
-        /// shown, those objects are not disposed here.
+        /// The image and the calendar are disposed with the control. The drop-down is disposed
+        /// only with a designer container (components stays null in the code shown): under Mono
+        /// the last drop-down shown stays the keyboard capture after it closes, and once it is
+        /// disposed the next input in a message loop throws (see the README). Each earlier
+        /// drop-down is disposed when the next one opens.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
                 if (icoImg != null)
                 {
                     icoImg.Dispose();
                 }
-                if (SkinDownList != null)
-                {
-                    SkinDownList.Dispose();
-                }
                 if (skinMonthCalendar != null)
                 {
                     skinMonthCalendar.Dispose();
+                }
+            }
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+                if (SkinDownList != null)
+                {
+                    SkinDownList.Dispose();
                 }
             }
             base.Dispose(disposing);
