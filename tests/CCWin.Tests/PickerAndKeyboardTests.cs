@@ -79,7 +79,7 @@ namespace CCWin.Tests
         [Fact]
         public void PickerOpensCalendarMovesMonthsAndPicksADay()
         {
-            var picker = new SkinDateTimePicker { Location = new Point(10, 10) };
+            var picker = new SkinDateTimePicker { Location = new Point(10, 10), Height = 30 };
             using (Form form = ShowHost(picker))
             {
                 string raised = null;
@@ -88,7 +88,8 @@ namespace CCWin.Tests
                 SkinMonthCalendar calendar = Open(picker, out drop);
 
                 Assert.True(drop.Visible);
-                Assert.Equal(picker.PointToScreen(new Point(0, 22)), drop.Location);
+                // It opens just below the control, which is taller than the default 22.
+                Assert.Equal(picker.PointToScreen(new Point(0, picker.Height)), drop.Location);
                 // The drop-down fits the calendar as scaled to its font once hosted.
                 Assert.Equal(calendar.Size, drop.Size);
                 Assert.Equal(Point.Empty, calendar.Location);
@@ -115,6 +116,11 @@ namespace CCWin.Tests
                 // The drop-down is shown once: it disposes the calendar after closing.
                 Application.DoEvents();
                 Assert.True(calendar.IsDisposed);
+                // The next open disposes the previous drop-down.
+                ToolStripDropDown next;
+                Open(picker, out next);
+                Assert.True(drop.IsDisposed);
+                picker.SkinDropDownClose();
             }
         }
 
@@ -194,6 +200,7 @@ namespace CCWin.Tests
                 Assert.Equal(8, box.MaxLength);
                 picker.DropDownStyle = ComboBoxStyle.DropDown;
                 Assert.True(box.Visible);
+                Assert.Equal(new TextBox().MaxLength, box.MaxLength);
 
                 Font font = new Font(FontFamily.GenericSansSerif, 12f);
                 picker.font = font;
@@ -230,6 +237,12 @@ namespace CCWin.Tests
                 Assert.NotEqual(first.ForeColor, before.ForeColor);
                 Assert.Equal(before.ForeColor, after.ForeColor);
                 Assert.Equal(new DateTime(2010, 3, 13), calendar.Controls["day41"].Tag);
+                // The month buttons move on from the month shown.
+                Label heading = (Label)Field(calendar, "label2");
+                Click((Control)Field(calendar, "SkinButton1"));
+                Assert.Equal("2010-1", heading.Text);
+                Click((Control)Field(calendar, "SkinButton4"));
+                Assert.Equal("2011-1", heading.Text);
             }
             var picker = new SkinDateTimePicker();
             using (var calendar = new SkinMonthCalendar(picker))
@@ -309,6 +322,9 @@ namespace CCWin.Tests
                     panel.DrawToBitmap(bmp, new Rectangle(Point.Empty, panel.Size));
                     Color ring = bmp.GetPixel(240, 47);
                     Assert.True(ring.R < 60 && ring.G < 60 && ring.B < 60, ring.ToString());
+                    // The spectrum starts at the left edge, where a click picks hue 0: red.
+                    Color left = bmp.GetPixel(0, 50);
+                    Assert.True(left.R > 200 && left.G < 60 && left.B < 60, left.ToString());
                 }
             }
         }
@@ -444,10 +460,10 @@ namespace CCWin.Tests
 
                 Click(symbolKey);
                 // The marker text is "5874" with the stand-in, longer than the one character the
-                // handler compares, so the two-faced keys keep their face; the letters change case
-                // and the key shows pressed.
+                // handler compares, so the two-faced keys keep their face; the letters keep their
+                // case and the key shows pressed.
                 Assert.Equal(face, digit.Text);
-                Assert.Equal("Q", q.Text);
+                Assert.Equal("q", q.Text);
                 Assert.Same(symbolKey.DownBack, symbolKey.NormlBack);
 
                 Click(symbolKey);
