@@ -100,7 +100,7 @@ namespace CCWin
 		{
 			this.InitializeComponent();
 			// With a null list the navigation buttons stay disabled, as set in
-			// InitializeComponent. OnLoad then reads a null background image.
+			// InitializeComponent, and the form opens empty at its designed size.
 			if (ListImg != null)
 			{
 				this.imageList = ListImg;
@@ -114,28 +114,35 @@ namespace CCWin
 		protected override void OnLoad(EventArgs e)
 		{
 			this.currentImage = (Image)GetControlBackgroundImage(this);
-			// Turns off the WinForms cross-thread check for every control. HideScaleLoop relies on
-			// this to set btnScale.Visible from a non-UI thread without an exception.
+			// Turns off the WinForms cross-thread check for every control.
 			SetCrossThreadCallCheck(false);
-			// IsBackground is set so this endless thread does not keep the process alive after the
-			// UI thread exits.
+			// IsBackground is set so this thread does not keep the process alive after the UI
+			// thread exits.
 			Thread thread = new Thread(new ThreadStart(HideScaleLoop));
 			SetThreadBackground(thread, true);
 			StartThread(thread);
-			// The form takes the image's size first. The centring below depends on this, because
-			// it reads the form's width and height.
-			SetFormSize(this, GetImageSize(this.currentImage));
+			// The form takes the image's size first, if there is one. The centring below depends on
+			// this, because it reads the form's width and height.
+			if (this.currentImage != null)
+			{
+				SetFormSize(this, GetImageSize(this.currentImage));
+			}
 			Rectangle workingArea = GetScreenWorkingArea(this);
 			this.screenWidth = workingArea.Width;
 			this.screenHeight = workingArea.Height;
-			// Centres the form in the working area. With a 1920x1040 area and an 800x600 form, the
-			// location is (560, 220).
-			SetFormLocation(this, new Point((this.screenWidth - GetControlWidth(this)) / 2, (this.screenHeight - GetControlHeight(this)) / 2));
+			// Centres the form in the working area. With a 1920x1040 area at (0, 0) and an 800x600
+			// form, the location is (560, 220).
+			SetFormLocation(this, new Point(workingArea.X + (this.screenWidth - GetControlWidth(this)) / 2, workingArea.Y + (this.screenHeight - GetControlHeight(this)) / 2));
 			base.OnLoad(e);
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
+			// An empty viewer has nothing to zoom.
+			if (this.currentImage == null)
+			{
+				return;
+			}
 			SetControlVisible(this.btnScale, true);
 			Size size = GetImageSize(this.currentImage);
 			// Integer division happens before the conversion to double. A standard wheel notch
@@ -155,7 +162,13 @@ namespace CCWin
 				// Each zoom rescales from currentImage, never from the last scaled bitmap, so
 				// steps do not compound. For example, an 800x600 image at 110 becomes 880x660.
 				Bitmap bitmap = new Bitmap(this.currentImage, RoundToInt((double)size.Width * (scale / 100.0)), RoundToInt((double)size.Height * (scale / 100.0)));
+				// The bitmap it replaces is the form's own copy, unless it is currentImage itself.
+				Image previous = (Image)GetControlBackgroundImage(this);
 				SetControlBackgroundImage(this, bitmap);
+				if (previous != this.currentImage)
+				{
+					DisposeObject(previous);
+				}
 				base.OnMouseWheel(e);
 			}
 		}
@@ -193,6 +206,11 @@ namespace CCWin
 			// pointer within 80 px of the top means slide in.
 			SetControlTag(this.pnlToolbar, GetMouseY(e) <= 80);
 			StartTimer(this.timer);
+			// An empty viewer has no image to point at.
+			if (GetControlBackgroundImage(this) == null)
+			{
+				return;
+			}
 			// ImageLayout.Center draws the background image centred. This rectangle is where it
 			// lands. With a 615x415 form and a 400x300 image, it is (107, 57, 400, 300).
 			Rectangle rectangle = new Rectangle(new Point((GetControlWidth(this) - GetImageWidth(GetControlBackgroundImage(this))) / 2, (GetControlHeight(this) - GetImageHeight(GetControlBackgroundImage(this))) / 2), GetImageSize(GetControlBackgroundImage(this)));
@@ -280,8 +298,13 @@ namespace CCWin
 			// there.
 			SetControlText(this.btnScale, StringResources.StringResources.JfHSIkjYvq(928));
 			// Shows a copy of currentImage. Zoomed bitmaps are therefore never shown once the user
-			// returns to actual size.
+			// returns to actual size; the one replaced is the form's own and is disposed.
+			Image previous = (Image)GetControlBackgroundImage(this);
 			SetControlBackgroundImage(this, new Bitmap(this.currentImage));
+			if (previous != this.currentImage)
+			{
+				DisposeObject(previous);
+			}
 		}
 
 		private void TsbRotateLeft_Click(object sender, EventArgs e)
@@ -315,7 +338,10 @@ namespace CCWin
 		{
 			// Empties the list object passed in by the caller, so the caller's list is empty too
 			// after the form closes.
-			ClearImages(this.imageList);
+			if (this.imageList != null)
+			{
+				ClearImages(this.imageList);
+			}
 			this.imageList = null;
 			base.OnClosing(e);
 		}
@@ -324,27 +350,32 @@ namespace CCWin
 		{
 			// currentImage must be a Bitmap, or this cast throws.
 			Bitmap bitmap = (Bitmap)this.currentImage;
-			SaveFileDialog saveFileDialog = new SaveFileDialog();
-			SetDialogFilter(saveFileDialog, StringResources.StringResources.JfHSIkjYvq(940));
-			// The default file name is the current local time, formatted with a resource format
-			// string.
-			SetDialogFileName(saveFileDialog, GetCurrentTime().ToString(StringResources.StringResources.JfHSIkjYvq(1014)));
-			if (ShowSaveDialog(saveFileDialog) != DialogResult.OK)
+			using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 			{
-				return;
-			}
-			// FilterIndex is 1-based and follows the order of entries in the filter string. 1
-			// saves JPEG and 2 saves BMP. Any other index saves nothing.
-			switch (GetDialogFilterIndex(saveFileDialog))
-			{
-			case 1:
-				SaveImageFile(bitmap, GetDialogFileName(saveFileDialog), GetJpegFormat());
-				break;
-			case 2:
-				// The BMP path first copies the whole image into 24bpp RGB, so the file has no
-				// alpha channel.
-				SaveImageFile(CloneBitmap(bitmap, new Rectangle(0, 0, GetImageWidth(bitmap), GetImageHeight(bitmap)), PixelFormat.Format24bppRgb), GetDialogFileName(saveFileDialog), GetBmpFormat());
-				break;
+				SetDialogFilter(saveFileDialog, StringResources.StringResources.JfHSIkjYvq(940));
+				// The default file name is the current local time, formatted with a resource format
+				// string.
+				SetDialogFileName(saveFileDialog, GetCurrentTime().ToString(StringResources.StringResources.JfHSIkjYvq(1014)));
+				if (ShowSaveDialog(saveFileDialog) != DialogResult.OK)
+				{
+					return;
+				}
+				// FilterIndex is 1-based and follows the order of entries in the filter string. 1
+				// saves JPEG and 2 saves BMP. Any other index saves nothing.
+				switch (GetDialogFilterIndex(saveFileDialog))
+				{
+				case 1:
+					SaveImageFile(bitmap, GetDialogFileName(saveFileDialog), GetJpegFormat());
+					break;
+				case 2:
+					// The BMP path first copies the whole image into 24bpp RGB, so the file has no
+					// alpha channel.
+					using (Image copy = (Image)CloneBitmap(bitmap, new Rectangle(0, 0, GetImageWidth(bitmap), GetImageHeight(bitmap)), PixelFormat.Format24bppRgb))
+					{
+						SaveImageFile(copy, GetDialogFileName(saveFileDialog), GetBmpFormat());
+					}
+					break;
+				}
 			}
 		}
 
@@ -671,15 +702,29 @@ namespace CCWin
 		}
 
 		/// <summary>
-		/// Runs forever. Every 500 ms it hides the zoom label, so a label shown by a wheel or
-		/// actual-size action stays visible for at most about half a second.
+		/// Runs until the form is disposed. Every 500 ms it has the UI thread hide the zoom label,
+		/// so a label shown by a wheel or actual-size action stays visible for at most about half a
+		/// second.
 		/// </summary>
 		private void HideScaleLoop()
 		{
-			while (true)
+			while (!this.IsDisposed)
 			{
 				SleepThread(500);
-				SetControlVisible(this.btnScale, false);
+				try
+				{
+					this.BeginInvoke(new MethodInvoker(delegate
+					{
+						if (!this.IsDisposed)
+						{
+							SetControlVisible(this.btnScale, false);
+						}
+					}));
+				}
+				catch (InvalidOperationException)
+				{
+					// The form has no window now: it is closed or being disposed.
+				}
 			}
 		}
 

@@ -176,8 +176,11 @@ namespace CCWin.Tests
                 Assert.True(scale.Visible);
                 Assert.Equal(new Size(700, 500), f.BackgroundImage.Size);
                 Assert.NotSame(list[1], f.BackgroundImage);
-                // The label hides itself again within about half a second.
+                // The label hides itself again within about half a second, on the UI thread.
+                int hiddenOn = 0;
+                scale.VisibleChanged += (s, e) => hiddenOn = Thread.CurrentThread.ManagedThreadId;
                 Assert.True(PumpUntil(() => !scale.Visible, 1500));
+                Assert.Equal(Thread.CurrentThread.ManagedThreadId, hiddenOn);
             }
             finally { f.Close(); }
         }
@@ -279,6 +282,31 @@ namespace CCWin.Tests
             Assert.Empty(list);
         }
 
+        [Fact]
+        public void AClosedViewerLeavesItsLabelAlone()
+        {
+            var f = Open(ThreeImages(), 0);
+            var scale = Field<SkinButton>(f, "btnScale");
+            Field<ToolStripButton>(f, "tsbActualSize").PerformClick();
+            f.Close();
+            bool touched = false;
+            scale.VisibleChanged += (s, e) => touched = true;
+            Pump(1200);
+            Assert.False(touched);
+        }
+
+        [Fact]
+        public void WithoutAListTheViewerOpensEmptyAndCloses()
+        {
+            var f = Open(null, 0);
+            Assert.True(f.Visible);
+            Assert.Null(f.BackgroundImage);
+            MoveMouse(f, 300, 200);
+            Wheel(f, 120);
+            f.Close();
+            Assert.True(f.IsDisposed);
+        }
+
         // --- Rules the jobs rest on ---
 
         [Fact]
@@ -290,8 +318,11 @@ namespace CCWin.Tests
                 var scale = Field<SkinButton>(f, "btnScale");
                 scale.Text = "100" + Suffix;
                 Wheel(f, 120);
+                Image zoomed = f.BackgroundImage;
                 Wheel(f, 120);
                 Assert.Equal("120" + Suffix, scale.Text);
+                // The zoomed bitmap that was replaced is disposed.
+                Assert.Throws<ArgumentException>(() => zoomed.Width);
                 Assert.Equal(new Size(840, 600), f.BackgroundImage.Size);
                 Wheel(f, -120);
                 Assert.Equal("110" + Suffix, scale.Text);
