@@ -62,11 +62,12 @@ namespace CCWin
                 {
                     // Reshapes the window only after it has been shown; before that the first show
                     // cuts the region.
-                    SkinTools.CreateControlRegion(this, TrankBack(), 255);
+                    using (Bitmap back = TrankBack())
+                        SkinTools.CreateControlRegion(this, back, 255);
                 }
                 this.Invalidate();
                 if (skin != null)
-                    skin.BackgroundImage = TrankBack();
+                    skin.BackgroundImage = value != null ? TrankBack() : null;
             }
         }
         [Description("背景需要透明的颜色"), DefaultValue(typeof(Color), "Color.Transparent"), Category("Skin")]
@@ -83,7 +84,7 @@ namespace CCWin
                 else
                     return;
                 this.Invalidate();
-                if (skin != null)
+                if (skin != null && SkinBack != null)
                     skin.BackgroundImage = TrankBack();
             }
         }
@@ -134,8 +135,7 @@ namespace CCWin
             //复制背景图像
             if (SkinTrankColor != Color.Transparent)
             {
-                // Throws if SkinBack is null; callers check for a picture first, except the first
-                // show and SkinTrankColor's setter.
+                // Throws if SkinBack is null; callers check for a picture first.
                 bit = new Bitmap(SkinBack, this.Size);
                 bit.MakeTransparent(SkinTrankColor);
                 return bit;
@@ -182,7 +182,11 @@ namespace CCWin
             // the designer.
             if (SkinBack != null && DesignMode)
             {
-                gh.DrawImage(TrankBack(), 0, 0, Width, Height);
+                Bitmap back = TrankBack();
+                gh.DrawImage(back, 0, 0, Width, Height);
+                // TrankBack hands out SkinBack itself here unless a see-through colour is set.
+                if (back != SkinBack)
+                    back.Dispose();
             }
             base.OnPaint(e);
         }
@@ -197,8 +201,8 @@ namespace CCWin
                 base.OnClosing(e);
                 if (this.Special)
                 {
-                    // The timer keeps ticking after the fade-in with FrmState false, so starting
-                    // it here drives opacity down by 0.1 every 10 ms until it hits 0.
+                    // FrmState is false once the fade-in is done, so starting the timer here
+                    // drives opacity down by 0.1 every 10 ms until it hits 0.
                     timer1.Start();
                 }
                 else
@@ -227,11 +231,15 @@ namespace CCWin
                         // without it the window would stay at 0.
                         opa = Opacity;  //保存当前透明度
                         Opacity = 0; //从0缓慢显示
+                        // The fade-in starts with the first show, not with the form's making.
+                        timer1.Start();
                     }
-                    // The region is cut from the picture before the layer window is made, and
-                    // _IsLayeredWindow is only set here, so size and picture changes reshape the
-                    // window only after the first show.
-                    SkinTools.CreateControlRegion(this, TrankBack(), 255);
+                    // The region is cut from the picture, if there is one, before the layer window
+                    // is made, and _IsLayeredWindow is only set here, so size and picture changes
+                    // reshape the window only after the first show.
+                    if (SkinBack != null)
+                        using (Bitmap back = TrankBack())
+                            SkinTools.CreateControlRegion(this, back, 255);
                     _IsLayeredWindow = true;
                     skin = new SkinForm(this);
                     skin.Show();
@@ -247,7 +255,8 @@ namespace CCWin
         {
             if (SkinBack != null && _IsLayeredWindow)
             {
-                SkinTools.CreateControlRegion(this, TrankBack(), 255);
+                using (Bitmap back = TrankBack())
+                    SkinTools.CreateControlRegion(this, back, 255);
                 // The layer window must match the form's size or the picture and the hit region
                 // drift apart.
                 skin.Size = this.Size;
@@ -265,10 +274,10 @@ namespace CCWin
                     {
                         NativeMethods.ReleaseCapture();
                         // Clearing mouse capture and sending WM_SYSCOMMAND with SC_MOVE plus the
-                        // HTCAPTION hit code (0xF011) to the layer window makes Windows start a
+                        // HTCAPTION hit code (0xF012) to the layer window makes Windows start a
                         // title-bar drag on it; the calls after this are raised by hand because
                         // the drag loop consumes the mouse-up.
-                        NativeMethods.SendMessage(skin.Handle, 0x112, 0xF011, 0);
+                        NativeMethods.SendMessage(skin.Handle, 0x112, 0xF012, 0);
                         OnClick(e);
                         OnMouseClick(e);
                         OnMouseUp(e);
@@ -353,7 +362,6 @@ namespace CCWin
             // 
             // timer1
             //       
-            this.timer1.Enabled = true;
             this.timer1.Interval = 10;
             this.timer1.Tick += new EventHandler(this.timer1_Tick);
             // 

@@ -451,6 +451,8 @@ namespace CCWin.Tests
             var m = new SkinMain { SkinBack = picture, SkinTrankColor = Color.Magenta, Size = new Size(200, 150) };
             m.StartPosition = FormStartPosition.Manual;
             m.Location = new Point(300, 300);
+            // Made a while before it is shown, the form still fades in from the show.
+            Pump(100);
             m.Show();
             try
             {
@@ -467,11 +469,37 @@ namespace CCWin.Tests
                 XdoPumping(Drag(from, new Point(from.X + 50, from.Y + 30)));
                 Assert.Equal(new Point(350, 330), m.Location);
                 Assert.Equal(m.Bounds, m.skin.Bounds);
+
+                m.SkinBack = null;
+                Assert.Null(m.skin.BackgroundImage);
             }
             finally
             {
                 m.Dispose();
                 m.skin.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SkinMainShowsWithoutAPicture()
+        {
+            var m = new SkinMain { Size = new Size(200, 150) };
+            m.StartPosition = FormStartPosition.Manual;
+            m.Location = new Point(300, 300);
+            m.Show();
+            try
+            {
+                Pump(600);
+                Assert.True(m.skin.Visible);
+                Assert.Equal(1, m.Opacity);
+                m.SkinTrankColor = Color.Magenta;
+                Assert.Null(m.skin.BackgroundImage);
+            }
+            finally
+            {
+                m.Dispose();
+                if (m.skin != null)
+                    m.skin.Dispose();
             }
         }
         [Fact]
