@@ -164,7 +164,9 @@ namespace CCWin
                 {
                     // This replaces the bitmap that graphics draws on, so nothing drawn through
                     // graphics after this point reaches the window; the first bitmap and graphics
-                    // are left undisposed.
+                    // are disposed first.
+                    graphics.Dispose();
+                    bitmap.Dispose();
                     bitmap = GetShadowBitmap();
                 }
                 else
@@ -216,6 +218,8 @@ namespace CCWin
                 // was created and must be destroyed with DeleteDC.
                 NativeMethods.ReleaseDC(IntPtr.Zero, screenDc);
                 NativeMethods.DeleteDC(memDc);
+                graphics.Dispose();
+                bitmap.Dispose();
             }
         }
 

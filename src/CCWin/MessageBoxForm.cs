@@ -504,7 +504,9 @@ namespace CCWin
             // with this.Font, so the measured and drawn sizes agree only when the two fonts match.
             // The flags must stay the same as in MessageBoxForm_Paint, or the wrapping will differ
             // from the measured rectangle.
-            System.Drawing.SizeF sizeF = TextRenderer.MeasureText(Message.Text, new Font(StringResources.StringResources.JfHSIkjYvq(3614), 9f, FontStyle.Regular, GraphicsUnit.Point, 134), proposedSize, flags);
+            System.Drawing.SizeF sizeF;
+            using (Font font = new Font(StringResources.StringResources.JfHSIkjYvq(3614), 9f, FontStyle.Regular, GraphicsUnit.Point, 134))
+                sizeF = TextRenderer.MeasureText(Message.Text, font, proposedSize, flags);
 
             int Width = (int)Math.Ceiling(sizeF.Width);
 

@@ -273,12 +273,12 @@ namespace CCWin
             int margin = 5;
             int top = 3;
 
-            if (Handle != IntPtr.Zero && _opacity < 1d)
+            if (Handle != IntPtr.Zero && _opacity < 1d && memDc != null)
             {
                 IntPtr hdc = g.GetHdc();
                 // Paint the screen snapshot taken in OnPopup first, so the translucent fills below
-                // blend over what lies behind the tip. The guard matches the condition in OnPopup
-                // under which memDc is filled. 0xCC0020 is the GDI SRCCOPY raster operation.
+                // blend over what lies behind the tip. OnPopup takes none while the tip is opaque or
+                // has no window yet. 0xCC0020 is the GDI SRCCOPY raster operation.
                 NativeMethods.BitBlt(hdc, 0, 0, r.Width, r.Height, memDc.Hdc, 0, 0, 0xCC0020);
                 g.ReleaseHdc(hdc);
             }
@@ -362,6 +362,7 @@ namespace CCWin
                 Rectangle textRect = new Rectangle(x, r.Y + top, r.Width - margin * 2, r.Height - top);
                 // Typographic format drops the extra padding GDI+ adds, so the text starts right
                 // at x.
+                sf.Dispose();
                 sf = StringFormat.GenericTypographic;
 
                 using (SolidBrush textBrush = new SolidBrush(Color.FromArgb(opacity, TipFore)))
@@ -369,6 +370,7 @@ namespace CCWin
                     g.DrawString(e.ToolTipText, e.Font, textBrush, textRect, sf);
                 }
             }
+            sf.Dispose();
         }
 
         private void PrepareMemDc()

@@ -10,7 +10,7 @@ namespace CCWin.SkinClass
         private int itemMask;
 
         [DllImport("user32.DLL")]
-        private static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
+        private static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, IntPtr lParam);
 
         [DllImport("user32.DLL")]
         private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
@@ -43,7 +43,7 @@ namespace CCWin.SkinClass
         private int GetItemCount(IntPtr listViewHandle)
         {
             // 4100 is LVM_GETITEMCOUNT. It needs no buffer, so it works across processes.
-            return SendMessage(listViewHandle, 4100U, 0, 0);
+            return SendMessage(listViewHandle, 4100U, 0, IntPtr.Zero);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -51,7 +51,7 @@ namespace CCWin.SkinClass
         {
             // 4112 is LVM_GETITEMPOSITION. The list view writes a POINT to the given address,
             // which must be in the shell's memory.
-            return SendMessage(listViewHandle, 4112U, itemIndex, position.ToInt32()) != 0;
+            return SendMessage(listViewHandle, 4112U, itemIndex, position) != 0;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -71,11 +71,12 @@ namespace CCWin.SkinClass
             IntPtr reflTmpVa;
             string[] array;
 
-            // The desktop icon list is the FolderView list view under Progman. If any window in
-            // the chain is missing, the handle is zero and the count is zero.
+            // The desktop icon list is the list view named FolderView, under the shell view under
+            // Progman. If any window in the chain is missing, the handle is zero and the count is
+            // zero.
             reflDesktop = FindWindow("Progman", null);
-            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "SysListView32", null);
-            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "FolderView", null);
+            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "SHELLDLL_DefView", null);
+            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "SysListView32", "FolderView");
             reflCount = GetItemCount(reflDesktop);
             array = new string[reflCount];
             GetWindowThreadProcessId(reflDesktop, out reflProcessIdTmp);
@@ -100,19 +101,31 @@ namespace CCWin.SkinClass
                     // The text buffer sits right after the struct in the same 4096-byte remote
                     // block, so the struct size plus the 256-byte buffer must stay within that
                     // page.
-                    objectTest[0].TextPointer = (IntPtr)(reflTmpVa.ToInt32() + Marshal.SizeOf(typeof(ListViewItemBuffer)));
-                    var objSkinPointer = Marshal.UnsafeAddrOfPinnedArrayElement(objectTest, 0);
-                    uint num2 = 0U;
-                    // The struct must be copied into the shell's memory because the list view can
-                    // only follow pointers in its own address space.
-                    WriteProcessMemory(reflTh, reflTmpVa, objSkinPointer, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref num2);
-                    // 4171 is LVM_GETITEMTEXTW. The list view writes the caption into the remote
-                    // buffer that TextPointer names, inside the shell process.
-                    SendMessage(reflDesktop, 4171u, i, reflTmpVa.ToInt32());
-                    ReadProcessMemory(reflTh, (IntPtr)(reflTmpVa.ToInt32() + Marshal.SizeOf(typeof(ListViewItemBuffer))), Marshal.UnsafeAddrOfPinnedArrayElement(array2, 0), array2.Length, ref num2);
-                    // The read byte count decides the length. Decoding as UTF-16 and trimming
-                    // trailing NUL characters drops the unused tail of the 256-byte buffer.
-                    array[i] = Encoding.Unicode.GetString(array2, 0, (int)num2).TrimEnd(new char[1]);
+                    objectTest[0].TextPointer = reflTmpVa + Marshal.SizeOf(typeof(ListViewItemBuffer));
+                    // Both arrays are pinned while native code reads and writes them.
+                    GCHandle itemPin = GCHandle.Alloc(objectTest, GCHandleType.Pinned);
+                    GCHandle textPin = GCHandle.Alloc(array2, GCHandleType.Pinned);
+                    try
+                    {
+                        var objSkinPointer = Marshal.UnsafeAddrOfPinnedArrayElement(objectTest, 0);
+                        uint num2 = 0U;
+                        // The struct must be copied into the shell's memory because the list view
+                        // can only follow pointers in its own address space.
+                        WriteProcessMemory(reflTh, reflTmpVa, objSkinPointer, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref num2);
+                        // 4171 is LVM_GETITEMTEXTW. The list view writes the caption into the
+                        // remote buffer that TextPointer names, inside the shell process.
+                        SendMessage(reflDesktop, 4171u, i, reflTmpVa);
+                        ReadProcessMemory(reflTh, reflTmpVa + Marshal.SizeOf(typeof(ListViewItemBuffer)), Marshal.UnsafeAddrOfPinnedArrayElement(array2, 0), array2.Length, ref num2);
+                        // The read byte count decides the length. Decoding as UTF-16 and cutting at
+                        // the first NUL drops the rest of the 256-byte buffer, where a longer
+                        // earlier caption may remain.
+                        array[i] = Encoding.Unicode.GetString(array2, 0, (int)num2).Split(new char[1])[0];
+                    }
+                    finally
+                    {
+                        itemPin.Free();
+                        textPin.Free();
+                    }
                 }
             }
             catch (Exception ex)
@@ -136,8 +149,8 @@ namespace CCWin.SkinClass
             IntPtr reflIntPtrTmp2;
             reflIntPtrTmp = FindWindow("Progman", null);
 
-            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "SysListView32", null);
-            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "FolderView", null);
+            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "SHELLDLL_DefView", null);
+            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "SysListView32", "FolderView");
             int reflCount = GetItemCount(reflIntPtrTmp);
             uint reflProcessIdTmp;
             GetWindowThreadProcessId(reflIntPtrTmp, out reflProcessIdTmp);
@@ -157,26 +170,38 @@ namespace CCWin.SkinClass
                     buf[0].SubItemIndex = 0;
                     buf[0].TextMaxLength = array.Length;
                     buf[0].TextPointer =
-                    (IntPtr)(reflIntPtrTmp2.ToInt32() + Marshal.SizeOf(typeof(ListViewItemBuffer)));
-                    var result = Marshal.UnsafeAddrOfPinnedArrayElement(buf, 0);
-                    uint num2 = 0U;
-                    WriteProcessMemory(reflTh, reflIntPtrTmp2, result, Marshal.SizeOf(typeof(ListViewItemBuffer)),
-                    ref num2);
-                    SendMessage(reflIntPtrTmp, 4171U, i, reflIntPtrTmp2.ToInt32());
-                    ReadProcessMemory(reflTh,
-                     (IntPtr)(reflIntPtrTmp2.ToInt32() + Marshal.SizeOf(typeof(ListViewItemBuffer))),
-                     Marshal.UnsafeAddrOfPinnedArrayElement(array, 0), array.Length, ref num2);
-                    var text = Encoding.Unicode.GetString(array, 0, (int)num2).TrimEnd(new char[1]);
-                    // The comparison is exact and case-sensitive. Every matching item is
-                    // processed, so the last match wins. With no match, the result is Point.Empty
-                    // (0,0).
-                    if (text == icoName)
+                    reflIntPtrTmp2 + Marshal.SizeOf(typeof(ListViewItemBuffer));
+                    GCHandle itemPin = GCHandle.Alloc(buf, GCHandleType.Pinned);
+                    GCHandle textPin = GCHandle.Alloc(array, GCHandleType.Pinned);
+                    GCHandle pointPin = GCHandle.Alloc(reflArrayVa, GCHandleType.Pinned);
+                    try
                     {
-                        // The position overwrites the start of the scratch block. That is fine
-                        // because this item's text has already been read.
-                        GetItemPosition(reflIntPtrTmp, i, reflIntPtrTmp2);
-                        ReadProcessMemory(reflTh, reflIntPtrTmp2, Marshal.UnsafeAddrOfPinnedArrayElement(reflArrayVa, 0),
-                        Marshal.SizeOf(typeof(Point)), ref num2);
+                        var result = Marshal.UnsafeAddrOfPinnedArrayElement(buf, 0);
+                        uint num2 = 0U;
+                        WriteProcessMemory(reflTh, reflIntPtrTmp2, result, Marshal.SizeOf(typeof(ListViewItemBuffer)),
+                        ref num2);
+                        SendMessage(reflIntPtrTmp, 4171U, i, reflIntPtrTmp2);
+                        ReadProcessMemory(reflTh,
+                         reflIntPtrTmp2 + Marshal.SizeOf(typeof(ListViewItemBuffer)),
+                         Marshal.UnsafeAddrOfPinnedArrayElement(array, 0), array.Length, ref num2);
+                        var text = Encoding.Unicode.GetString(array, 0, (int)num2).Split(new char[1])[0];
+                        // The comparison is exact and case-sensitive. Every matching item is
+                        // processed, so the last match wins. With no match, the result is
+                        // Point.Empty (0,0).
+                        if (text == icoName)
+                        {
+                            // The position overwrites the start of the scratch block. That is fine
+                            // because this item's text has already been read.
+                            GetItemPosition(reflIntPtrTmp, i, reflIntPtrTmp2);
+                            ReadProcessMemory(reflTh, reflIntPtrTmp2, Marshal.UnsafeAddrOfPinnedArrayElement(reflArrayVa, 0),
+                            Marshal.SizeOf(typeof(Point)), ref num2);
+                        }
+                    }
+                    finally
+                    {
+                        itemPin.Free();
+                        textPin.Free();
+                        pointPin.Free();
                     }
                 }
             }
