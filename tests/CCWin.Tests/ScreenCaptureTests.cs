@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -297,22 +298,28 @@ namespace CCWin.Tests
             Assert.Null(thrown);
         }
 
-        [Fact]
-        public void SaveWritesTheImageToTheChosenFile()
+        [Theory]
+        [InlineData(0, ".gif", "Gif")]
+        [InlineData(1, ".jpg", "Jpeg")]
+        [InlineData(2, ".png", "Png")]
+        public void SaveWritesTheImageToTheChosenFile(int down, string extension, string format)
         {
             string path = Path.Combine(Path.GetTempPath(), "capture-" + Guid.NewGuid().ToString("N"));
             using (var form = new FrmCapture())
             {
-                // undoButton saves; the dialog offers GIF first (filter index 2) and adds its extension.
-                DialogResult result = Capture(form, at => new[] { at("undoButton"), "1.5", "key ctrl+a", "type " + path, "key Return", "1" });
+                // undoButton saves; the dialog offers GIF first (filter index 2) and adds the chosen
+                // type's extension. Tab leads to the type box, where Down picks a later type.
+                DialogResult result = Capture(form, at => new[] { at("undoButton"), "1.5", "key Tab" }.Concat(Enumerable.Repeat("key Down", down))
+                    .Concat(new[] { "key shift+Tab", "key ctrl+a", "type " + path, "key Return", "1" }).ToArray());
                 Assert.Equal(DialogResult.OK, result);
-                Assert.True(File.Exists(path + ".gif"));
-                using (var saved = new Bitmap(path + ".gif"))
+                Assert.True(File.Exists(path + extension));
+                using (var saved = new Bitmap(path + extension))
                 {
                     Assert.Equal(new Size(200, 100), saved.Size);
+                    Assert.Equal(typeof(ImageFormat).GetProperty(format).GetValue(null, null), saved.RawFormat);
                 }
 
-                File.Delete(path + ".gif");
+                File.Delete(path + extension);
             }
         }
 
@@ -462,6 +469,8 @@ namespace CCWin.Tests
                 // Save (original) and save current size; JPEG is offered first (index 2).
                 RunMenuItem(form, 3, "key ctrl+a", "type " + path + "-original", "key Return", "1");
                 RunMenuItem(form, 4, "key ctrl+a", "type " + path + "-current", "key Return", "1");
+                // GIF, the type after JPEG.
+                RunMenuItem(form, 4, "key Tab", "key Down", "key shift+Tab", "key ctrl+a", "type " + path + "-gif", "key Return", "1");
                 using (var original = new Bitmap(path + "-original.jpg"))
                 using (var current = new Bitmap(path + "-current.jpg"))
                 {
@@ -469,8 +478,15 @@ namespace CCWin.Tests
                     Assert.Equal(new Size(150, 80), current.Size);
                 }
 
+                using (var gif = new Bitmap(path + "-gif.gif"))
+                {
+                    Assert.Equal(new Size(150, 80), gif.Size);
+                    Assert.Equal(ImageFormat.Gif, gif.RawFormat);
+                }
+
                 File.Delete(path + "-original.jpg");
                 File.Delete(path + "-current.jpg");
+                File.Delete(path + "-gif.gif");
                 form.Close();
             }
         }
@@ -478,14 +494,23 @@ namespace CCWin.Tests
         [Theory]
         [InlineData(3, 100, 50)]
         [InlineData(1, 190, 10)]
+        [InlineData(3, 7, 82)]
         public void RightClickOrTheCornerBoxClosesFrmOut(int button, int x, int y)
         {
             using (FrmOut form = ShowFrmOut())
             {
+                // (7,82) is on the "save original" hot spot; a save dialog, should one open, is
+                // noted and closed.
+                bool asked = false;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList().ForEach(f => { asked = true; f.Close(); });
+                timer.Start();
                 Process xdo = Xdo("mousemove " + (form.Left + x) + " " + (form.Top + y), "0.3", "click " + button);
                 Pump(2500);
                 xdo.WaitForExit(5000);
+                timer.Dispose();
                 Assert.True(form.IsDisposed);
+                Assert.False(asked);
             }
         }
 

@@ -32,12 +32,25 @@ namespace CCWin.SkinControl
                 {
                     // The image is cloned as 24bpp before saving as BMP, so the file carries no
                     // alpha channel.
-                    this.SourceImage.Clone(new Rectangle(0, 0, this.SourceImage.Width, this.SourceImage.Height), PixelFormat.Format24bppRgb).Save(saveFileDialog.FileName, ImageFormat.Bmp);
+                    using (Bitmap bitmap = this.SourceImage.Clone(new Rectangle(0, 0, this.SourceImage.Width, this.SourceImage.Height), PixelFormat.Format24bppRgb))
+                    {
+                        bitmap.Save(saveFileDialog.FileName, ImageFormat.Bmp);
+                    }
                     break;
                 }
                 case 2:
                 {
                     this.SourceImage.Save(saveFileDialog.FileName, ImageFormat.Gif);
+                    break;
+                }
+                case 3:
+                {
+                    this.SourceImage.Save(saveFileDialog.FileName, ImageFormat.Jpeg);
+                    break;
+                }
+                case 4:
+                {
+                    this.SourceImage.Save(saveFileDialog.FileName, ImageFormat.Png);
                     break;
                 }
                 default:

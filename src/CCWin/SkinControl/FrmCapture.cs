@@ -105,6 +105,11 @@ namespace CCWin.SkinControl
                 layerImage.Dispose();
             }
 
+            foreach (Bitmap bitmap in CapturedImages)
+            {
+                bitmap.Dispose();
+            }
+
             CapturedImages.Clear();
             ShadowController.Dispose();
             // Forces a collection so the large full-screen bitmaps are reclaimed at once rather

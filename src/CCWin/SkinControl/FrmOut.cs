@@ -81,7 +81,9 @@ namespace CCWin.SkinControl
         {
             if (e.Button == MouseButtons.Right)
             {
+                // Closing disposes the image, so a right click over a save hot spot saves nothing.
                 this.Close();
+                return;
             }
             if (e.Button == MouseButtons.Left)
             {
@@ -260,11 +262,12 @@ namespace CCWin.SkinControl
             if (mouse_in == true || blink == true)
             {
                 SolidBrush sb = new SolidBrush(Color.FromArgb(150, 0, 0, 0));
+                StringFormat sf = null;
                 try
                 {
                     g.FillRectangle(sb, 1, 1, this.Width - 2, this.Height - 2);
                     sb.Color = Color.FromArgb(150, 0, 255, 255);
-                    StringFormat sf = new StringFormat();
+                    sf = new StringFormat();
                     //绘制信息
                     StringBuilder text = new StringBuilder();
                     text.Append("正在复制(");
@@ -313,6 +316,7 @@ namespace CCWin.SkinControl
                 finally
                 {
                     if (sb != null) sb.Dispose();
+                    if (sf != null) sf.Dispose();
                 }
             }
             base.OnPaint(e);
@@ -571,6 +575,7 @@ namespace CCWin.SkinControl
                 imageSize.Width = (int)((this.Width - 2) / scale);
                 imageSize.Height = (int)((this.Height - 2) / scale);
             }
+            fs.Dispose();
         }
         private void 至顶部ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -634,7 +639,7 @@ namespace CCWin.SkinControl
             SaveFileDialog saveDlg = new SaveFileDialog();
             Bitmap m_Image;
             saveDlg.Filter = "*.bmp|*.bmp|*.jpg|*.jpg|*.gif|*.gif";
-            // JPEG is selected by default. Only the BMP and JPEG indexes write a file.
+            // JPEG is selected by default.
             saveDlg.FilterIndex = 2;
             saveDlg.FileName = "SelectPic" + GetTimeStamp();
             if (saveDlg.ShowDialog() != DialogResult.OK)
@@ -670,6 +675,9 @@ namespace CCWin.SkinControl
                         break;
                     case 2:
                         m_Image.Save(saveDlg.FileName, ImageFormat.Jpeg);
+                        break;
+                    case 3:
+                        m_Image.Save(saveDlg.FileName, ImageFormat.Gif);
                         break;
                 }
 
