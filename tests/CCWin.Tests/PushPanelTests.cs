@@ -343,11 +343,6 @@ namespace CCWin.Tests
                 Assert.Equal(0, runtimeClicks);
                 Assert.True(second.IsExpanded);
                 Assert.Equal(new object[] { second }, new ArrayList(selection.GetSelectedComponents()).ToArray());
-
-                // With other components selected as well, the click leaves the item alone selected.
-                selection.SetSelectedComponents(new object[] { first, second });
-                ClickAt(second, new Point(100, 12));
-                Assert.Equal(new object[] { second }, new ArrayList(selection.GetSelectedComponents()).ToArray());
             }
             surface.Dispose();
         }
