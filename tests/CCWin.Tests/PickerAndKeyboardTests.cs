@@ -88,7 +88,8 @@ namespace CCWin.Tests
                 SkinMonthCalendar calendar = Open(picker, out drop);
 
                 Assert.True(drop.Visible);
-                Assert.Equal(picker.PointToScreen(new Point(0, 22)), drop.Location);
+                // It opens just below the control, whose scaled height is more than 22.
+                Assert.Equal(picker.PointToScreen(new Point(0, picker.Height)), drop.Location);
                 // The drop-down fits the calendar as scaled to its font once hosted.
                 Assert.Equal(calendar.Size, drop.Size);
                 Assert.Equal(Point.Empty, calendar.Location);
