@@ -163,9 +163,8 @@ namespace CCWin
                 else if (m_skinMain.IsShadowStraight)
                 {
                     // This replaces the bitmap that graphics draws on, so nothing drawn through
-                    // graphics after this point reaches the window; the first bitmap and graphics
-                    // are disposed first.
-                    graphics.Dispose();
+                    // graphics after this point reaches the window; the first bitmap is disposed
+                    // first, and graphics with the second one at the end.
                     bitmap.Dispose();
                     bitmap = GetShadowBitmap();
                 }
