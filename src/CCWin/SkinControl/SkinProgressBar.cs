@@ -15,12 +15,12 @@ namespace CCWin.SkinControl
     {
         BufferedGraphicsContext context = null; //使用双缓存
         BufferedGraphics bufferGraph = null;
-        bool showContextMenu = false;
+        bool isPainting = false;
         int left = -100;
 
         System.Windows.Forms.Timer Timer;
 
-        string s ="{0:0.0%}";
+        string formatString ="{0:0.0%}";
 
         bool create = false;
 
@@ -305,13 +305,13 @@ namespace CCWin.SkinControl
             [Category("Skin"), DefaultValue("{0:0.0%}"), Description("进度百分比格式")]
             public string FormatString
             {
-                get { return s; }
+                get { return formatString; }
                 set
                 {
                 
-                    if (s != value)
+                    if (formatString != value)
                     {
-                        s = value;
+                        formatString = value;
 
                         Invalidate();
                   
@@ -462,15 +462,15 @@ namespace CCWin.SkinControl
                 // BeginPaint/EndPaint pair, instead of letting the base ProgressBar draw.
                 if (m.Msg == 0x000F)
                 {
-                    // showContextMenu works as a re-entrancy flag. If a paint message arrives
+                    // isPainting works as a re-entrancy flag. If a paint message arrives
                     // while RenderProgress is still running, it goes to the base handler so
                     // painting never nests.
-                    if (showContextMenu)
+                    if (isPainting)
                     {
                         base.WndProc(ref m);
                         return;
                     }
-                    showContextMenu = true;
+                    isPainting = true;
                     CCWin.Win32.Struct.PAINTSTRUCT paintstruct = new CCWin.Win32.Struct.PAINTSTRUCT();
                     CCWin.Win32.NativeMethods.BeginPaint(m.HWnd, ref paintstruct);
                     try
@@ -486,7 +486,7 @@ namespace CCWin.SkinControl
                     CCWin.Win32.NativeMethods.EndPaint(m.HWnd, ref paintstruct);
                     // The flag must be cleared on every path, so that the next WM_PAINT is
                     // rendered by this control again.
-                    showContextMenu = false;
+                    isPainting = false;
                     m.Result = CCWin.Win32.Result.TRUE;
                     return;
                 }
@@ -529,10 +529,10 @@ namespace CCWin.SkinControl
                 // moves the band is never started there.
                 bool normal = Style != System.Windows.Forms.ProgressBarStyle.Marquee || DesignMode;
                 // Rounding factor passed to the renderer. Marquee uses the larger 0.45.
-                float rr = 0.3f;//圆角系数
+                float basePosition = 0.3f;//圆角系数
                 if (!normal)
                 {
-                    rr = 0.45f;
+                    basePosition = 0.45f;
                 }
                 SmoothingModeGraphics smoothingModeGraphics = new SmoothingModeGraphics(g);
 
@@ -549,7 +549,7 @@ namespace CCWin.SkinControl
                     g.DrawImage(this.Back, rect);
                 }
                 else
-                    SkinRenderer.RenderBackground(g, rect, TrackBack, Border, InnerBorder, RadiusStyle, Radius, rr, true, Glass, LinearGradientMode.Vertical);
+                    SkinRenderer.RenderBackground(g, rect, TrackBack, Border, InnerBorder, RadiusStyle, Radius, basePosition, true, Glass, LinearGradientMode.Vertical);
 
                 Rectangle barRect = rect;
                 // The bar sits inside the track, inset by BarMinusSize on every side. For example,
@@ -563,7 +563,7 @@ namespace CCWin.SkinControl
                     {
                         // Shrinks the bar by one pixel in height before the renderer draws it.
                         barRect.Height -= 1;
-                        SkinRenderer.RenderBackground(g, barRect, TrackFore, Border, InnerBorder, BarRadiusStyle, BarRadius, rr, false, BarGlass, LinearGradientMode.Vertical);
+                        SkinRenderer.RenderBackground(g, barRect, TrackFore, Border, InnerBorder, BarRadiusStyle, BarRadius, basePosition, false, BarGlass, LinearGradientMode.Vertical);
                     }
                     else if (BarBackStyle != BackStyle.Zoom)
                     {
@@ -588,11 +588,11 @@ namespace CCWin.SkinControl
                         }
                     }
                     //绘制文字
-                    if (TextFormat == TxtFormat.Percentage && !string.IsNullOrEmpty(s))
+                    if (TextFormat == TxtFormat.Percentage && !string.IsNullOrEmpty(formatString))
                     {
                         // The argument is the progress fraction, not the percentage. With the
                         // default "{0:0.0%}", 30 of 0..200 prints "15.0%".
-                        TextRenderer.DrawText(g, string.Format(s, (double)(Value - this.Minimum) / (this.Maximum - this.Minimum)), this.Font, rect, this.ForeColor,
+                        TextRenderer.DrawText(g, string.Format(formatString, (double)(Value - this.Minimum) / (this.Maximum - this.Minimum)), this.Font, rect, this.ForeColor,
                                  TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter |
                                  TextFormatFlags.SingleLine | TextFormatFlags.WordEllipsis);
                     }
@@ -627,7 +627,7 @@ namespace CCWin.SkinControl
                     {
                         if ( path != null ) ((IDisposable)path).Dispose();
                     }
-                    SkinRenderer.RenderBackground(g, barRect, TrackFore, Border, InnerBorder, RoundStyle.None, 8, rr, false, BarGlass, LinearGradientMode.Vertical);
+                    SkinRenderer.RenderBackground(g, barRect, TrackFore, Border, InnerBorder, RoundStyle.None, 8, basePosition, false, BarGlass, LinearGradientMode.Vertical);
                     LinearGradientBrush gBrush = new LinearGradientBrush(barRect, InnerBorder, Color.Transparent, 0f);
                     try
                     {
