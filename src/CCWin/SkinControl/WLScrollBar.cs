@@ -314,10 +314,10 @@ namespace CCWin.SkinControl
         {
             get
             {
-                int z = XTheme.ShowSideButtons ? XTheme.SideButtonLength : 0;
-                int y = BarOrientation == Orientation.Horizontal ? CtlLeft : CtlTop;
+                int sideButtonLength = XTheme.ShowSideButtons ? XTheme.SideButtonLength : 0;
+                int barStart = BarOrientation == Orientation.Horizontal ? CtlLeft : CtlTop;
                 // Absolute coordinate of the track start, the lowest position the thumb can take.
-                return y + XTheme.InnerPaddingWidth + z + XTheme.MiddleButtonOutterSpace1;
+                return barStart + XTheme.InnerPaddingWidth + sideButtonLength + XTheme.MiddleButtonOutterSpace1;
             }
         }
 
