@@ -584,7 +584,7 @@ namespace CCWin.SkinControl
                         }
                         finally
                         {
-                            if (texture != null) ((IDisposable)texture).Dispose();
+                            if (texture != null) texture.Dispose();
                         }
                     }
                     //绘制文字
@@ -625,7 +625,7 @@ namespace CCWin.SkinControl
                     }
                     finally
                     {
-                        if ( path != null ) ((IDisposable)path).Dispose();
+                        if ( path != null ) path.Dispose();
                     }
                     SkinRenderer.RenderBackground(g, barRect, TrackFore, Border, InnerBorder, RoundStyle.None, 8, basePosition, false, BarGlass, LinearGradientMode.Vertical);
                     LinearGradientBrush gBrush = new LinearGradientBrush(barRect, InnerBorder, Color.Transparent, 0f);
@@ -641,7 +641,7 @@ namespace CCWin.SkinControl
                     }
                     finally
                     {
-                        if (gBrush != null) ((IDisposable)gBrush).Dispose();
+                        if (gBrush != null) gBrush.Dispose();
                     }
                     // Restores the clip saved before the band was drawn, so the following steps
                     // are not clipped.
@@ -684,7 +684,7 @@ namespace CCWin.SkinControl
         {
             // Each tick moves the band by about Width/MarqueeAnimationSpeed pixels, rounded up.
             // For example, width 200 at speed 100 moves 2 pixels every 10 ms.
-            left += (int)Math.Ceiling((float)this.Width / (float)this.MarqueeAnimationSpeed);
+            left += (int)Math.Ceiling((float)this.Width / this.MarqueeAnimationSpeed);
             // Once the band has left on the right, it restarts at -100, fully hidden on the left,
             // because the band is 100 pixels wide.
             if (left > this.Width)

@@ -220,7 +220,7 @@ namespace CCWin.SkinControl
             get
             {
                 // Thumb length is a percentage of the track: a 200 px track at 30% gives 60.
-                int middleButtonWidth = (int)((float)WidthOrHeight * (float)MiddleButtonLengthPercentage / 100F);
+                int middleButtonWidth = (int)((float)WidthOrHeight * MiddleButtonLengthPercentage / 100F);
                 // At least 10 px of track is left free of the thumb; with a 100 px track at 95%
                 // the 95 is cut to 90.
                 if(WidthOrHeight - middleButtonWidth < 10)
