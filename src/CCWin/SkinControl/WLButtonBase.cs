@@ -94,8 +94,7 @@ namespace CCWin.SkinControl
             base.OnMouseDown(e);
             // Mouse locations are compared against Bounds directly, so both are taken to be in the
             // owner's coordinates.
-            Rectangle rec = Bounds;
-            if (rec.Contains(e.Location))
+            if (Bounds.Contains(e.Location))
             {
                 State = SkinButtonState.Pressed;
                 // Set only for presses inside the bounds; OnMouseMove and OnMouseUp read it to
@@ -115,8 +114,7 @@ namespace CCWin.SkinControl
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            Rectangle rec = Bounds;
-            if (rec.Contains(e.Location))
+            if (Bounds.Contains(e.Location))
             {
                 if (State == SkinButtonState.Normal)
                 {
@@ -163,8 +161,7 @@ namespace CCWin.SkinControl
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            Rectangle rec = Bounds;
-            if (rec.Contains(e.Location))
+            if (Bounds.Contains(e.Location))
             {
                 State = SkinButtonState.Hover;
                 // A click needs both a press that began inside the button and a release inside it;
