@@ -91,7 +91,7 @@ namespace CCWin.SkinControl
                     // The cached size no longer matches the window's region, so leaving Create
                     // rebuilds the rounded rectangle at once.
                     lastRect = Rectangle.Empty;
-                    MakeBitmap();
+                    UpdateRegion();
                     //必须重绘 
                     Invalidate();
                 }
@@ -194,7 +194,7 @@ namespace CCWin.SkinControl
                         // window region to be rebuilt, not only repainted.
                         radius = value < 1 ? 1 : value;
                        
-                        MakeBitmap();
+                        UpdateRegion();
                        
                         Invalidate();
 
@@ -214,7 +214,7 @@ namespace CCWin.SkinControl
 
 
                     // The style shapes the window region, so the region is rebuilt here as well.
-                    MakeBitmap();
+                    UpdateRegion();
 
                     Invalidate();
 
@@ -436,14 +436,14 @@ namespace CCWin.SkinControl
                 base.OnCreateControl();
                 // The first region is built once the control exists, so the initial shape matches
                 // its size.
-                this.MakeBitmap();
+                this.UpdateRegion();
             }
             protected override void OnResize(EventArgs e)
             {
                 base.OnResize(e);
                 // The size has changed, so the region and the draw buffer are both rebuilt for the
                 // new dimensions.
-                MakeBitmap();
+                UpdateRegion();
                 //改变大小后要进行相应改动 
                 context.MaximumBuffer = new Size(this.Width + 1, this.Height + 1);
                 if (bufferGraph != null)
@@ -539,12 +539,12 @@ namespace CCWin.SkinControl
                 if (this.Back != null)
                 {
                     // With Create on, the window region is rebuilt from the stretched background
-                    // image. MakeBitmap only rebuilds it when it is handed a different Bitmap
+                    // image. UpdateRegion only rebuilds it when it is handed a different Bitmap
                     // object.
                     using (Bitmap backBitmap = new Bitmap(this.Back, this.Size))
                     {
                         if (Create)
-                            MakeBitmap(backBitmap);
+                            UpdateRegion(backBitmap);
                     }
                     g.DrawImage(this.Back, rect);
                 }
@@ -658,7 +658,7 @@ namespace CCWin.SkinControl
             /// without a bitmap does nothing. Otherwise the region is a rounded rectangle based on
             /// size, Radius and RadiusStyle.
             /// </summary>
-            private void MakeBitmap(Bitmap bitmap = null)
+            private void UpdateRegion(Bitmap bitmap = null)
             {
                 if (create)
                 {
