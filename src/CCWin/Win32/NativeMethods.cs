@@ -137,7 +137,6 @@ namespace CCWin.Win32
         [DllImport("gdi32.dll")]
         public static extern bool BitBlt(IntPtr hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, IntPtr hdcSrc, int nXSrc, int nYSrc, int dwRop);
 
-        // issue 5
         public const int WH_MOUSE_LL = 14;
 
         public delegate int HookProc(int nCode, IntPtr wParam, IntPtr lParam);
