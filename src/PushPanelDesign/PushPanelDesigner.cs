@@ -15,7 +15,7 @@ namespace PushPanelDesign
     /// caption acts as a caption click in the designer, and many inherited properties are hidden
     /// from the property grid.
     /// </summary>
-    internal class PushPanelDesigner : QdyX2wV31CEljxiwGC.SkinControlDesignerBase
+    internal class PushPanelDesigner : SkinControlDesignerBase
     {
         public override SelectionRules SelectionRules
         {

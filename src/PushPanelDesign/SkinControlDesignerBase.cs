@@ -1,6 +1,6 @@
 using System.Windows.Forms.Design;
 
-namespace QdyX2wV31CEljxiwGC
+namespace PushPanelDesign
 {
     /// <summary>
     /// Base designer of the skinned container controls. Controls can be dropped onto the
