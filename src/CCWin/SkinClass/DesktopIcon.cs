@@ -64,62 +64,62 @@ namespace CCWin.SkinClass
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string[] GetIcoName()
         {
-            IntPtr reflDesktop;
-            int reflCount;
-            uint reflProcessIdTmp;
-            IntPtr reflTh;
-            IntPtr reflTmpVa;
-            string[] array;
+            IntPtr listViewHandle;
+            int itemCount;
+            uint processId;
+            IntPtr processHandle;
+            IntPtr remoteBuffer;
+            string[] names;
 
             // The desktop icon list is the list view named FolderView, under the shell view under
             // Progman. If any window in the chain is missing, the handle is zero and the count is
             // zero.
-            reflDesktop = FindWindow("Progman", null);
-            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "SHELLDLL_DefView", null);
-            reflDesktop = FindWindowEx(reflDesktop, IntPtr.Zero, "SysListView32", "FolderView");
-            reflCount = GetItemCount(reflDesktop);
-            array = new string[reflCount];
-            GetWindowThreadProcessId(reflDesktop, out reflProcessIdTmp);
+            listViewHandle = FindWindow("Progman", null);
+            listViewHandle = FindWindowEx(listViewHandle, IntPtr.Zero, "SHELLDLL_DefView", null);
+            listViewHandle = FindWindowEx(listViewHandle, IntPtr.Zero, "SysListView32", "FolderView");
+            itemCount = GetItemCount(listViewHandle);
+            names = new string[itemCount];
+            GetWindowThreadProcessId(listViewHandle, out processId);
             // 56 combines the virtual-memory operation, read and write rights. These are the
             // rights VirtualAllocEx, ReadProcessMemory and WriteProcessMemory need on the shell
             // process.
-            reflTh = OpenProcess(56U, false, reflProcessIdTmp);
+            processHandle = OpenProcess(56U, false, processId);
             // 12288 is commit plus reserve and 4 is read/write. One page serves as scratch space
             // for both the item struct and the text.
-            reflTmpVa = VirtualAllocEx(reflTh, IntPtr.Zero, 4096U, 12288U, 4U);
+            remoteBuffer = VirtualAllocEx(processHandle, IntPtr.Zero, 4096U, 12288U, 4U);
             try
             {
-                for (int i = 0; i < reflCount; i++)
+                for (int i = 0; i < itemCount; i++)
                 {
                     // 256 bytes holds 128 UTF-16 characters, including the terminating NUL.
-                    byte[] array2 = new byte[256];
-                    var objectTest = new ListViewItemBuffer[1];
-                    objectTest[0].Mask = itemMask;
-                    objectTest[0].ItemIndex = i;
-                    objectTest[0].SubItemIndex = 0;
-                    objectTest[0].TextMaxLength = array2.Length;
+                    byte[] textBuffer = new byte[256];
+                    var itemBuffer = new ListViewItemBuffer[1];
+                    itemBuffer[0].Mask = itemMask;
+                    itemBuffer[0].ItemIndex = i;
+                    itemBuffer[0].SubItemIndex = 0;
+                    itemBuffer[0].TextMaxLength = textBuffer.Length;
                     // The text buffer sits right after the struct in the same 4096-byte remote
                     // block, so the struct size plus the 256-byte buffer must stay within that
                     // page.
-                    objectTest[0].TextPointer = reflTmpVa + Marshal.SizeOf(typeof(ListViewItemBuffer));
+                    itemBuffer[0].TextPointer = remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer));
                     // Both arrays are pinned while native code reads and writes them.
-                    GCHandle itemPin = GCHandle.Alloc(objectTest, GCHandleType.Pinned);
-                    GCHandle textPin = GCHandle.Alloc(array2, GCHandleType.Pinned);
+                    GCHandle itemPin = GCHandle.Alloc(itemBuffer, GCHandleType.Pinned);
+                    GCHandle textPin = GCHandle.Alloc(textBuffer, GCHandleType.Pinned);
                     try
                     {
-                        var objSkinPointer = Marshal.UnsafeAddrOfPinnedArrayElement(objectTest, 0);
-                        uint num2 = 0U;
+                        var itemAddress = Marshal.UnsafeAddrOfPinnedArrayElement(itemBuffer, 0);
+                        uint byteCount = 0U;
                         // The struct must be copied into the shell's memory because the list view
                         // can only follow pointers in its own address space.
-                        WriteProcessMemory(reflTh, reflTmpVa, objSkinPointer, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref num2);
+                        WriteProcessMemory(processHandle, remoteBuffer, itemAddress, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref byteCount);
                         // 4171 is LVM_GETITEMTEXTW. The list view writes the caption into the
                         // remote buffer that TextPointer names, inside the shell process.
-                        SendMessage(reflDesktop, 4171u, i, reflTmpVa);
-                        ReadProcessMemory(reflTh, reflTmpVa + Marshal.SizeOf(typeof(ListViewItemBuffer)), Marshal.UnsafeAddrOfPinnedArrayElement(array2, 0), array2.Length, ref num2);
+                        SendMessage(listViewHandle, 4171u, i, remoteBuffer);
+                        ReadProcessMemory(processHandle, remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer)), Marshal.UnsafeAddrOfPinnedArrayElement(textBuffer, 0), textBuffer.Length, ref byteCount);
                         // The read byte count decides the length. Decoding as UTF-16 and cutting at
                         // the first NUL drops the rest of the 256-byte buffer, where a longer
                         // earlier caption may remain.
-                        array[i] = Encoding.Unicode.GetString(array2, 0, (int)num2).Split(new char[1])[0];
+                        names[i] = Encoding.Unicode.GetString(textBuffer, 0, (int)byteCount).Split(new char[1])[0];
                     }
                     finally
                     {
@@ -136,55 +136,55 @@ namespace CCWin.SkinClass
             {
                 // Size 0 with 32768 (release) frees the whole block. Release requires a size of
                 // zero.
-                VirtualFreeEx(reflTh, reflTmpVa, 0U, 32768U);
-                CloseHandle(reflTh);
+                VirtualFreeEx(processHandle, remoteBuffer, 0U, 32768U);
+                CloseHandle(processHandle);
             }
-            return array;
+            return names;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Point GetIcoPoint(string icoName)
         {
-            IntPtr reflIntPtrTmp;
-            IntPtr reflIntPtrTmp2;
-            reflIntPtrTmp = FindWindow("Progman", null);
+            IntPtr listViewHandle;
+            IntPtr remoteBuffer;
+            listViewHandle = FindWindow("Progman", null);
 
-            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "SHELLDLL_DefView", null);
-            reflIntPtrTmp = FindWindowEx(reflIntPtrTmp, IntPtr.Zero, "SysListView32", "FolderView");
-            int reflCount = GetItemCount(reflIntPtrTmp);
-            uint reflProcessIdTmp;
-            GetWindowThreadProcessId(reflIntPtrTmp, out reflProcessIdTmp);
-            var reflTh = OpenProcess(56U, false, reflProcessIdTmp);
-            reflIntPtrTmp2 =
-            VirtualAllocEx(reflTh, IntPtr.Zero, 4096U, 12288U, 4U);
+            listViewHandle = FindWindowEx(listViewHandle, IntPtr.Zero, "SHELLDLL_DefView", null);
+            listViewHandle = FindWindowEx(listViewHandle, IntPtr.Zero, "SysListView32", "FolderView");
+            int itemCount = GetItemCount(listViewHandle);
+            uint processId;
+            GetWindowThreadProcessId(listViewHandle, out processId);
+            var processHandle = OpenProcess(56U, false, processId);
+            remoteBuffer =
+            VirtualAllocEx(processHandle, IntPtr.Zero, 4096U, 12288U, 4U);
 
-            var reflArrayVa = new Point[1];
+            var itemPosition = new Point[1];
             try
             {
-                for (int i = 0; i < reflCount; i++)
+                for (int i = 0; i < itemCount; i++)
                 {
-                    byte[] array = new byte[256];
-                    var buf = new ListViewItemBuffer[1];
-                    buf[0].Mask = itemMask;
-                    buf[0].ItemIndex = i;
-                    buf[0].SubItemIndex = 0;
-                    buf[0].TextMaxLength = array.Length;
-                    buf[0].TextPointer =
-                    reflIntPtrTmp2 + Marshal.SizeOf(typeof(ListViewItemBuffer));
-                    GCHandle itemPin = GCHandle.Alloc(buf, GCHandleType.Pinned);
-                    GCHandle textPin = GCHandle.Alloc(array, GCHandleType.Pinned);
-                    GCHandle pointPin = GCHandle.Alloc(reflArrayVa, GCHandleType.Pinned);
+                    byte[] textBuffer = new byte[256];
+                    var itemBuffer = new ListViewItemBuffer[1];
+                    itemBuffer[0].Mask = itemMask;
+                    itemBuffer[0].ItemIndex = i;
+                    itemBuffer[0].SubItemIndex = 0;
+                    itemBuffer[0].TextMaxLength = textBuffer.Length;
+                    itemBuffer[0].TextPointer =
+                    remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer));
+                    GCHandle itemPin = GCHandle.Alloc(itemBuffer, GCHandleType.Pinned);
+                    GCHandle textPin = GCHandle.Alloc(textBuffer, GCHandleType.Pinned);
+                    GCHandle pointPin = GCHandle.Alloc(itemPosition, GCHandleType.Pinned);
                     try
                     {
-                        var result = Marshal.UnsafeAddrOfPinnedArrayElement(buf, 0);
-                        uint num2 = 0U;
-                        WriteProcessMemory(reflTh, reflIntPtrTmp2, result, Marshal.SizeOf(typeof(ListViewItemBuffer)),
-                        ref num2);
-                        SendMessage(reflIntPtrTmp, 4171U, i, reflIntPtrTmp2);
-                        ReadProcessMemory(reflTh,
-                         reflIntPtrTmp2 + Marshal.SizeOf(typeof(ListViewItemBuffer)),
-                         Marshal.UnsafeAddrOfPinnedArrayElement(array, 0), array.Length, ref num2);
-                        var text = Encoding.Unicode.GetString(array, 0, (int)num2).Split(new char[1])[0];
+                        var itemAddress = Marshal.UnsafeAddrOfPinnedArrayElement(itemBuffer, 0);
+                        uint byteCount = 0U;
+                        WriteProcessMemory(processHandle, remoteBuffer, itemAddress, Marshal.SizeOf(typeof(ListViewItemBuffer)),
+                        ref byteCount);
+                        SendMessage(listViewHandle, 4171U, i, remoteBuffer);
+                        ReadProcessMemory(processHandle,
+                         remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer)),
+                         Marshal.UnsafeAddrOfPinnedArrayElement(textBuffer, 0), textBuffer.Length, ref byteCount);
+                        var text = Encoding.Unicode.GetString(textBuffer, 0, (int)byteCount).Split(new char[1])[0];
                         // The comparison is exact and case-sensitive. Every matching item is
                         // processed, so the last match wins. With no match, the result is
                         // Point.Empty (0,0).
@@ -192,9 +192,9 @@ namespace CCWin.SkinClass
                         {
                             // The position overwrites the start of the scratch block. That is fine
                             // because this item's text has already been read.
-                            GetItemPosition(reflIntPtrTmp, i, reflIntPtrTmp2);
-                            ReadProcessMemory(reflTh, reflIntPtrTmp2, Marshal.UnsafeAddrOfPinnedArrayElement(reflArrayVa, 0),
-                            Marshal.SizeOf(typeof(Point)), ref num2);
+                            GetItemPosition(listViewHandle, i, remoteBuffer);
+                            ReadProcessMemory(processHandle, remoteBuffer, Marshal.UnsafeAddrOfPinnedArrayElement(itemPosition, 0),
+                            Marshal.SizeOf(typeof(Point)), ref byteCount);
                         }
                     }
                     finally
@@ -211,10 +211,10 @@ namespace CCWin.SkinClass
             }
             finally
             {
-                VirtualFreeEx(reflTh, reflIntPtrTmp2, 0U, 32768U);
-                CloseHandle(reflTh);
+                VirtualFreeEx(processHandle, remoteBuffer, 0U, 32768U);
+                CloseHandle(processHandle);
             }
-            return reflArrayVa[0];
+            return itemPosition[0];
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
