@@ -57,7 +57,7 @@ namespace FileTransferUi
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object LookupResource(int a)
 		{
-			return (object)e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(a);
+			return e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(a);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

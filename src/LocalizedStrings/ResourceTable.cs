@@ -50,7 +50,7 @@ namespace LocalizedStrings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object LookupResource(int a)
 		{
-			return (object)e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(a);
+			return e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(a);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -38,7 +38,7 @@ namespace PushPanelDesign
                     // The cursor position is read now and mapped to client coordinates, because
                     // the caption rectangle is in the item's client space.
                     point = Cursor.Position;
-                    point = ((Control)this.Control).PointToClient(point);
+                    point = this.Control.PointToClient(point);
                     item = this.Control as CCWin.SkinControl.PushPanelItem;
                     if (item != null)
                     {
@@ -49,7 +49,7 @@ namespace PushPanelDesign
                             // event, but it still selects the item.
                             if (item.GetOwnerPanel() != null)
                             {
-                                ((CCWin.SkinControl.SkinPushPanel)item.GetOwnerPanel()).OnItemCaptionClick(new CCWin.SkinControl.PushPanelItemCaptionClickEventArgs(item));
+                                item.GetOwnerPanel().OnItemCaptionClick(new CCWin.SkinControl.PushPanelItemCaptionClickEventArgs(item));
                             }
                             service = (ISelectionService)GetService(typeof(ISelectionService));
                             componenetlist = new ArrayList();

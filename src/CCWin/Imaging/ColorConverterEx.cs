@@ -278,7 +278,7 @@ namespace CCWin.Imaging
       // Sums stay below int range: 255*1000000 is at most 255000000, so dividing by the fourth
       // entry gives 0..255. Example: white under the BT907 weights gives
       // (255*212671+255*715160+255*72169)/1000000 = 255.
-      return (byte)((int)(source.R*coefficients[0]+source.G*coefficients[1]+source.B*coefficients[2])/coefficients[3]);
+      return (byte)((source.R*coefficients[0]+source.G*coefficients[1]+source.B*coefficients[2])/coefficients[3]);
     }
   }
 }

@@ -29,16 +29,16 @@ namespace CCWin.Imaging
 				width = r.Width;
 				// The cast truncates toward zero, so a small height times fc can give 0.
 				// RenderRectangleGlass skips drawing in that case.
-				height = (int)((float)r.Height * fc);
+				height = (int)(r.Height * fc);
 				point = new Point(r.Location.X, r.Location.Y);
 				break;
 			case GlassPosition.Left:
-				width = (int)((float)r.Width * fc);
+				width = (int)(r.Width * fc);
 				height = r.Height;
 				point = new Point(r.Location.X, r.Location.Y);
 				break;
 			case GlassPosition.Right:
-				width = (int)((float)r.Width * fc);
+				width = (int)(r.Width * fc);
 				height = r.Height;
 				point = new Point(r.Location.X, r.Location.Y);
 				// Shifts the strip so it hugs the right edge. For a width of 100 and fc 0.3 the
@@ -47,7 +47,7 @@ namespace CCWin.Imaging
 				break;
 			case GlassPosition.Bottom:
 				width = r.Width;
-				height = (int)((float)r.Height * fc);
+				height = (int)(r.Height * fc);
 				point = new Point(r.Location.X, r.Location.Y);
 				// Shifts the strip so it hugs the bottom edge, the same way Right does
 				// horizontally.
@@ -229,24 +229,24 @@ namespace CCWin.Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static PointF CalculateEllipseCenter(Rectangle r, GlassPosition p, float fc)
 		{
-			PointF result = new PointF((float)r.X + (float)r.Width * 0.5f, (float)r.Y + (float)r.Height * 0.5f);
+			PointF result = new PointF(r.X + r.Width * 0.5f, r.Y + r.Height * 0.5f);
 			switch (p)
 			{
 			case GlassPosition.Top:
 				// The centre sits fc of the height below the top edge. For a Y of 10, a height of
 				// 40 and fc 0.25, the centre Y is 20, while X stays at the horizontal middle.
-				result.Y = (float)r.Y + (float)r.Height * fc;
+				result.Y = r.Y + r.Height * fc;
 				break;
 			case GlassPosition.Left:
-				result.X = (float)r.X + (float)r.Width * fc;
+				result.X = r.X + r.Width * fc;
 				break;
 			case GlassPosition.Right:
 				// Right and Bottom measure fc back from the far edge, so the centre moves toward
 				// that edge as fc falls.
-				result.X = (float)r.Right - (float)r.Width * fc;
+				result.X = r.Right - r.Width * fc;
 				break;
 			case GlassPosition.Bottom:
-				result.Y = (float)r.Bottom - (float)r.Height * fc;
+				result.Y = r.Bottom - r.Height * fc;
 				break;
 			}
 			return result;
