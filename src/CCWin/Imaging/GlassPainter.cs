@@ -148,8 +148,8 @@ namespace CCWin.Imaging
 			// passed to the gradient painter.
 			if (rectangle.Width >= 1 && rectangle.Height >= 1)
 			{
-				RoundStyle ownerRoundType = GetRoundStyle(position, ownerRadius, ownerRoundTye);
-				DrawLinearGradientBackground(g, rectangle, WithAlpha(alpha1, glassColor), WithAlpha(alpha2, glassColor), angle, ownerRadius, ownerRoundType);
+				RoundStyle glassRoundStyle = GetRoundStyle(position, ownerRadius, ownerRoundTye);
+				DrawLinearGradientBackground(g, rectangle, WithAlpha(alpha1, glassColor), WithAlpha(alpha2, glassColor), angle, ownerRadius, glassRoundStyle);
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace CCWin.SkinControl
     {
         private Graphics g;
 
-        private InterpolationMode mode;
+        private InterpolationMode oldMode;
 
         /// <summary>
         /// Defaults to HighQualityBicubic.
@@ -28,13 +28,13 @@ namespace CCWin.SkinControl
             this.g = graphics;
             // The mode in force on entry is stored so that Dispose restores it, not some fixed
             // value.
-            this.mode = graphics.InterpolationMode;
+            this.oldMode = graphics.InterpolationMode;
             graphics.InterpolationMode = newMode;
         }
 
         public void Dispose()
         {
-            this.g.InterpolationMode = this.mode;
+            this.g.InterpolationMode = this.oldMode;
 
         }
     }
