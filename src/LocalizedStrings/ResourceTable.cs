@@ -48,9 +48,9 @@ namespace LocalizedStrings
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object LookupResource(int a)
+		internal static object LookupResource(int key)
 		{
-			return e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(a);
+			return e4P0oq9NkbtQ4FIhlwi.ResourceProvider.jlKQjsR0Fi(key);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
