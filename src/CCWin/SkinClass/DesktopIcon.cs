@@ -57,8 +57,7 @@ namespace CCWin.SkinClass
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetSysVer()
         {
-            var osVersion = Environment.OSVersion;
-            return osVersion.Version.ToString();
+            return Environment.OSVersion.Version.ToString();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
