@@ -215,9 +215,9 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddEllipseToPath(object path, Rectangle rect)
+		internal static void AddEllipseToPath(System.Drawing.Drawing2D.GraphicsPath path, Rectangle rect)
 		{
-			((System.Drawing.Drawing2D.GraphicsPath)path).AddEllipse(rect);
+			path.AddEllipse(rect);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -253,33 +253,33 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCenterPoint(object brush, PointF point)
+		internal static void SetCenterPoint(System.Drawing.Drawing2D.PathGradientBrush brush, PointF point)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).CenterPoint = point;
+			brush.CenterPoint = point;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCenterColor(object brush, Color color)
+		internal static void SetCenterColor(System.Drawing.Drawing2D.PathGradientBrush brush, Color color)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).CenterColor = color;
+			brush.CenterColor = color;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetSurroundColors(object brush, object colors)
+		internal static void SetSurroundColors(System.Drawing.Drawing2D.PathGradientBrush brush, Color[] colors)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).SurroundColors = (Color[])colors;
+			brush.SurroundColors = colors;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void FillGlassPath(object graphics, object brush, object path)
+		internal static void FillGlassPath(Graphics graphics, Brush brush, System.Drawing.Drawing2D.GraphicsPath path)
 		{
-			((Graphics)graphics).FillPath((Brush)brush, (System.Drawing.Drawing2D.GraphicsPath)path);
+			graphics.FillPath(brush, path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RenderEllipseGlassWithColor(object graphics, Rectangle ownerRect, GlassPosition position, float positionFactor, Color glassColor, int alphaCenter, int alphaSurround)
+		internal static void RenderEllipseGlassWithColor(Graphics graphics, Rectangle ownerRect, GlassPosition position, float positionFactor, Color glassColor, int alphaCenter, int alphaSurround)
 		{
-			RenderEllipseGlass(g: (Graphics)graphics, ownerRect: ownerRect, position: position, positionFactor: positionFactor, glassColor: glassColor, alphaCenter: alphaCenter, alphaSurround: alphaSurround);
+			RenderEllipseGlass(g: graphics, ownerRect: ownerRect, position: position, positionFactor: positionFactor, glassColor: glassColor, alphaCenter: alphaCenter, alphaSurround: alphaSurround);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -322,9 +322,9 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RenderEllipseGlassByPosition(object graphics, Rectangle rect, GlassPosition position, float positionFactor)
+		internal static void RenderEllipseGlassByPosition(Graphics graphics, Rectangle rect, GlassPosition position, float positionFactor)
 		{
-			RenderEllipseGlass((Graphics)graphics, rect, position, positionFactor);
+			RenderEllipseGlass(graphics, rect, position, positionFactor);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
