@@ -249,27 +249,27 @@ namespace CCWin.Imaging
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static double HueChannel(double a, double b, double c)
+    private static double HueChannel(double t1, double t2, double hue)
     {
-      if(c<0.0d) {
-        c+=1.0d;
-      } else if(c>1.0d) {
-        c-=1.0d;
+      if(hue<0.0d) {
+        hue+=1.0d;
+      } else if(hue>1.0d) {
+        hue-=1.0d;
       }
 
-      if(6.0d*c<1.0d) {
-        return a+(b-a)*6.0d*c;
+      if(6.0d*hue<1.0d) {
+        return t1+(t2-t1)*6.0d*hue;
       }
 
-      if(2.0d*c<1.0d) {
-        return b;
+      if(2.0d*hue<1.0d) {
+        return t2;
       }
 
-      if(3.0d*c<2.0d) {
-        return a+(b-a)*(0.6666666666666666d-c)*6.0d;
+      if(3.0d*hue<2.0d) {
+        return t1+(t2-t1)*(0.6666666666666666d-hue)*6.0d;
       }
 
-      return a;
+      return t1;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
