@@ -249,27 +249,27 @@ namespace CCWin.Imaging
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static double HueChannel(double a, double b, double c)
+    private static double HueChannel(double t1, double t2, double hue)
     {
-      if(c<0.0d) {
-        c+=1.0d;
-      } else if(c>1.0d) {
-        c-=1.0d;
+      if(hue<0.0d) {
+        hue+=1.0d;
+      } else if(hue>1.0d) {
+        hue-=1.0d;
       }
 
-      if(6.0d*c<1.0d) {
-        return a+(b-a)*6.0d*c;
+      if(6.0d*hue<1.0d) {
+        return t1+(t2-t1)*6.0d*hue;
       }
 
-      if(2.0d*c<1.0d) {
-        return b;
+      if(2.0d*hue<1.0d) {
+        return t2;
       }
 
-      if(3.0d*c<2.0d) {
-        return a+(b-a)*(0.6666666666666666d-c)*6.0d;
+      if(3.0d*hue<2.0d) {
+        return t1+(t2-t1)*(0.6666666666666666d-hue)*6.0d;
       }
 
-      return a;
+      return t1;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -278,7 +278,7 @@ namespace CCWin.Imaging
       // Sums stay below int range: 255*1000000 is at most 255000000, so dividing by the fourth
       // entry gives 0..255. Example: white under the BT907 weights gives
       // (255*212671+255*715160+255*72169)/1000000 = 255.
-      return (byte)((int)(source.R*coefficients[0]+source.G*coefficients[1]+source.B*coefficients[2])/coefficients[3]);
+      return (byte)((source.R*coefficients[0]+source.G*coefficients[1]+source.B*coefficients[2])/coefficients[3]);
     }
   }
 }

@@ -29,16 +29,16 @@ namespace CCWin.Imaging
 				width = r.Width;
 				// The cast truncates toward zero, so a small height times fc can give 0.
 				// RenderRectangleGlass skips drawing in that case.
-				height = (int)((float)r.Height * fc);
+				height = (int)(r.Height * fc);
 				point = new Point(r.Location.X, r.Location.Y);
 				break;
 			case GlassPosition.Left:
-				width = (int)((float)r.Width * fc);
+				width = (int)(r.Width * fc);
 				height = r.Height;
 				point = new Point(r.Location.X, r.Location.Y);
 				break;
 			case GlassPosition.Right:
-				width = (int)((float)r.Width * fc);
+				width = (int)(r.Width * fc);
 				height = r.Height;
 				point = new Point(r.Location.X, r.Location.Y);
 				// Shifts the strip so it hugs the right edge. For a width of 100 and fc 0.3 the
@@ -47,7 +47,7 @@ namespace CCWin.Imaging
 				break;
 			case GlassPosition.Bottom:
 				width = r.Width;
-				height = (int)((float)r.Height * fc);
+				height = (int)(r.Height * fc);
 				point = new Point(r.Location.X, r.Location.Y);
 				// Shifts the strip so it hugs the bottom edge, the same way Right does
 				// horizontally.
@@ -148,8 +148,8 @@ namespace CCWin.Imaging
 			// passed to the gradient painter.
 			if (rectangle.Width >= 1 && rectangle.Height >= 1)
 			{
-				RoundStyle ownerRoundType = GetRoundStyle(position, ownerRadius, ownerRoundTye);
-				DrawLinearGradientBackground(g, rectangle, WithAlpha(alpha1, glassColor), WithAlpha(alpha2, glassColor), angle, ownerRadius, ownerRoundType);
+				RoundStyle glassRoundStyle = GetRoundStyle(position, ownerRadius, ownerRoundTye);
+				DrawLinearGradientBackground(g, rectangle, WithAlpha(alpha1, glassColor), WithAlpha(alpha2, glassColor), angle, ownerRadius, glassRoundStyle);
 			}
 		}
 
@@ -215,9 +215,9 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void AddEllipseToPath(object path, Rectangle rect)
+		internal static void AddEllipseToPath(System.Drawing.Drawing2D.GraphicsPath path, Rectangle rect)
 		{
-			((System.Drawing.Drawing2D.GraphicsPath)path).AddEllipse(rect);
+			path.AddEllipse(rect);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -229,57 +229,57 @@ namespace CCWin.Imaging
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static PointF CalculateEllipseCenter(Rectangle r, GlassPosition p, float fc)
 		{
-			PointF result = new PointF((float)r.X + (float)r.Width * 0.5f, (float)r.Y + (float)r.Height * 0.5f);
+			PointF result = new PointF(r.X + r.Width * 0.5f, r.Y + r.Height * 0.5f);
 			switch (p)
 			{
 			case GlassPosition.Top:
 				// The centre sits fc of the height below the top edge. For a Y of 10, a height of
 				// 40 and fc 0.25, the centre Y is 20, while X stays at the horizontal middle.
-				result.Y = (float)r.Y + (float)r.Height * fc;
+				result.Y = r.Y + r.Height * fc;
 				break;
 			case GlassPosition.Left:
-				result.X = (float)r.X + (float)r.Width * fc;
+				result.X = r.X + r.Width * fc;
 				break;
 			case GlassPosition.Right:
 				// Right and Bottom measure fc back from the far edge, so the centre moves toward
 				// that edge as fc falls.
-				result.X = (float)r.Right - (float)r.Width * fc;
+				result.X = r.Right - r.Width * fc;
 				break;
 			case GlassPosition.Bottom:
-				result.Y = (float)r.Bottom - (float)r.Height * fc;
+				result.Y = r.Bottom - r.Height * fc;
 				break;
 			}
 			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCenterPoint(object brush, PointF point)
+		internal static void SetCenterPoint(System.Drawing.Drawing2D.PathGradientBrush brush, PointF point)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).CenterPoint = point;
+			brush.CenterPoint = point;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetCenterColor(object brush, Color color)
+		internal static void SetCenterColor(System.Drawing.Drawing2D.PathGradientBrush brush, Color color)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).CenterColor = color;
+			brush.CenterColor = color;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void SetSurroundColors(object brush, object colors)
+		internal static void SetSurroundColors(System.Drawing.Drawing2D.PathGradientBrush brush, Color[] colors)
 		{
-			((System.Drawing.Drawing2D.PathGradientBrush)brush).SurroundColors = (Color[])colors;
+			brush.SurroundColors = colors;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void FillGlassPath(object graphics, object brush, object path)
+		internal static void FillGlassPath(Graphics graphics, Brush brush, System.Drawing.Drawing2D.GraphicsPath path)
 		{
-			((Graphics)graphics).FillPath((Brush)brush, (System.Drawing.Drawing2D.GraphicsPath)path);
+			graphics.FillPath(brush, path);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RenderEllipseGlassWithColor(object graphics, Rectangle ownerRect, GlassPosition position, float positionFactor, Color glassColor, int alphaCenter, int alphaSurround)
+		internal static void RenderEllipseGlassWithColor(Graphics graphics, Rectangle ownerRect, GlassPosition position, float positionFactor, Color glassColor, int alphaCenter, int alphaSurround)
 		{
-			RenderEllipseGlass(g: (Graphics)graphics, ownerRect: ownerRect, position: position, positionFactor: positionFactor, glassColor: glassColor, alphaCenter: alphaCenter, alphaSurround: alphaSurround);
+			RenderEllipseGlass(g: graphics, ownerRect: ownerRect, position: position, positionFactor: positionFactor, glassColor: glassColor, alphaCenter: alphaCenter, alphaSurround: alphaSurround);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -322,9 +322,9 @@ namespace CCWin.Imaging
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RenderEllipseGlassByPosition(object graphics, Rectangle rect, GlassPosition position, float positionFactor)
+		internal static void RenderEllipseGlassByPosition(Graphics graphics, Rectangle rect, GlassPosition position, float positionFactor)
 		{
-			RenderEllipseGlass((Graphics)graphics, rect, position, positionFactor);
+			RenderEllipseGlass(graphics, rect, position, positionFactor);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
