@@ -173,7 +173,7 @@ namespace CCWin.SkinControl
             lineStyle.ColorChanged += new ColorBoxControl.ColorChangedHandler(OnColorChangedUpdateText);
         }
 
-        private void OnFormLoad(object a, EventArgs b)
+        private void OnFormLoad(object sender, EventArgs e)
         {
             InitializeControls();
             // The frozen screen image is taken before the hook starts, so later input acts on a
@@ -199,7 +199,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// Process Mouse Event
         /// </summary>
-        private void OnMouseHookEvent(object a, MHookEventArgs b)
+        private void OnMouseHookEvent(object sender, MHookEventArgs e)
         {
             // Hook events can arrive after the form is disposed, so the cursor position is only
             // forwarded while the form is alive.
@@ -210,14 +210,14 @@ namespace CCWin.SkinControl
 
             // Either button press enables the selection control, so the drag that follows goes to
             // it.
-            if (b.MButton == ButtonStatus.LeftDown || b.MButton == ButtonStatus.RightDown)
+            if (e.MButton == ButtonStatus.LeftDown || e.MButton == ButtonStatus.RightDown)
             {
                 ShadowController.Enabled = true;
             }
 
             // A right-button release with no region drawn yet cancels the whole capture; once a
             // region exists, right-up does not close the form here.
-            if (b.MButton == ButtonStatus.RightUp && !ShadowController.IsDrawn)
+            if (e.MButton == ButtonStatus.RightUp && !ShadowController.IsDrawn)
             {
                 Invoke(new MethodInvoker(AbortDialog));
             }
@@ -232,11 +232,11 @@ namespace CCWin.SkinControl
             FindWindowUnderCursor();
         }
 
-        private void OnToolClick(object a, EventArgs b)
+        private void OnToolClick(object sender, EventArgs e)
         {
             // The sender is always one of the five anchor buttons wired in InitializeControls, so
             // the cast holds, and its selected state drives whether the style panel shows.
-            canvasPanel.Visible = ((SkinButton2)a).IsSelected;
+            canvasPanel.Visible = ((SkinButton2)sender).IsSelected;
             if (canvasPanel.Visible)
             {
                 ShadowController.CanReset = false;
@@ -254,7 +254,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// Process Mouse Event
         /// </summary>
-        private void HandleMouseSelection(object a, MouseEventArgs b)
+        private void HandleMouseSelection(object sender, MouseEventArgs e)
         {
             // Any resize cursor means an anchor of the selection is being dragged, so the toolbar
             // is hidden until the selection settles.
@@ -263,17 +263,17 @@ namespace CCWin.SkinControl
                 HeaderPanel.Visible = false;
             }
 
-            if (b.Button == MouseButtons.Left && ShadowController.IsDrawn && IsAnyAnchorActive())
+            if (e.Button == MouseButtons.Left && ShadowController.IsDrawn && IsAnyAnchorActive())
             {
                 Rectangle selection = ShadowController.SelectedRectangle;
-                if (selection.Contains(b.Location))
+                if (selection.Contains(e.Location))
                 {
                     // With the text tool, a click inside the selection places the caption box
                     // there and returns early, so no drawing drag starts and startPoint keeps its
                     // old value.
                     if (CenterAnchor.IsSelected)
                     {
-                        captionBox.Location = b.Location;
+                        captionBox.Location = e.Location;
                         captionBox.Visible = true;
                         captionBox.Focus();
                         return;
@@ -286,7 +286,7 @@ namespace CCWin.SkinControl
                 }
             }
 
-            startPoint = b.Location;
+            startPoint = e.Location;
         }
     }
 }
