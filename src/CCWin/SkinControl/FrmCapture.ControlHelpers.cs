@@ -16,59 +16,59 @@ namespace CCWin.SkinControl
 		/// NullReferenceException once the member is used.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachMouseDown(object obj, object obj2)
+        internal static void AttachMouseDown(object control, object handler)
         {
-            ((Control)obj).MouseDown += (MouseEventHandler)obj2;
+            ((Control)control).MouseDown += (MouseEventHandler)handler;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachMouseMove(object obj, object obj2)
+        internal static void AttachMouseMove(object control, object handler)
         {
-            ((Control)obj).MouseMove += (MouseEventHandler)obj2;
+            ((Control)control).MouseMove += (MouseEventHandler)handler;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachMouseUp(object obj, object obj2)
+        internal static void AttachMouseUp(object control, object handler)
         {
-            ((Control)obj).MouseUp += (MouseEventHandler)obj2;
+            ((Control)control).MouseUp += (MouseEventHandler)handler;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoScaleDimensions(object obj, SizeF sizeF)
+        internal static void SetAutoScaleDimensions(object control, SizeF sizeF)
         {
-            ((ContainerControl)obj).AutoScaleDimensions = sizeF;
+            ((ContainerControl)control).AutoScaleDimensions = sizeF;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetAutoScaleMode(object obj, AutoScaleMode mode)
+        internal static void SetAutoScaleMode(object control, AutoScaleMode mode)
         {
-            ((ContainerControl)obj).AutoScaleMode = mode;
+            ((ContainerControl)control).AutoScaleMode = mode;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetClientSize(object obj, Size size)
+        internal static void SetClientSize(object form, Size size)
         {
-            ((Form)obj).ClientSize = size;
+            ((Form)form).ClientSize = size;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetControls(object obj)
+        internal static object GetControls(object control)
         {
             // The collection is live, so adding or removing through it changes the control's
             // children at once.
-            return ((Control)obj).Controls;
+            return ((Control)control).Controls;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetControlName(object obj, object obj2)
+        internal static void SetControlName(object control, object name)
         {
-            ((Control)obj).Name = (string)obj2;
+            ((Control)control).Name = (string)name;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AttachLoad(object obj, object obj2)
+        internal static void AttachLoad(object form, object handler)
         {
-            ((Form)obj).Load += (EventHandler)obj2;
+            ((Form)form).Load += (EventHandler)handler;
         }
 
 		/// <summary>
@@ -76,39 +76,39 @@ namespace CCWin.SkinControl
 		/// next layout pass.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ResumeControlLayout(object obj, bool flag)
+        internal static void ResumeControlLayout(object control, bool performLayout)
         {
-            ((Control)obj).ResumeLayout(flag);
+            ((Control)control).ResumeLayout(performLayout);
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void PerformControlLayout(object obj)
+        internal static void PerformControlLayout(object control)
         {
-            ((Control)obj).PerformLayout();
+            ((Control)control).PerformLayout();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void FinishInit(object obj)
+        internal static void FinishInit(object component)
         {
-            ((ISupportInitialize)obj).EndInit();
+            ((ISupportInitialize)component).EndInit();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ResumeControlLayoutSilently(object obj, bool flag)
+        internal static void ResumeControlLayoutSilently(object control, bool performLayout)
         {
-            ((Control)obj).ResumeLayout(flag);
+            ((Control)control).ResumeLayout(performLayout);
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void PerformControlLayoutPass(object obj)
+        internal static void PerformControlLayoutPass(object control)
         {
-            ((Control)obj).PerformLayout();
+            ((Control)control).PerformLayout();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool UnloadMouseHook(object obj)
+        internal static bool UnloadMouseHook(object hook)
         {
-            return ((MouseHook)obj).UnLoadHook();
+            return ((MouseHook)hook).UnLoadHook();
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,10 +120,10 @@ namespace CCWin.SkinControl
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Color GetEventArgsColor(object obj)
+        internal static Color GetEventArgsColor(object args)
         {
             // Throws InvalidCastException unless the argument is a ColorChangedEventArgs.
-            return ((ColorChangedEventArgs)obj).Color;
+            return ((ColorChangedEventArgs)args).Color;
         }
 }
 }
