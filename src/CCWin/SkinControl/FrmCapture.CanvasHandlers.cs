@@ -88,7 +88,7 @@ namespace CCWin.SkinControl
             }
         }
 
-        private void HandleCanvasMouseDown(object sender, MouseEventArgs e)
+        private void HandleCanvasMouseUp(object sender, MouseEventArgs e)
         {
             if (this.Capture)
                 return;
@@ -104,7 +104,7 @@ namespace CCWin.SkinControl
                 CapturedImages.Clear();
                 SourceImage = null;
                 layerImage = null;
-                SwapAnchorStates();
+                HideAnchorButtons();
                 HeaderPanel.Visible = false;
                 canvasPanel.Visible = false;
             }

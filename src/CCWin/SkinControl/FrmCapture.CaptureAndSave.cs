@@ -62,7 +62,7 @@ namespace CCWin.SkinControl
             base.Close();
         }
 
-        private void RefreshPreview(object sender, EventArgs e)
+        private void CompleteCapture(object sender, EventArgs e)
         {
             if (this.SourceImage != null)
             {
@@ -274,7 +274,7 @@ namespace CCWin.SkinControl
             return this.TopRightAnchor.IsOnTheBtn || this.TopLeftAnchor.IsOnTheBtn || this.BottomLeftAnchor.IsOnTheBtn || this.BottomRightAnchor.IsOnTheBtn || this.CenterAnchor.IsOnTheBtn;
         }
 
-        private void SwapAnchorStates()
+        private void HideAnchorButtons()
         {
             this.CenterAnchor.Visible = false;
             this.BottomRightAnchor.Visible = false;

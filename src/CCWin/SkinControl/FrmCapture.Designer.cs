@@ -174,7 +174,7 @@ namespace CCWin.SkinControl
             this.toolbarButton.Size = new System.Drawing.Size(68, 21);
             this.toolbarButton.TabIndex = 8;
             this.toolbarButton.Text = StringResources.StringResources.GetString(12262);
-            this.toolbarButton.Click += new System.EventHandler(this.RefreshPreview);
+            this.toolbarButton.Click += new System.EventHandler(this.CompleteCapture);
             // 
             // copyButton
             // 
@@ -283,7 +283,7 @@ namespace CCWin.SkinControl
             this.ShadowController.DoubleClick += new System.EventHandler(this.ProcessCapture);
             this.ShadowController.MouseDown += new System.Windows.Forms.MouseEventHandler(this.HandleMouseSelection);
             this.ShadowController.MouseMove += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseMove);
-            this.ShadowController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseDown);
+            this.ShadowController.MouseUp += new System.Windows.Forms.MouseEventHandler(this.HandleCanvasMouseUp);
             // 
             // FrmCapture
             // 
