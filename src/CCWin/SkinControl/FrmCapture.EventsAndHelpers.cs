@@ -151,21 +151,21 @@ namespace CCWin.SkinControl
         /// Clear only drops references and does not dispose the bitmaps. Dispose each one first.
         /// </summary>
         internal static void ClearBitmapList(object list) { ((List<Bitmap>)list).Clear(); }
-        internal static void InvokeHookCleanup(object canvas) { ((CanvasPanel)canvas).Dispose(); }
+        internal static void DisposeCanvas(object canvas) { ((CanvasPanel)canvas).Dispose(); }
         /// <summary>
         /// Forces a full blocking collection, which can stall the UI thread briefly.
         /// </summary>
         internal static void CollectGarbage() { GC.Collect(); }
-        internal static bool GetEnabledFlag(object canvas) { return ((CanvasPanel)canvas).IsShowInfo; }
-        internal static void SetEnabledFlag(object canvas, bool value) { ((CanvasPanel)canvas).IsShowInfo = value; }
-        internal static Color GetPrimaryColor(object canvas) { return ((CanvasPanel)canvas).DotColor; }
-        internal static void SetPrimaryColor(object canvas, Color color) { ((CanvasPanel)canvas).DotColor = color; }
-        internal static Color GetSecondaryColor(object canvas) { return ((CanvasPanel)canvas).LineColor; }
-        internal static void SetSecondaryColor(object canvas, Color color) { ((CanvasPanel)canvas).LineColor = color; }
-        internal static Size GetItemSize(object canvas) { return ((CanvasPanel)canvas).MagnifySize; }
-        internal static void SetItemSize(object canvas, Size size) { ((CanvasPanel)canvas).MagnifySize = size; }
-        internal static int GetLevel(object canvas) { return ((CanvasPanel)canvas).MagnifyTimes; }
-        internal static void SetLevel(object canvas, int level) { ((CanvasPanel)canvas).MagnifyTimes = level; }
+        internal static bool GetCanvasShowInfo(object canvas) { return ((CanvasPanel)canvas).IsShowInfo; }
+        internal static void SetCanvasShowInfo(object canvas, bool value) { ((CanvasPanel)canvas).IsShowInfo = value; }
+        internal static Color GetCanvasDotColor(object canvas) { return ((CanvasPanel)canvas).DotColor; }
+        internal static void SetCanvasDotColor(object canvas, Color color) { ((CanvasPanel)canvas).DotColor = color; }
+        internal static Color GetCanvasLineColor(object canvas) { return ((CanvasPanel)canvas).LineColor; }
+        internal static void SetCanvasLineColor(object canvas, Color color) { ((CanvasPanel)canvas).LineColor = color; }
+        internal static Size GetCanvasMagnifySize(object canvas) { return ((CanvasPanel)canvas).MagnifySize; }
+        internal static void SetCanvasMagnifySize(object canvas, Size size) { ((CanvasPanel)canvas).MagnifySize = size; }
+        internal static int GetCanvasMagnifyTimes(object canvas) { return ((CanvasPanel)canvas).MagnifyTimes; }
+        internal static void SetCanvasMagnifyTimes(object canvas, int times) { ((CanvasPanel)canvas).MagnifyTimes = times; }
         internal static void SetControlVisible(object control, bool value) { ((Control)control).Visible = value; }
         internal static Color GetWhiteColor() { return Color.White; }
         internal static void SetControlBackColor(object control, Color color) { ((Control)control).BackColor = color; }
@@ -173,18 +173,18 @@ namespace CCWin.SkinControl
         internal static void SetControlHeight(object control, int height) { ((Control)control).Height = height; }
         internal static int GetControlRight(object control) { return ((Control)control).Right; }
         internal static void SetControlWidth(object control, int width) { ((Control)control).Width = width; }
-        internal static int GetControlHeight2(object control) { return ((Control)control).Height; }
+        internal static int GetControlHeight(object control) { return ((Control)control).Height; }
         internal static void AddControlPaintHandler(object control, object handler) { ((Control)control).Paint += (PaintEventHandler)handler; }
         internal static void AddControlClickHandler(object control, object handler) { ((Control)control).Click += (EventHandler)handler; }
         internal static void SetTextBoxBorderStyle(object textBox, BorderStyle style) { ((TextBoxBase)textBox).BorderStyle = style; }
         internal static Color GetRedColor() { return Color.Red; }
         internal static void SetControlForeColor(object control, Color color) { ((Control)control).ForeColor = color; }
         internal static void RegisterColorListener(object colorBox, object handler) { ((ColorBoxControls.ColorBoxControl)colorBox).ColorChanged += (ColorBoxControls.ColorBoxControl.ColorChangedHandler)handler; }
-        internal static object ResolveFlag(bool first, bool second) { return CaptureScreenRegion(first, second); }
+        internal static object CaptureScreenImage(bool refresh, bool withOverlay) { return CaptureScreenRegion(refresh, withOverlay); }
         internal static void SetBackgroundImage(object canvas, object image) { ((CanvasPanel)canvas).BaseImage = (Image)image; }
         internal static bool InstallHook(object hook) { return ((MouseHook)hook).SetHook(); }
         internal static void AddMouseHookHandler(object hook, object handler) { ((MouseHook)hook).MHookEvent += (MouseHook.MHookEventHandler)handler; }
-        internal static void SetActiveFlag(object canvas, bool value) { ((CanvasPanel)canvas).Enabled = value; }
+        internal static void SetCanvasEnabled(object canvas, bool value) { ((CanvasPanel)canvas).Enabled = value; }
         /// <summary>
         /// Queues the call on the control's UI thread and returns at once. The control's handle
         /// must already exist.
@@ -198,20 +198,20 @@ namespace CCWin.SkinControl
         /// control that raised the event.
         /// </summary>
         internal static Point GetMousePosition() { return Control.MousePosition; }
-        internal static void SetLocationXY(object canvas, int x, int y) { ((CanvasPanel)canvas).SetMousePoint(x, y); }
+        internal static void SetCanvasMousePoint(object canvas, int x, int y) { ((CanvasPanel)canvas).SetMousePoint(x, y); }
         internal static ButtonStatus GetMouseButton(object args) { return ((MHookEventArgs)args).MButton; }
         internal static void SetControlEnabled(object control, bool value) { ((Control)control).Enabled = value; }
-        internal static bool GetReadyFlag(object canvas) { return ((CanvasPanel)canvas).IsDrawn; }
-        internal static bool IsEngaged(object button) { return ((SkinButton2)button).IsSelected; }
+        internal static bool GetCanvasIsDrawn(object canvas) { return ((CanvasPanel)canvas).IsDrawn; }
+        internal static bool IsButtonSelected(object button) { return ((SkinButton2)button).IsSelected; }
         internal static bool GetControlVisible(object control) { return ((Control)control).Visible; }
-        internal static void SetHookPaused(object canvas, bool value) { ((CanvasPanel)canvas).CanReset = value; }
+        internal static void SetCanvasCanReset(object canvas, bool value) { ((CanvasPanel)canvas).CanReset = value; }
         internal static int GetBitmapCount(object list) { return ((List<Bitmap>)list).Count; }
         internal static object GetControlCursor(object control) { return ((Control)control).Cursor; }
         internal static object GetSizeAllCursor() { return Cursors.SizeAll; }
         internal static bool CursorsDiffer(object first, object second) { return (Cursor)first != (Cursor)second; }
         internal static object GetDefaultCursor() { return Cursors.Default; }
         internal static MouseButtons GetMouseButtons(object args) { return ((MouseEventArgs)args).Button; }
-        internal static Rectangle GetHookBounds(object canvas) { return ((CanvasPanel)canvas).SelectedRectangle; }
+        internal static Rectangle GetCanvasSelectedRectangle(object canvas) { return ((CanvasPanel)canvas).SelectedRectangle; }
         internal static Point GetMouseLocation(object args) { return ((MouseEventArgs)args).Location; }
         internal static void SetControlLocation(object control, Point location) { ((Control)control).Location = location; }
         internal static bool FocusControl(object control) { return ((Control)control).Focus(); }
@@ -222,7 +222,7 @@ namespace CCWin.SkinControl
         internal static void SetCursorClip(Rectangle bounds) { Cursor.Clip = bounds; }
         internal static object GetCrossCursor() { return Cursors.Cross; }
         internal static void SetControlCursor(object control, object cursor) { ((Control)control).Cursor = (Cursor)cursor; }
-        internal static bool IsHookActive(object canvas) { return ((CanvasPanel)canvas).IsResizing; }
+        internal static bool IsCanvasResizing(object canvas) { return ((CanvasPanel)canvas).IsResizing; }
         /// <summary>
         /// The caller owns the returned Graphics and must dispose it. Images with an indexed pixel
         /// format make FromImage throw.
