@@ -13,20 +13,17 @@ namespace CCWin.SkinControl
     {
         private void SaveCapturedImage(object sender, EventArgs e)
         {
-            int num;
-            string str = "";
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "bmp files(*.bmp)|*.bmp|gif files(*.gif)|*.gif|jpeg files (*.jpg)|*.jpg|png files (*.png)|*.png";
             saveFileDialog.FilterIndex = 2;
             // The default file name is the current date and time with the culture's separators
             // removed. This keeps it usable as a file name.
-            saveFileDialog.FileName = str + this.BuildTimestampFileName();
+            saveFileDialog.FileName = this.BuildTimestampFileName();
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            num = saveFileDialog.FilterIndex;
-            switch (num)
+            switch (saveFileDialog.FilterIndex)
             {
                 case 1:
                 {
