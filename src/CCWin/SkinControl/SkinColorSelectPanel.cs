@@ -137,7 +137,7 @@ namespace CCWin.SkinControl
         {
             get
             {
-                float x = (float)(hsl.Hue * this.Width / 360f);
+                float x = hsl.Hue * this.Width / 360f;
                 // Luminance 1.0 maps to the top edge and 0 to the bottom, so y grows as luminance
                 // falls, the reverse of the click mapping.
                 float y = (float)((1 - hsl.Luminance) * Height);
@@ -257,7 +257,7 @@ namespace CCWin.SkinControl
                 colorBlend.Positions = new float[] { 0f, 0.5f, 1f };
                 // The brush gradient runs from x 0 to 1; this matrix swaps axes and scales by the
                 // height, so the blend goes top to bottom across the full control height.
-                brush.Transform = new System.Drawing.Drawing2D.Matrix(0f, (float)rectangle.Height, 1f, 0f, 0f, 0f);
+                brush.Transform = new System.Drawing.Drawing2D.Matrix(0f, rectangle.Height, 1f, 0f, 0f, 0f);
                 for (int x = 0; x < 360; x++)
                 {
                     paintHsl.Hue = x;
