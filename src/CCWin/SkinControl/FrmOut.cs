@@ -23,8 +23,8 @@ namespace CCWin.SkinControl
         private Boolean mouse_in_bottom = false;//是否鼠标在“保存当前”按钮上
         private Size imageSize;     //保存原始图像大小，可随时用于还原
         private float scale = 1.0f;      //缩放系数
-        private Rectangle rect;     //“保存原图”按钮
-        private Rectangle rectExit;     //“保存当前”按钮
+        private Rectangle saveOriginalRect;     //“保存原图”按钮
+        private Rectangle saveCurrentRect;     //“保存当前”按钮
         private bool BorderBig = false;//是否已达屏幕尺寸
         private bool blink;//闪烁状态
         private bool mouse_in_close;//是否鼠标在右上角
@@ -94,8 +94,8 @@ namespace CCWin.SkinControl
                     this.Close();
                 }
             }
-            // rect and rectExit are reassigned only while the overlay is painted, so these hover
-            // flags follow the last painted positions.
+            // saveOriginalRect and saveCurrentRect are reassigned only while the overlay is
+            // painted, so these hover flags follow the last painted positions.
             if (mouse_in_bottom == true)
             {
                 SaveImageToFile(false);
@@ -137,7 +137,7 @@ namespace CCWin.SkinControl
                 Point p1 = Control.MousePosition;
                 this.Location = Point.Subtract(p1, new Size(this.mouse_offset));//设置窗体的位置
             }
-            if (rect.Contains(e.Location))
+            if (saveOriginalRect.Contains(e.Location))
             {
                 if (mouse_in_top == false)
                 {
@@ -150,18 +150,18 @@ namespace CCWin.SkinControl
                 mouse_in_top = false;
                 this.Invalidate(mouse_in_top);//强制重绘
             }
-            if (rectExit.Contains(e.Location))
+            if (saveCurrentRect.Contains(e.Location))
             {
                 if (mouse_in_bottom == false)
                 {
                     mouse_in_bottom = true;
-                    this.Invalidate(rectExit);//强制重绘
+                    this.Invalidate(saveCurrentRect);//强制重绘
                 }
             }
             else if (mouse_in_bottom == true)
             {
                 mouse_in_bottom = false;
-                this.Invalidate(rectExit);//强制重绘
+                this.Invalidate(saveCurrentRect);//强制重绘
             }
             // This 20-pixel corner matches the close area tested in OnMouseClick and painted in
             // OnPaint.
@@ -307,11 +307,11 @@ namespace CCWin.SkinControl
                     sb.Color = mouse_in_top == true ? Color.Red : Color.Wheat;
                     // The save hot spots sit beside the two lines of bottom text, and are
                     // recomputed on every paint from the font height and window height.
-                    rect = new Rectangle(2, fRect.Y + 2, 10, this.Font.Height - 3);
-                    g.FillRectangle(sb, rect);
+                    saveOriginalRect = new Rectangle(2, fRect.Y + 2, 10, this.Font.Height - 3);
+                    g.FillRectangle(sb, saveOriginalRect);
                     sb.Color = mouse_in_bottom == true ? Color.Red : Color.Wheat;
-                    rectExit = new Rectangle(2, fRect.Y + this.Font.Height + 1, 10, this.Font.Height - 2);
-                    g.FillRectangle(sb, rectExit);
+                    saveCurrentRect = new Rectangle(2, fRect.Y + this.Font.Height + 1, 10, this.Font.Height - 2);
+                    g.FillRectangle(sb, saveCurrentRect);
                 }
                 finally
                 {
