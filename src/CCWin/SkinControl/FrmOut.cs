@@ -75,7 +75,7 @@ namespace CCWin.SkinControl
             this.Height = mainImage.Height + 2;
             imageSize = mainImage.Size;
             this.scale = 1f;
-            StartUPB();
+            StartBlink();
         }
         protected override void OnMouseClick(MouseEventArgs e)
         {
@@ -118,7 +118,7 @@ namespace CCWin.SkinControl
             }
             this.WindowState = FormWindowState.Normal;
             // Returning to normal size replays the overlay flash. Maximizing does not.
-            StartUPB();
+            StartBlink();
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -590,12 +590,12 @@ namespace CCWin.SkinControl
         /// <summary>
         /// Runs the flash on a background thread so it never keeps the process alive.
         /// </summary>
-        private void StartUPB()
+        private void StartBlink()
         {
-            Thread thrdMonitorThread;
-            thrdMonitorThread = new Thread(this.MonitorThread);
-            thrdMonitorThread.IsBackground = true;
-            thrdMonitorThread.Start();
+            Thread blinkThread;
+            blinkThread = new Thread(this.BlinkOverlay);
+            blinkThread.IsBackground = true;
+            blinkThread.Start();
         }
         #endregion
         #region 处理图片数据
@@ -708,7 +708,7 @@ namespace CCWin.SkinControl
         /// Toggles blink four times, 250 ms apart, so the overlay flashes for about one second. An
         /// even count leaves blink false when the loop ends.
         /// </summary>
-        private void MonitorThread()
+        private void BlinkOverlay()
         {
             int i=0;
             while (i < 4)
