@@ -17,7 +17,7 @@ namespace CCWin.SkinControl
         private IContainer components;
         private Bitmap mainImage;   // 要显示的图片
         private Point mouse_offset;//存储鼠标位置
-        private bool mouse_set=false;//是否已达最小尺寸
+        private bool atMinimumSize=false;//是否已达最小尺寸
         private Boolean mouse_in = false;//是否鼠标在窗口内
         private Boolean mouse_in_top = false;//是否鼠标在“保存原图”按钮上
         private Boolean mouse_in_bottom = false;//是否鼠标在“保存当前”按钮上
@@ -228,7 +228,7 @@ namespace CCWin.SkinControl
             scale += zoom;
             // Repositioning is skipped once SetBoundsCore has clamped the size to its minimum or
             // to the screen, because the size will not follow the scale there.
-            if (mouse_set == false && BorderBig == false)
+            if (atMinimumSize == false && BorderBig == false)
             {
                 //以鼠标位置为中心缩放
                 this.Left = (int)(Control.MousePosition.X - (int)(e.X / (scale - zoom)) * scale);
@@ -410,7 +410,7 @@ namespace CCWin.SkinControl
             }
             // These flags record which clamp was hit, and the wheel handler reads them to decide
             // whether to re-anchor the position.
-            mouse_set = width == 100 || height == 30;
+            atMinimumSize = width == 100 || height == 30;
             this.BorderBig = width == w || height == h;
             // A window that has reached screen size is pinned to the top-left corner.
             if (BorderBig)
