@@ -165,10 +165,10 @@ namespace CCWin.SkinControl
                     // and the bitmap is handed back to the caller.
                     return bitmap;
                 }
-                Image userScreenBitmap = FrmCapture.GetUserScreenBitmap();
+                Image clipboardImage = FrmCapture.GetClipboardImage();
                 try
                 {
-                    if (userScreenBitmap != null)
+                    if (clipboardImage != null)
                     {
                         using (Brush brush = new SolidBrush(Color.FromArgb(150, 0, 0, 0)))
                         {
@@ -176,15 +176,15 @@ namespace CCWin.SkinControl
                             // Shifting right by one halves the leftover space, which centers the
                             // overlay image. For example, a 1920-wide screen and a 1000-wide image
                             // give an x of 460.
-                            graphic.DrawImage(userScreenBitmap, (bitmap.Width - userScreenBitmap.Width) >> 1, (bitmap.Height - userScreenBitmap.Height) >> 1, userScreenBitmap.Width, userScreenBitmap.Height);
+                            graphic.DrawImage(clipboardImage, (bitmap.Width - clipboardImage.Width) >> 1, (bitmap.Height - clipboardImage.Height) >> 1, clipboardImage.Width, clipboardImage.Height);
                         }
                     }
                 }
                 finally
                 {
-                    if (userScreenBitmap != null)
+                    if (clipboardImage != null)
                     {
-                        userScreenBitmap.Dispose();
+                        clipboardImage.Dispose();
                     }
                 }
             }

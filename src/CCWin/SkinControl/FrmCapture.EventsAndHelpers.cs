@@ -86,7 +86,7 @@ namespace CCWin.SkinControl
 		/// The clipboard's image, shown over the dimmed screen in clipboard mode; null when the
 		/// clipboard holds none.
 		/// </summary>
-		private static Image GetUserScreenBitmap()
+		private static Image GetClipboardImage()
 		{
 			return Clipboard.ContainsImage() ? Clipboard.GetImage() : null;
 		}
