@@ -34,13 +34,13 @@ namespace CCWin.SkinControl
 		{
 			Cursor = Cursors.Default;
 		}
-		private void PaintLeftPanelBorder(object sender, PaintEventArgs e)
+		private void PaintHeaderPanelBorder(object sender, PaintEventArgs e)
 		{
 			// DrawRectangle covers width + 1 pixels, so the minus 1 keeps the right and bottom
 			// edges inside the panel. A 200 wide panel gets a border spanning x 0 to 199.
 			e.Graphics.DrawRectangle((Pen)GetSteelBluePen(), 0, 0, HeaderPanel.Width - 1, HeaderPanel.Height - 1);
 		}
-		private void PaintRightPanelBorder(object sender, PaintEventArgs e)
+		private void PaintCanvasPanelBorder(object sender, PaintEventArgs e)
 		{
 			// Same one-pixel inset as the header border, measured on canvasPanel.
 			e.Graphics.DrawRectangle((Pen)GetSteelBluePen(), 0, 0, canvasPanel.Width - 1, canvasPanel.Height - 1);

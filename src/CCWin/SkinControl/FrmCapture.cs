@@ -159,8 +159,8 @@ namespace CCWin.SkinControl
             HeaderPanel.Left = toolbarButton.Left + 3;
             HeaderPanel.Top = toolbarButton.Bottom + 3;
             canvasPanel.Left = lineStyle.Left;
-            HeaderPanel.Paint += new PaintEventHandler(PaintLeftPanelBorder);
-            canvasPanel.Paint += new PaintEventHandler(PaintRightPanelBorder);
+            HeaderPanel.Paint += new PaintEventHandler(PaintHeaderPanelBorder);
+            canvasPanel.Paint += new PaintEventHandler(PaintCanvasPanelBorder);
             TopRightAnchor.Click += new EventHandler(OnToolClick);
             TopLeftAnchor.Click += new EventHandler(OnToolClick);
             BottomLeftAnchor.Click += new EventHandler(OnToolClick);
