@@ -17,14 +17,14 @@ namespace CCWin.SkinControl
         private IContainer components;
         private Bitmap mainImage;   // 要显示的图片
         private Point mouse_offset;//存储鼠标位置
-        private bool mouse_set=false;//是否已达最小尺寸
+        private bool atMinimumSize=false;//是否已达最小尺寸
         private Boolean mouse_in = false;//是否鼠标在窗口内
         private Boolean mouse_in_top = false;//是否鼠标在“保存原图”按钮上
         private Boolean mouse_in_bottom = false;//是否鼠标在“保存当前”按钮上
         private Size imageSize;     //保存原始图像大小，可随时用于还原
         private float scale = 1.0f;      //缩放系数
-        private Rectangle rect;     //“保存原图”按钮
-        private Rectangle rectExit;     //“保存当前”按钮
+        private Rectangle saveOriginalRect;     //“保存原图”按钮
+        private Rectangle saveCurrentRect;     //“保存当前”按钮
         private bool BorderBig = false;//是否已达屏幕尺寸
         private bool blink;//闪烁状态
         private bool mouse_in_close;//是否鼠标在右上角
@@ -75,7 +75,7 @@ namespace CCWin.SkinControl
             this.Height = mainImage.Height + 2;
             imageSize = mainImage.Size;
             this.scale = 1f;
-            StartUPB();
+            StartBlink();
         }
         protected override void OnMouseClick(MouseEventArgs e)
         {
@@ -94,8 +94,8 @@ namespace CCWin.SkinControl
                     this.Close();
                 }
             }
-            // rect and rectExit are reassigned only while the overlay is painted, so these hover
-            // flags follow the last painted positions.
+            // saveOriginalRect and saveCurrentRect are reassigned only while the overlay is
+            // painted, so these hover flags follow the last painted positions.
             if (mouse_in_bottom == true)
             {
                 SaveImageToFile(false);
@@ -118,7 +118,7 @@ namespace CCWin.SkinControl
             }
             this.WindowState = FormWindowState.Normal;
             // Returning to normal size replays the overlay flash. Maximizing does not.
-            StartUPB();
+            StartBlink();
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -137,7 +137,7 @@ namespace CCWin.SkinControl
                 Point p1 = Control.MousePosition;
                 this.Location = Point.Subtract(p1, new Size(this.mouse_offset));//设置窗体的位置
             }
-            if (rect.Contains(e.Location))
+            if (saveOriginalRect.Contains(e.Location))
             {
                 if (mouse_in_top == false)
                 {
@@ -150,18 +150,18 @@ namespace CCWin.SkinControl
                 mouse_in_top = false;
                 this.Invalidate(mouse_in_top);//强制重绘
             }
-            if (rectExit.Contains(e.Location))
+            if (saveCurrentRect.Contains(e.Location))
             {
                 if (mouse_in_bottom == false)
                 {
                     mouse_in_bottom = true;
-                    this.Invalidate(rectExit);//强制重绘
+                    this.Invalidate(saveCurrentRect);//强制重绘
                 }
             }
             else if (mouse_in_bottom == true)
             {
                 mouse_in_bottom = false;
-                this.Invalidate(rectExit);//强制重绘
+                this.Invalidate(saveCurrentRect);//强制重绘
             }
             // This 20-pixel corner matches the close area tested in OnMouseClick and painted in
             // OnPaint.
@@ -228,7 +228,7 @@ namespace CCWin.SkinControl
             scale += zoom;
             // Repositioning is skipped once SetBoundsCore has clamped the size to its minimum or
             // to the screen, because the size will not follow the scale there.
-            if (mouse_set == false && BorderBig == false)
+            if (atMinimumSize == false && BorderBig == false)
             {
                 //以鼠标位置为中心缩放
                 this.Left = (int)(Control.MousePosition.X - (int)(e.X / (scale - zoom)) * scale);
@@ -307,11 +307,11 @@ namespace CCWin.SkinControl
                     sb.Color = mouse_in_top == true ? Color.Red : Color.Wheat;
                     // The save hot spots sit beside the two lines of bottom text, and are
                     // recomputed on every paint from the font height and window height.
-                    rect = new Rectangle(2, fRect.Y + 2, 10, this.Font.Height - 3);
-                    g.FillRectangle(sb, rect);
+                    saveOriginalRect = new Rectangle(2, fRect.Y + 2, 10, this.Font.Height - 3);
+                    g.FillRectangle(sb, saveOriginalRect);
                     sb.Color = mouse_in_bottom == true ? Color.Red : Color.Wheat;
-                    rectExit = new Rectangle(2, fRect.Y + this.Font.Height + 1, 10, this.Font.Height - 2);
-                    g.FillRectangle(sb, rectExit);
+                    saveCurrentRect = new Rectangle(2, fRect.Y + this.Font.Height + 1, 10, this.Font.Height - 2);
+                    g.FillRectangle(sb, saveCurrentRect);
                 }
                 finally
                 {
@@ -410,7 +410,7 @@ namespace CCWin.SkinControl
             }
             // These flags record which clamp was hit, and the wheel handler reads them to decide
             // whether to re-anchor the position.
-            mouse_set = width == 100 || height == 30;
+            atMinimumSize = width == 100 || height == 30;
             this.BorderBig = width == w || height == h;
             // A window that has reached screen size is pinned to the top-left corner.
             if (BorderBig)
@@ -590,12 +590,12 @@ namespace CCWin.SkinControl
         /// <summary>
         /// Runs the flash on a background thread so it never keeps the process alive.
         /// </summary>
-        private void StartUPB()
+        private void StartBlink()
         {
-            Thread thrdMonitorThread;
-            thrdMonitorThread = new Thread(this.MonitorThread);
-            thrdMonitorThread.IsBackground = true;
-            thrdMonitorThread.Start();
+            Thread blinkThread;
+            blinkThread = new Thread(this.BlinkOverlay);
+            blinkThread.IsBackground = true;
+            blinkThread.Start();
         }
         #endregion
         #region 处理图片数据
@@ -708,7 +708,7 @@ namespace CCWin.SkinControl
         /// Toggles blink four times, 250 ms apart, so the overlay flashes for about one second. An
         /// even count leaves blink false when the loop ends.
         /// </summary>
-        private void MonitorThread()
+        private void BlinkOverlay()
         {
             int i=0;
             while (i < 4)

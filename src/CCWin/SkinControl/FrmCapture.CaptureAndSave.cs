@@ -13,20 +13,17 @@ namespace CCWin.SkinControl
     {
         private void SaveCapturedImage(object sender, EventArgs e)
         {
-            int num;
-            string str = "";
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "bmp files(*.bmp)|*.bmp|gif files(*.gif)|*.gif|jpeg files (*.jpg)|*.jpg|png files (*.png)|*.png";
             saveFileDialog.FilterIndex = 2;
             // The default file name is the current date and time with the culture's separators
             // removed. This keeps it usable as a file name.
-            saveFileDialog.FileName = str + this.BuildTimestampFileName();
+            saveFileDialog.FileName = this.BuildTimestampFileName();
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
-            num = saveFileDialog.FilterIndex;
-            switch (num)
+            switch (saveFileDialog.FilterIndex)
             {
                 case 1:
                 {
@@ -62,7 +59,7 @@ namespace CCWin.SkinControl
             base.Close();
         }
 
-        private void RefreshPreview(object sender, EventArgs e)
+        private void CompleteCapture(object sender, EventArgs e)
         {
             if (this.SourceImage != null)
             {
@@ -168,10 +165,10 @@ namespace CCWin.SkinControl
                     // and the bitmap is handed back to the caller.
                     return bitmap;
                 }
-                Image userScreenBitmap = FrmCapture.GetUserScreenBitmap();
+                Image clipboardImage = FrmCapture.GetClipboardImage();
                 try
                 {
-                    if (userScreenBitmap != null)
+                    if (clipboardImage != null)
                     {
                         using (Brush brush = new SolidBrush(Color.FromArgb(150, 0, 0, 0)))
                         {
@@ -179,15 +176,15 @@ namespace CCWin.SkinControl
                             // Shifting right by one halves the leftover space, which centers the
                             // overlay image. For example, a 1920-wide screen and a 1000-wide image
                             // give an x of 460.
-                            graphic.DrawImage(userScreenBitmap, (bitmap.Width - userScreenBitmap.Width) >> 1, (bitmap.Height - userScreenBitmap.Height) >> 1, userScreenBitmap.Width, userScreenBitmap.Height);
+                            graphic.DrawImage(clipboardImage, (bitmap.Width - clipboardImage.Width) >> 1, (bitmap.Height - clipboardImage.Height) >> 1, clipboardImage.Width, clipboardImage.Height);
                         }
                     }
                 }
                 finally
                 {
-                    if (userScreenBitmap != null)
+                    if (clipboardImage != null)
                     {
-                        userScreenBitmap.Dispose();
+                        clipboardImage.Dispose();
                     }
                 }
             }
@@ -274,7 +271,7 @@ namespace CCWin.SkinControl
             return this.TopRightAnchor.IsOnTheBtn || this.TopLeftAnchor.IsOnTheBtn || this.BottomLeftAnchor.IsOnTheBtn || this.BottomRightAnchor.IsOnTheBtn || this.CenterAnchor.IsOnTheBtn;
         }
 
-        private void SwapAnchorStates()
+        private void HideAnchorButtons()
         {
             this.CenterAnchor.Visible = false;
             this.BottomRightAnchor.Visible = false;
