@@ -194,7 +194,7 @@ namespace CCWin
                 hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
                 oldBitmap = NativeMethods.SelectObject(memDc, hBitmap);
                 blend.BlendOp = 0;
-                blend.SourceConstantAlpha = byte.Parse((255.ToString()));
+                blend.SourceConstantAlpha = 255;
                 // AlphaFormat 1 (AC_SRC_ALPHA) tells Windows to use each pixel's alpha; with 0 the
                 // whole window would be opaque and the transparent area would show black.
                 blend.AlphaFormat = 1;

@@ -153,7 +153,7 @@ namespace CCWin
 			// label must therefore always hold a whole number plus that suffix, or int.Parse
 			// throws.
 			int current = ParseInt(ReplaceText(GetControlText(this.btnScale), StringResources.StringResources.JfHSIkjYvq(898), ""));
-			double scale = (double)current + step;
+			double scale = current + step;
 			// Zoom stays within 10 to 500 percent. A notch that would leave this range is ignored
 			// completely: the label, image and base handler are all left alone.
 			if (scale >= 10.0 && scale <= 500.0)
@@ -161,7 +161,7 @@ namespace CCWin
 				SetControlText(this.btnScale, ConcatText(scale, StringResources.StringResources.JfHSIkjYvq(898)));
 				// Each zoom rescales from currentImage, never from the last scaled bitmap, so
 				// steps do not compound. For example, an 800x600 image at 110 becomes 880x660.
-				Bitmap bitmap = new Bitmap(this.currentImage, RoundToInt((double)size.Width * (scale / 100.0)), RoundToInt((double)size.Height * (scale / 100.0)));
+				Bitmap bitmap = new Bitmap(this.currentImage, RoundToInt(size.Width * (scale / 100.0)), RoundToInt(size.Height * (scale / 100.0)));
 				// The bitmap it replaces is the form's own copy, unless it is currentImage itself.
 				Image previous = (Image)GetControlBackgroundImage(this);
 				SetControlBackgroundImage(this, bitmap);

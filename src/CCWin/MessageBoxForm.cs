@@ -122,7 +122,7 @@ namespace CCWin
             // 显示图标
             if (this.Message.Icon != null)
             {
-                g.DrawIcon((System.Drawing.Icon)this.Message.Icon, this.iconRect);
+                g.DrawIcon(this.Message.Icon, this.iconRect);
             }
 
             // 显示消息

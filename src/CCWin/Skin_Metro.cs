@@ -97,7 +97,7 @@ namespace CCWin
             base.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(0x8b, 0x8f, 0xc2);
             base.Name = StringResources.StringResources.JfHSIkjYvq(0xdd2);
-            base.CaptionFont = new Font(StringResources.StringResources.JfHSIkjYvq(0x1b6), 11.25f, FontStyle.Regular, GraphicsUnit.Point, (byte) 0x86);
+            base.CaptionFont = new Font(StringResources.StringResources.JfHSIkjYvq(0x1b6), 11.25f, FontStyle.Regular, GraphicsUnit.Point, 0x86);
             base.CaptionHeight = 0x1a;
             this.TitleColor = Color.FromArgb(40, 40, 40);
             base.ControlBoxOffset = new Point(6, 1);
