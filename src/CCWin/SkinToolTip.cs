@@ -278,8 +278,8 @@ namespace CCWin
                 IntPtr hdc = g.GetHdc();
                 // Paint the screen snapshot taken in OnPopup first, so the translucent fills below
                 // blend over what lies behind the tip. OnPopup takes none while the tip is opaque or
-                // has no window yet. 0xCC0020 is the GDI SRCCOPY raster operation.
-                NativeMethods.BitBlt(hdc, 0, 0, r.Width, r.Height, memDc.Hdc, 0, 0, 0xCC0020);
+                // has no window yet. SourceCopy is the GDI SRCCOPY raster operation.
+                NativeMethods.BitBlt(hdc, 0, 0, r.Width, r.Height, memDc.Hdc, 0, 0, (int)CopyPixelOperation.SourceCopy);
                 g.ReleaseHdc(hdc);
             }
 
@@ -394,7 +394,7 @@ namespace CCWin
             // Popup fires before the tip is shown, so this copies the desktop pixels that the tip
             // is about to cover. rect is in screen coordinates, which makes rect.Left/rect.Top the
             // source origin on the desktop DC.
-            NativeMethods.BitBlt(memDc.Hdc, 0, 0, size.Width, size.Height, hDC, rect.Left, rect.Top, 0xCC0020);
+            NativeMethods.BitBlt(memDc.Hdc, 0, 0, size.Width, size.Height, hDC, rect.Left, rect.Top, (int)CopyPixelOperation.SourceCopy);
             NativeMethods.ReleaseDC(desktop, hDC);
         }
 

@@ -62,8 +62,8 @@ namespace CCWin
         {
             g.SmoothingMode = SmoothingMode.Default;
             // Inner border and background are drawn only for a non-MDI form or when MdiBorderStyle
-            // is zero.
-            if (!f.IsMdiContainer || (this.MdiBorderStyle == 0))
+            // is None.
+            if (!f.IsMdiContainer || (this.MdiBorderStyle == BorderStyle.None))
             {
                 using (Pen pen2 = new Pen(this.InternalBorderColor, 1f))
                 {
