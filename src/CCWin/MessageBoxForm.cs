@@ -472,8 +472,7 @@ namespace CCWin
             }
             else
             {
-                Padding borderPadding = BorderPadding;
-                num2 = borderPadding.Left + 12;
+                num2 = BorderPadding.Left + 12;
             }
             Rectangle workingArea = SystemInformation.WorkingArea;          // 客户区大小
             System.Drawing.Size maximumSize = this.MaximumSizeFromMaximinClientSize();
@@ -606,11 +605,10 @@ namespace CCWin
             }
 
             // 按钮水平居中
-            Padding borderPadding = BorderPadding;
             // DisplayRectangle is read after Width is set, so the centring uses the new client
             // width. Each button then advances by its width plus the same 12-pixel gap that was
             // used to total the widths.
-            int num4 = borderPadding.Left + (this.DisplayRectangle.Width - num3) / 2;
+            int num4 = BorderPadding.Left + (this.DisplayRectangle.Width - num3) / 2;
             for (int i = 0; i < this.buttons.Length; i++)
             {
                 this.buttons[i].Location = new System.Drawing.Point(num4, num5 + 2);
