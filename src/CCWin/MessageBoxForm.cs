@@ -442,19 +442,19 @@ namespace CCWin
         private void SetIconRect()
         {
             System.Windows.Forms.Padding borderPadding = this.BorderPadding;
-            int num = borderPadding.Left + 12;
+            int iconLeft = borderPadding.Left + 12;
             // The icon sits 12 pixels inside the border, below the caption bar. The text top is
             // also taken from this Y.
-            int num2 = borderPadding.Top + CaptionHeight + 12;
+            int iconTop = borderPadding.Top + CaptionHeight + 12;
             if (this.Message.Icon != null)
             {
-                this.iconRect = new Rectangle(num, num2, this.Message.Icon.Width, this.Message.Icon.Height);   // 图标位置
+                this.iconRect = new Rectangle(iconLeft, iconTop, this.Message.Icon.Width, this.Message.Icon.Height);   // 图标位置
             }
             else
             {
                 // With no icon the rectangle has zero size, but its X and Y are still read by
                 // SetMessageRect.
-                this.iconRect = new Rectangle(num, num2, 0, 0);
+                this.iconRect = new Rectangle(iconLeft, iconTop, 0, 0);
             }
         }
 
@@ -464,15 +464,15 @@ namespace CCWin
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetMessageRect()
         {
-            int num = iconRect.Y;
-            int num2;
+            int textTop = iconRect.Y;
+            int textLeft;
             if (this.Message.Icon != null)
             {
-                num2 = iconRect.Right + 12;
+                textLeft = iconRect.Right + 12;
             }
             else
             {
-                num2 = BorderPadding.Left + 12;
+                textLeft = BorderPadding.Left + 12;
             }
             Rectangle workingArea = SystemInformation.WorkingArea;          // 客户区大小
             System.Drawing.Size maximumSize = this.MaximumSizeFromMaximinClientSize();
@@ -492,7 +492,7 @@ namespace CCWin
             // padding and a 12-pixel right margin. It is floored at 10 so MeasureText never gets a
             // zero or negative width. Height is set to int.MaxValue so wrapping is limited only by
             // width, and the height is capped later.
-            proposedSize.Width = proposedSize.Width - (this.BorderPadding.Horizontal + 12 + num2);
+            proposedSize.Width = proposedSize.Width - (this.BorderPadding.Horizontal + 12 + textLeft);
             proposedSize.Height = int.MaxValue;
             if (proposedSize.Width < 10)
             {
@@ -507,7 +507,7 @@ namespace CCWin
             using (Font font = new Font(StringResources.StringResources.JfHSIkjYvq(3614), 9f, FontStyle.Regular, GraphicsUnit.Point, 134))
                 sizeF = TextRenderer.MeasureText(Message.Text, font, proposedSize, flags);
 
-            int Width = (int)Math.Ceiling(sizeF.Width);
+            int textWidth = (int)Math.Ceiling(sizeF.Width);
 
             int maxHeight = maximumSize.Height;       // 最大的文本高度
             if (maxHeight <= 0)
@@ -517,18 +517,18 @@ namespace CCWin
             // The subtraction uses BorderPadding.Horizontal, not Vertical, together with the
             // caption height, the text top and one button height. The result is floored at 10 so
             // the text rectangle always keeps some height.
-            maxHeight = maxHeight - (this.BorderPadding.Horizontal + CaptionHeight + num + 12 + this.buttons[0].Height);
+            maxHeight = maxHeight - (this.BorderPadding.Horizontal + CaptionHeight + textTop + 12 + this.buttons[0].Height);
             if (maxHeight < 10)
             {
                 maxHeight = 10;
             }
 
-            int Height = (int)Math.Ceiling(sizeF.Height);
-            if (Height > maxHeight)
+            int textHeight = (int)Math.Ceiling(sizeF.Height);
+            if (textHeight > maxHeight)
             {
-                Height = maxHeight;
+                textHeight = maxHeight;
             }
-            messageRect = new Rectangle(num2, num, Width, Height);  // 提示文本位置
+            messageRect = new Rectangle(textLeft, textTop, textWidth, textHeight);  // 提示文本位置
         }
 
         /// <summary>
@@ -538,62 +538,62 @@ namespace CCWin
         private void SetFormSize()
         {
             // 按钮总宽度
-            int num3 = 0;
+            int buttonsWidth = 0;
             System.Windows.Forms.Button[] array = this.buttons;
             for (int i = 0; i < array.Length; i++)
             {
                 SkinButton button = (SkinButton)array[i];
                 // The 12-pixel gap is added only between buttons, so n buttons take their widths
                 // plus 12 * (n - 1).
-                if (num3 != 0)
+                if (buttonsWidth != 0)
                 {
-                    num3 += 12;
+                    buttonsWidth += 12;
                 }
-                num3 += button.Width;
+                buttonsWidth += button.Width;
             }
 
             // 按钮的纵坐标
-            int num5 = messageRect.Bottom + 12;
+            int buttonTop = messageRect.Bottom + 12;
             // The button row sits 12 pixels below whichever is lower, the text or the icon.
-            if (this.Message.Icon != null && iconRect.Bottom + 12 > num5)
+            if (this.Message.Icon != null && iconRect.Bottom + 12 > buttonTop)
             {
-                num5 = iconRect.Bottom + 12;
+                buttonTop = iconRect.Bottom + 12;
             }
 
             System.Drawing.Size minimumSize = this.MinimumSizeFromMiniminClientSize();
-            int num = minimumSize.Width;
-            if (num == 0)
+            int formWidth = minimumSize.Width;
+            if (formWidth == 0)
             {
-                num = SystemInformation.MinimumWindowSize.Width;
+                formWidth = SystemInformation.MinimumWindowSize.Width;
             }
-            if (num < messageRect.Right + 12)
+            if (formWidth < messageRect.Right + 12)
             {
-                num = messageRect.Right + 12;
+                formWidth = messageRect.Right + 12;
             }
 
             // 如果宽度小于按钮总宽度
-            if (num < num3 + 12 + 12)
+            if (formWidth < buttonsWidth + 12 + 12)
             {
-                num = num3 + 12 + 12;
+                formWidth = buttonsWidth + 12 + 12;
             }
 
             // 标题文本所需宽度
             Rectangle workingArea = SystemInformation.WorkingArea;
             int maxWidth = workingArea.Width / 3 * 2;
-            Size size2 = TextRenderer.MeasureText(this.Text, CaptionFont, new Size(maxWidth, CaptionHeight), TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
+            Size captionSize = TextRenderer.MeasureText(this.Text, CaptionFont, new Size(maxWidth, CaptionHeight), TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
             // The caption needs its measured width plus the title-bar buttons, capped at two
             // thirds of the working area. This keeps the caption and the control box from
             // overlapping on narrow messages.
-            int captionWidth = Math.Min(maxWidth, size2.Width + this.AllButtonWidth(false));
-            if (num < captionWidth)
+            int captionWidth = Math.Min(maxWidth, captionSize.Width + this.AllButtonWidth(false));
+            if (formWidth < captionWidth)
             {
-                num = captionWidth;
+                formWidth = captionWidth;
             }
 
-            this.Width = num + BorderPadding.Right;
+            this.Width = formWidth + BorderPadding.Right;
             // The height is the button row top plus one button height, the bottom padding and 3
             // extra pixels. The same 3 is subtracted again below, and the two must stay equal.
-            this.Height = num5 + this.buttons[0].Height + BorderPadding.Bottom + 3;
+            this.Height = buttonTop + this.buttons[0].Height + BorderPadding.Bottom + 3;
 
             // 如果整体窗体过低
             if (this.Height < minimumSize.Height)
@@ -601,24 +601,24 @@ namespace CCWin
                 this.Height = minimumSize.Height;
                 // When the minimum height wins, the button row is moved down to the bottom so the
                 // extra space is left above the buttons.
-                num5 = this.Height - this.buttons[0].Height - BorderPadding.Bottom - 3;
+                buttonTop = this.Height - this.buttons[0].Height - BorderPadding.Bottom - 3;
             }
 
             // 按钮水平居中
             // DisplayRectangle is read after Width is set, so the centring uses the new client
             // width. Each button then advances by its width plus the same 12-pixel gap that was
             // used to total the widths.
-            int num4 = BorderPadding.Left + (this.DisplayRectangle.Width - num3) / 2;
+            int buttonLeft = BorderPadding.Left + (this.DisplayRectangle.Width - buttonsWidth) / 2;
             for (int i = 0; i < this.buttons.Length; i++)
             {
-                this.buttons[i].Location = new System.Drawing.Point(num4, num5 + 2);
-                num4 += this.buttons[i].Width + 12;
+                this.buttons[i].Location = new System.Drawing.Point(buttonLeft, buttonTop + 2);
+                buttonLeft += this.buttons[i].Width + 12;
             }
 
             if (this.Message.Icon == null)
             {
                 // 没有图标时提示文本水平居中
-                this.messageRect.Offset((num - (messageRect.Right + 12)) / 2, 0);
+                this.messageRect.Offset((formWidth - (messageRect.Right + 12)) / 2, 0);
             }
             else if (messageRect.Height < iconRect.Height)
             {
