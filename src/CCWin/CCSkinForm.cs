@@ -81,8 +81,8 @@ namespace CCWin
             this.Width = m_skinMain.Width + m_skinMain.ShadowWidth * 2;
             this.Height = m_skinMain.Height + m_skinMain.ShadowWidth * 2;
             m_skinMain.LocationChanged += new EventHandler(Form_LocationChanged);
-            m_skinMain.SizeChanged += new EventHandler(m_world_SizeChanged);
-            m_skinMain.VisibleChanged += new EventHandler(m_world_VisibleChanged);
+            m_skinMain.SizeChanged += new EventHandler(m_skinMain_SizeChanged);
+            m_skinMain.VisibleChanged += new EventHandler(m_skinMain_VisibleChanged);
             // SetBits reads this.Handle, so the window handle is created here, before
             // SetWindowStyle changes its styles.
             SetBits();
@@ -111,12 +111,12 @@ namespace CCWin
             this.Location = new Point(m_skinMain.Left - m_skinMain.ShadowWidth, m_skinMain.Top - m_skinMain.ShadowWidth);
         }
 
-        void m_world_SizeChanged(object sender, EventArgs e)
+        void m_skinMain_SizeChanged(object sender, EventArgs e)
         {
             SetBits();
         }
 
-        void m_world_VisibleChanged(object sender, EventArgs e)
+        void m_skinMain_VisibleChanged(object sender, EventArgs e)
         {
             // With Shadow off the shadow form keeps whatever visibility it already had and does
             // not follow the main window.
@@ -337,9 +337,9 @@ namespace CCWin
         #region 释放
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (IContainer != null))
+            if (disposing && (components != null))
             {
-                IContainer.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -349,7 +349,7 @@ namespace CCWin
         /// <summary>
         /// 必需的设计器变量。
         /// </summary>
-        private System.ComponentModel.IContainer IContainer = null;
+        private System.ComponentModel.IContainer components = null;
 
         #region 设计器生成的代码
         private void InitializeComponent()
