@@ -75,12 +75,12 @@ namespace CCWin
         {
             get
             {
-                return _SkinBaseColor;
+                return _SkinTrankColor;
             }
             set
             {
-                if (_SkinBaseColor != value)
-                    _SkinBaseColor = value;
+                if (_SkinTrankColor != value)
+                    _SkinTrankColor = value;
                 else
                     return;
                 this.Invalidate();
@@ -93,12 +93,12 @@ namespace CCWin
         {
             get
             {
-                return _GraphicsLayer;
+                return _SkinShowInTaskbar;
             }
             set
             {
-                if (_GraphicsLayer != value)
-                    _GraphicsLayer = value;
+                if (_SkinShowInTaskbar != value)
+                    _SkinShowInTaskbar = value;
             }
         }
         [Description("窗体是否可以移动"), DefaultValue(typeof(bool), "true"), Category("Skin")]
@@ -118,11 +118,11 @@ namespace CCWin
 
         #region -------------------------变量与方法定义-------------------------
         private Image _SkinBack;
-        private Color _SkinBaseColor = Color.Transparent;
+        private Color _SkinTrankColor = Color.Transparent;
         /// <summary>
         /// 绘图层是否出现在Windows任务栏中。
         /// </summary>
-        private bool _GraphicsLayer = true;
+        private bool _SkinShowInTaskbar = true;
         private bool _SkinMove = true;
         private bool _IsLayeredWindow;
         /// <summary>
@@ -201,7 +201,7 @@ namespace CCWin
                 base.OnClosing(e);
                 if (this.Special)
                 {
-                    // FrmState is false once the fade-in is done, so starting the timer here
+                    // IsFadingIn is false once the fade-in is done, so starting the timer here
                     // drives opacity down by 0.1 every 10 ms until it hits 0.
                     timer1.Start();
                 }
@@ -227,9 +227,9 @@ namespace CCWin
                 {
                     if (Special)
                     {
-                        // The opacity set at design time is kept in opa as the fade-in target;
-                        // without it the window would stay at 0.
-                        opa = Opacity;  //保存当前透明度
+                        // The opacity set at design time is kept in targetOpacity as the fade-in
+                        // target; without it the window would stay at 0.
+                        targetOpacity = Opacity;  //保存当前透明度
                         Opacity = 0; //从0缓慢显示
                         // The fade-in starts with the first show, not with the form's making.
                         timer1.Start();
@@ -289,29 +289,30 @@ namespace CCWin
         #endregion
         private bool IsClose = true;//作用标记是进行隐藏还是关闭程序
         #region 定时器操作与关闭特效实现
-        private bool FrmState = true;
-        private double opa;
+        private bool IsFadingIn = true;
+        private double targetOpacity;
         private void timer1_Tick(object sender, EventArgs e)
         {
             if (this.Special) //启用特效
             {
                 if (!DesignMode)
                 {
-                    if (FrmState)  //窗体初始化
+                    if (IsFadingIn)  //窗体初始化
                     {
-                        if (Opacity < opa)
+                        if (Opacity < targetOpacity)
                         {
                             // Steps of 0.1 per 10 ms tick; the last step is clamped so opacity
-                            // ends exactly at opa, e.g. 0.95 gives steps up to 0.9 and then 0.95.
+                            // ends exactly at targetOpacity, e.g. 0.95 gives steps up to 0.9 and
+                            // then 0.95.
                             Opacity += 0.1;
-                            if (Opacity >= opa)
-                                Opacity = opa;
+                            if (Opacity >= targetOpacity)
+                                Opacity = targetOpacity;
                         }
                         else  //动画完成
                         {
-                            Opacity = opa;
+                            Opacity = targetOpacity;
                             timer1.Stop();
-                            FrmState = false;
+                            IsFadingIn = false;
                         }
                     }
                     else
