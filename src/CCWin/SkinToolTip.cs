@@ -284,18 +284,18 @@ namespace CCWin
             }
 
             // 背景色
-            Color bak = Color.FromArgb(opacity, BackColor);
-            Color bak2 = Color.FromArgb(opacity, BackColor2);
-            Color rect = Color.FromArgb(opacity, Border);
+            Color backColor = Color.FromArgb(opacity, BackColor);
+            Color backColor2 = Color.FromArgb(opacity, BackColor2);
+            Color borderColor = Color.FromArgb(opacity, Border);
 
-            using (LinearGradientBrush backBrush = new LinearGradientBrush(r, bak, bak2, LinearGradientMode.Vertical))
+            using (LinearGradientBrush backBrush = new LinearGradientBrush(r, backColor, backColor2, LinearGradientMode.Vertical))
             {
                 g.FillRectangle(backBrush, r);
             }
             
-            ControlPaint.DrawBorder(g, r, rect, ButtonBorderStyle.Solid);
+            ControlPaint.DrawBorder(g, r, borderColor, ButtonBorderStyle.Solid);
 
-            Rectangle rimg = Rectangle.Empty;
+            Rectangle imageRect = Rectangle.Empty;
 
             if (ToolTipIcon != ToolTipIcon.None)
             {
@@ -306,7 +306,7 @@ namespace CCWin
                 // Centres images wider than 16 px on the same spot, e.g. width 32 gives X = r.X +
                 // 5 - 8 = r.X - 3. Y centres the image in the 20 px title band plus 2, e.g. height
                 // 16 gives (20 - 16) / 2 + 2 = 4.
-                rimg = new Rectangle(r.X + left - (ImageSize.Width - 16) / 2, r.Y + (titleheight - m_imageSize.Height) / 2 + 2, m_imageSize.Width, m_imageSize.Height);
+                imageRect = new Rectangle(r.X + left - (ImageSize.Width - 16) / 2, r.Y + (titleheight - m_imageSize.Height) / 2 + 2, m_imageSize.Width, m_imageSize.Height);
 
                 Image img = m_image;
                 bool fromIcon = false;
@@ -325,9 +325,9 @@ namespace CCWin
                     using (new InterpolationModeGraphics(g))
                     {
                         if (_opacity < 1d)
-                            g.DrawTransparent(img, rimg, (float)_opacity);
+                            g.DrawTransparent(img, imageRect, (float)_opacity);
                         else
-                            g.DrawImage(img, rimg, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+                            g.DrawImage(img, imageRect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
                     }
                     // Only the bitmap made from a system icon is owned here. m_image belongs to
                     // the caller and is not disposed.
@@ -344,7 +344,7 @@ namespace CCWin
                 margin = left;
                 top = titleheight;
                 //'标题位置
-                int titleLeft = rimg.IsEmpty ? left : rimg.Right + 3;
+                int titleLeft = imageRect.IsEmpty ? left : imageRect.Right + 3;
                 Rectangle titleRect = new Rectangle(titleLeft, r.Y + 2, r.Width - titleLeft, titleheight);
 
                 using (SolidBrush titleBrush = new SolidBrush(Color.FromArgb(opacity, TitleFore)))
@@ -356,7 +356,7 @@ namespace CCWin
             if (!string.IsNullOrEmpty(e.ToolTipText))
             {
                 //'设置字体位置
-                int x = rimg.IsEmpty ? r.X + margin : rimg.Right + 3;
+                int x = imageRect.IsEmpty ? r.X + margin : imageRect.Right + 3;
                 // top is 3 with no icon or title, otherwise 20, so the text never overlaps the
                 // title band.
                 Rectangle textRect = new Rectangle(x, r.Y + top, r.Width - margin * 2, r.Height - top);
@@ -375,12 +375,12 @@ namespace CCWin
 
         private void PrepareMemDc()
         {
-            IntPtr i = Handle;
-            if (i == IntPtr.Zero)
+            IntPtr handle = Handle;
+            if (handle == IntPtr.Zero)
                 return;
 
             RECT rect = new RECT();
-            NativeMethods.GetWindowRect(i, ref rect);
+            NativeMethods.GetWindowRect(handle, ref rect);
             // The snapshot is sized to the whole tip window, which is the same area OnOwnerDraw
             // copies back from (0,0).
             Size size = new Size(rect.Right - rect.Left, rect.Bottom - rect.Top);
