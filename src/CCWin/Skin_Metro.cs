@@ -65,16 +65,16 @@ namespace CCWin
             // is None.
             if (!f.IsMdiContainer || (this.MdiBorderStyle == BorderStyle.None))
             {
-                using (Pen pen2 = new Pen(this.InternalBorderColor, 1f))
+                using (Pen pen = new Pen(this.InternalBorderColor, 1f))
                 {
                     // The rectangle is one pixel wider and taller than the filled area below so
                     // its outline sits just outside the fill. For an 800 by 600 form it is 785 by
                     // 563 at (7, 29).
-                    g.DrawRectangle(pen2, 7, 29, (f.Width - 0x10) + 1, ((f.Height - 30) - 8) + 1);
+                    g.DrawRectangle(pen, 7, 29, (f.Width - 0x10) + 1, ((f.Height - 30) - 8) + 1);
                 }
-                using (Brush brush2 = new SolidBrush(this.InternalBackColor))
+                using (Brush brush = new SolidBrush(this.InternalBackColor))
                 {
-                    g.FillRectangle(brush2, 8, 30, f.Width - 0x10, (f.Height - 30) - 8);
+                    g.FillRectangle(brush, 8, 30, f.Width - 0x10, (f.Height - 30) - 8);
                 }
             }
             // Called last so the caption and buttons paint over the inner area.
