@@ -14,7 +14,7 @@ namespace CCWin
         private string _Text;
         private string _Caption;
         private MessageBoxButtons _Buttons;
-        private Icon _Icons;
+        private Icon _Icon;
         private MessageBoxDefaultButton _DefaultButton;
         /// <summary>
         /// Leaves every setting at its default: null owner, text, caption and icon, and the zero
@@ -37,7 +37,7 @@ namespace CCWin
             _Text = text;
             _Caption = caption;
             _Buttons = buttons;
-            _Icons = icon;
+            _Icon = icon;
             _DefaultButton = defaultButton;
         }
         /// <summary>
@@ -104,12 +104,12 @@ namespace CCWin
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                return this._Icons;
+                return this._Icon;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                this._Icons = value;
+                this._Icon = value;
             }
         }
         /// <summary>
