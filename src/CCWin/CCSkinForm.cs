@@ -185,10 +185,10 @@ namespace CCWin
             var memDc = NativeMethods.CreateCompatibleDC(screenDc);
             try
             {
-                var Screenposition = new NativeMethods.Point(Left, Top);
-                var arrSize = new NativeMethods.Size(Width, Height);
+                var screenPosition = new NativeMethods.Point(Left, Top);
+                var windowSize = new NativeMethods.Size(Width, Height);
                 var blend = new NativeMethods.BLENDFUNCTION();
-                var zero = new NativeMethods.Point(0, 0);
+                var sourcePosition = new NativeMethods.Point(0, 0);
                 // GetHbitmap with a fully transparent background keeps the alpha channel in the
                 // GDI bitmap handed to UpdateLayeredWindow.
                 hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
@@ -202,7 +202,7 @@ namespace CCWin
                 // Position and size are passed together with the bitmap, so one call both moves
                 // the window and repaints it; the Location set above only keeps the managed
                 // properties in step.
-                NativeMethods.UpdateLayeredWindow(this.Handle, screenDc, ref Screenposition, ref arrSize, memDc, ref zero, 0, ref blend, 2);//ULW_ALPHA
+                NativeMethods.UpdateLayeredWindow(this.Handle, screenDc, ref screenPosition, ref windowSize, memDc, ref sourcePosition, 0, ref blend, 2);//ULW_ALPHA
             }
             finally
             {
