@@ -81,8 +81,8 @@ namespace CCWin
             this.Width = m_skinMain.Width + m_skinMain.ShadowWidth * 2;
             this.Height = m_skinMain.Height + m_skinMain.ShadowWidth * 2;
             m_skinMain.LocationChanged += new EventHandler(Form_LocationChanged);
-            m_skinMain.SizeChanged += new EventHandler(m_world_SizeChanged);
-            m_skinMain.VisibleChanged += new EventHandler(m_world_VisibleChanged);
+            m_skinMain.SizeChanged += new EventHandler(m_skinMain_SizeChanged);
+            m_skinMain.VisibleChanged += new EventHandler(m_skinMain_VisibleChanged);
             // SetBits reads this.Handle, so the window handle is created here, before
             // SetWindowStyle changes its styles.
             SetBits();
@@ -111,12 +111,12 @@ namespace CCWin
             this.Location = new Point(m_skinMain.Left - m_skinMain.ShadowWidth, m_skinMain.Top - m_skinMain.ShadowWidth);
         }
 
-        void m_world_SizeChanged(object sender, EventArgs e)
+        void m_skinMain_SizeChanged(object sender, EventArgs e)
         {
             SetBits();
         }
 
-        void m_world_VisibleChanged(object sender, EventArgs e)
+        void m_skinMain_VisibleChanged(object sender, EventArgs e)
         {
             // With Shadow off the shadow form keeps whatever visibility it already had and does
             // not follow the main window.
@@ -185,16 +185,16 @@ namespace CCWin
             var memDc = NativeMethods.CreateCompatibleDC(screenDc);
             try
             {
-                var Screenposition = new NativeMethods.Point(Left, Top);
-                var arrSize = new NativeMethods.Size(Width, Height);
+                var screenPosition = new NativeMethods.Point(Left, Top);
+                var windowSize = new NativeMethods.Size(Width, Height);
                 var blend = new NativeMethods.BLENDFUNCTION();
-                var zero = new NativeMethods.Point(0, 0);
+                var sourcePosition = new NativeMethods.Point(0, 0);
                 // GetHbitmap with a fully transparent background keeps the alpha channel in the
                 // GDI bitmap handed to UpdateLayeredWindow.
                 hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
                 oldBitmap = NativeMethods.SelectObject(memDc, hBitmap);
                 blend.BlendOp = 0;
-                blend.SourceConstantAlpha = byte.Parse((255.ToString()));
+                blend.SourceConstantAlpha = 255;
                 // AlphaFormat 1 (AC_SRC_ALPHA) tells Windows to use each pixel's alpha; with 0 the
                 // whole window would be opaque and the transparent area would show black.
                 blend.AlphaFormat = 1;
@@ -202,7 +202,7 @@ namespace CCWin
                 // Position and size are passed together with the bitmap, so one call both moves
                 // the window and repaints it; the Location set above only keeps the managed
                 // properties in step.
-                NativeMethods.UpdateLayeredWindow(this.Handle, screenDc, ref Screenposition, ref arrSize, memDc, ref zero, 0, ref blend, 2);//ULW_ALPHA
+                NativeMethods.UpdateLayeredWindow(this.Handle, screenDc, ref screenPosition, ref windowSize, memDc, ref sourcePosition, 0, ref blend, 2);//ULW_ALPHA
             }
             finally
             {
@@ -337,9 +337,9 @@ namespace CCWin
         #region 释放
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (IContainer != null))
+            if (disposing && (components != null))
             {
-                IContainer.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -349,7 +349,7 @@ namespace CCWin
         /// <summary>
         /// 必需的设计器变量。
         /// </summary>
-        private System.ComponentModel.IContainer IContainer = null;
+        private System.ComponentModel.IContainer components = null;
 
         #region 设计器生成的代码
         private void InitializeComponent()
