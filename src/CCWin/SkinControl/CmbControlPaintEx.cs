@@ -15,9 +15,9 @@ namespace CCWin.SkinControl
             PointF[] points = new PointF[3];
             // The three points form a tick: a short stroke down to the lower middle, then a longer
             // stroke up to the upper right, as fractions of rect so the tick scales with it.
-            points[0] = new PointF(((float)rect.X) + (((float)rect.Width) / 4.5f), ((float)rect.Y) + (((float)rect.Height) / 2.5f));
-            points[1] = new PointF(((float)rect.X) + (((float)rect.Width) / 2.5f), ((float)rect.Bottom) - (((float)rect.Height) / 3f));
-            points[2] = new PointF(((float)rect.Right) - (((float)rect.Width) / 4f), ((float)rect.Y) + (((float)rect.Height) / 4.5f));
+            points[0] = new PointF(rect.X + (rect.Width / 4.5f), rect.Y + (rect.Height / 2.5f));
+            points[1] = new PointF(rect.X + (rect.Width / 2.5f), rect.Bottom - (rect.Height / 3f));
+            points[2] = new PointF(rect.Right - (rect.Width / 4f), rect.Y + (rect.Height / 4.5f));
             using (Pen p = new Pen(color, 2f))
             {
                 graphics.DrawLines(p, points);
@@ -178,8 +178,8 @@ namespace CCWin.SkinControl
                     case ImageLayout.Zoom:
                         {
                             Size size2 = ((Image)image).Size;
-                            float num = ((float)clientRectangle.Width) / ((float)size2.Width);
-                            float num2 = ((float)clientRectangle.Height) / ((float)size2.Height);
+                            float num = (float)clientRectangle.Width / size2.Width;
+                            float num2 = (float)clientRectangle.Height / size2.Height;
                             // The smaller of the two scale factors wins, so the whole image fits
                             // and keeps its aspect ratio. For a 200x100 client and a 100x100
                             // image, the factors are 2 and 1, which gives a 100x100 rectangle
