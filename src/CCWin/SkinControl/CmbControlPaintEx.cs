@@ -177,17 +177,16 @@ namespace CCWin.SkinControl
 
                     case ImageLayout.Zoom:
                         {
-                            Size size2 = ((Image)image).Size;
-                            float num = (float)clientRectangle.Width / size2.Width;
-                            float num2 = (float)clientRectangle.Height / size2.Height;
+                            float widthScale = (float)clientRectangle.Width / imageSize.Width;
+                            float heightScale = (float)clientRectangle.Height / imageSize.Height;
                             // The smaller of the two scale factors wins, so the whole image fits
                             // and keeps its aspect ratio. For a 200x100 client and a 100x100
                             // image, the factors are 2 and 1, which gives a 100x100 rectangle
                             // centered at X = 50.
-                            if (num >= num2)
+                            if (widthScale >= heightScale)
                             {
                                 rectangle.Height = clientRectangle.Height;
-                                rectangle.Width = (int)((size2.Width * num2) + 0.5);
+                                rectangle.Width = (int)((imageSize.Width * heightScale) + 0.5);
                                 // Centering replaces X with an offset inside the client, so it is
                                 // applied only when the client's X is not negative.
                                 if (clientRectangle.X >= 0)
@@ -197,7 +196,7 @@ namespace CCWin.SkinControl
                                 return rectangle;
                             }
                             rectangle.Width = clientRectangle.Width;
-                            rectangle.Height = (int)((size2.Height * num) + 0.5);
+                            rectangle.Height = (int)((imageSize.Height * widthScale) + 0.5);
                             if (clientRectangle.Y >= 0)
                             {
                                 rectangle.Y = (clientRectangle.Height - rectangle.Height) / 2;
