@@ -229,7 +229,7 @@ namespace CCWin.SkinControl
         private class HotKeyWindow : NativeWindow
         {
             #region Fields
-            private object obj;
+            private SkinHotKey owner;
             /// <summary>
             /// -3 is the parent handle for a message-only window: it receives posted messages such
             /// as WM_HOTKEY but is never shown.
@@ -241,10 +241,10 @@ namespace CCWin.SkinControl
             /// <summary>
             /// 保存所属的热键组件
             /// </summary>
-            public HotKeyWindow(SkinHotKey e)
+            public HotKeyWindow(SkinHotKey owner)
                 : base()
             {
-                obj = e;
+                this.owner = owner;
             }
             #endregion
 
@@ -280,8 +280,8 @@ namespace CCWin.SkinControl
             {
                 // Only WM_HOTKEY messages whose wParam equals this component's Id raise the event;
                 // Id 0 is excluded, and every message still goes on to base.WndProc.
-                if (m.Msg == WinConstant.WM_HOTKEY && ((SkinHotKey)obj).Id != 0 && m.WParam.ToString().Equals(((SkinHotKey)obj).Id.ToString()))
-                    ((SkinHotKey)obj).OnTriggerHotKey(new HotKeyEventArgs(((SkinHotKey)obj).KeyModifier, ((SkinHotKey)obj).Key));
+                if (m.Msg == WinConstant.WM_HOTKEY && owner.Id != 0 && m.WParam.ToString().Equals(owner.Id.ToString()))
+                    owner.OnTriggerHotKey(new HotKeyEventArgs(owner.KeyModifier, owner.Key));
                 base.WndProc(ref m);
             }
             #endregion
