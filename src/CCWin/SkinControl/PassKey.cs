@@ -27,17 +27,17 @@ namespace CCWin.SkinControl
             base.OnPaint(e);
         }
 
-        private void CancelButton_Click(object a, EventArgs b)
+        private void CancelButton_Click(object sender, EventArgs e)
         {
             base.Close();
         }
 
-        private void close_btn_Click(object a, EventArgs b)
+        private void close_btn_Click(object sender, EventArgs e)
         {
             base.Close();
         }
 
-        private void Zero_Btn_Click(object a, EventArgs b)
+        private void Zero_Btn_Click(object sender, EventArgs e)
         {
             // Backspace does nothing on an empty box, so Substring never gets a negative length.
             if (txt.TextLength > 0)
@@ -47,15 +47,15 @@ namespace CCWin.SkinControl
             }
         }
 
-        private void KeyPress_Click(object a, EventArgs b)
+        private void KeyPress_Click(object sender, EventArgs e)
         {
-            SkinButton sb = (SkinButton)a;
+            SkinButton sb = (SkinButton)sender;
             // Each key types the caption it currently shows, so the case and symbol toggles decide
             // what goes into the box.
             txt.AppendText(sb.Text);
         }
 
-        private void Cc_btn_Click(object a, EventArgs b)
+        private void Cc_btn_Click(object sender, EventArgs e)
         {
             CaseMark = !CaseMark;
             mark = !mark;
@@ -87,7 +87,7 @@ namespace CCWin.SkinControl
             this.cc_btn.MouseBack = mark_image;
         }
 
-        private void DotRadio_Click(object a, EventArgs b)
+        private void DotRadio_Click(object sender, EventArgs e)
         {
             dot = !dot;
             // The letters keep the case that CaseMark, and so the case toggle's pressed image,
@@ -121,13 +121,13 @@ namespace CCWin.SkinControl
             this.dot_radio.MouseBack = qh_image;
         }
 
-        private void PassKey_FormClosing(object a, FormClosingEventArgs b)
+        private void PassKey_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The flags passed to AnimateWindow play a hide animation before the window closes.
             NativeMethods.AnimateWindow(this.Handle, 0, 589824);
         }
 
-        private void PassKey_Load(object a, EventArgs b)
+        private void PassKey_Load(object sender, EventArgs e)
         {
             // The form is moved to the position given to the constructor before the show animation
             // runs, so it appears in that spot.

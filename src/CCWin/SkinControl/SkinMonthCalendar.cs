@@ -167,9 +167,9 @@ namespace CCWin.SkinControl
         }
         #endregion
         #region 选择日期
-        private void SkinDateTimePicker_MouseClick(object a, MouseEventArgs b)
+        private void SkinDateTimePicker_MouseClick(object sender, MouseEventArgs e)
         {
-            var span = (SkinLabel)a;
+            var span = (SkinLabel)sender;
             // The calendar can exist without an owning picker, as the parameterless constructor
             // shows. A day click then does nothing.
             if (SkinTimerPicker != null)
@@ -188,7 +188,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 退出控件
         /// </summary>
-        private void SkinDateTimePicker_CloseEventHandle(object a, System.EventArgs b)
+        private void SkinDateTimePicker_CloseEventHandle(object sender, System.EventArgs e)
         {
             // Closing is left to the owning picker. Without a picker, the close button only
             // changes the status text on hover.
@@ -202,9 +202,9 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 移入
         /// </summary>
-        private void SkinDateTimePicker_MouseEnter(object a, System.EventArgs b)
+        private void SkinDateTimePicker_MouseEnter(object sender, System.EventArgs e)
         {
-            var s = (SkinLabel)a;
+            var s = (SkinLabel)sender;
             s.BackColor = Color.FromArgb(168, 219, 255);
             if (s.Tag != null)
             {
@@ -222,9 +222,9 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 离开
         /// </summary>
-        private void SkinDateTimePicker_MouseLeave(object a, System.EventArgs b)
+        private void SkinDateTimePicker_MouseLeave(object sender, System.EventArgs e)
         {
-            var s = (SkinLabel)a;
+            var s = (SkinLabel)sender;
             s.BackColor = Color.Transparent;
         }
         #endregion
