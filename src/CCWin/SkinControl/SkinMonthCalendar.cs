@@ -132,7 +132,7 @@ namespace CCWin.SkinControl
         /// </summary>
         private System.Windows.Forms.Control GetControl(string s)
         {
-            return this.Controls[s] as System.Windows.Forms.Control;
+            return this.Controls[s];
         }
         #endregion
         #region 寻找指定父容器的子控件
