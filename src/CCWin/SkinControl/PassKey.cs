@@ -75,16 +75,16 @@ namespace CCWin.SkinControl
             // when it is turned off.
             if (mark)
             {
-                normal_image = this.cc_btn.NormlBack;
-                mark_image = this.cc_btn.MouseBack;
+                cc_normal_image = this.cc_btn.NormlBack;
+                cc_mouse_image = this.cc_btn.MouseBack;
                 this.cc_btn.NormlBack = this.cc_btn.DownBack;
                 this.cc_btn.MouseBack = this.cc_btn.DownBack;
                 return;
             }
             // The images restored here are the ones saved on the last switch-on. This only works
             // if every "off" follows an "on".
-            this.cc_btn.NormlBack = normal_image;
-            this.cc_btn.MouseBack = mark_image;
+            this.cc_btn.NormlBack = cc_normal_image;
+            this.cc_btn.MouseBack = cc_mouse_image;
         }
 
         private void DotRadio_Click(object sender, EventArgs e)
@@ -111,14 +111,14 @@ namespace CCWin.SkinControl
             }
             if (dot)
             {
-                normal_imgae_qh = this.dot_radio.NormlBack;
-                qh_image = this.dot_radio.MouseBack;
+                dot_normal_image = this.dot_radio.NormlBack;
+                dot_mouse_image = this.dot_radio.MouseBack;
                 this.dot_radio.NormlBack = this.dot_radio.DownBack;
                 this.dot_radio.MouseBack = this.dot_radio.DownBack;
                 return;
             }
-            this.dot_radio.NormlBack = normal_imgae_qh;
-            this.dot_radio.MouseBack = qh_image;
+            this.dot_radio.NormlBack = dot_normal_image;
+            this.dot_radio.MouseBack = dot_mouse_image;
         }
 
         private void PassKey_FormClosing(object sender, FormClosingEventArgs e)
@@ -150,12 +150,12 @@ namespace CCWin.SkinControl
         private int pointx;
         private int pointy;
         private bool mark;
-        private Image mark_image;
-        private Image normal_image;
+        private Image cc_mouse_image;
+        private Image cc_normal_image;
         private bool dot;
         private bool CaseMark = false;
-        private Image qh_image;
-        private Image normal_imgae_qh;
+        private Image dot_mouse_image;
+        private Image dot_normal_image;
         private System.ComponentModel.IContainer components;
         private SkinButton skinButton1;
         private SkinButton cc_btn;
