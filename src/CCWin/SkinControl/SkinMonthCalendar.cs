@@ -51,7 +51,7 @@ namespace CCWin.SkinControl
             // The month and year buttons move on from that month; a day click and the close
             // button change nothing, because their handlers check for a null picker first.
             Currentdate = new DateTime(2010, 2, 1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace CCWin.SkinControl
             // today, so the calendar first opens on the current month.
             Currentdate = DateTime.Today;
             CreateDayLabels();
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
             // The weekday names are indexed by DayOfWeek, which numbers Sunday as 0. The week
             // array must therefore start on Sunday and hold exactly seven entries, or this lookup
             // shows the wrong day or throws.
@@ -175,7 +175,7 @@ namespace CCWin.SkinControl
             if (SkinTimerPicker != null)
             {
 
-                // The date is the one HandleMounth kept in the clicked cell's Tag, so a day of a
+                // The date is the one HandleMonth kept in the clicked cell's Tag, so a day of a
                 // neighbouring month is written with its own month: clicking "5" in March 2024
                 // writes "2024-3-5".
                 DateTime dt = Convert.ToDateTime(span.Tag);
@@ -256,7 +256,7 @@ namespace CCWin.SkinControl
             // February 2024, one year on gives 28 February 2025. The month and year are always
             // valid, but the day may shift.
             Currentdate = Currentdate.AddYears(-1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 上一月
@@ -264,7 +264,7 @@ namespace CCWin.SkinControl
         private void SkinButton1_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddMonths(-1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 下一月
@@ -272,7 +272,7 @@ namespace CCWin.SkinControl
         private void SkinButton2_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddMonths(1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 下一年
@@ -280,7 +280,7 @@ namespace CCWin.SkinControl
         private void SkinButton4_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddYears(1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         #endregion
         #region 按钮事件

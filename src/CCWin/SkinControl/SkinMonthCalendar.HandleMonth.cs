@@ -12,7 +12,7 @@ namespace CCWin.SkinControl
         /// neighbouring months' days in grey, and today is drawn in red. Each cell keeps its date
         /// in its Tag and in dayValue.
         /// </summary>
-        private void HandleMounth(int year, int month)
+        private void HandleMonth(int year, int month)
         {
             DateTime first = new DateTime(year, month, 1);
             DateTime start = first.AddDays(-(int)first.DayOfWeek);
