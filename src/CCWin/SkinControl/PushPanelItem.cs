@@ -292,8 +292,7 @@ namespace CCWin.SkinControl
             // vertically, so TopLeft and BottomLeft behave like MiddleLeft.
             textFormat.LineAlignment = StringAlignment.Center;
 
-            ContentAlignment ta = this.TextAlign;
-            switch (ta)
+            switch (this.TextAlign)
             {
                 case ContentAlignment.TopLeft:
                 case ContentAlignment.MiddleLeft:
