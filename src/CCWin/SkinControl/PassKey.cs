@@ -27,17 +27,17 @@ namespace CCWin.SkinControl
             base.OnPaint(e);
         }
 
-        private void CancelButton_Click(object a, EventArgs b)
+        private void CancelButton_Click(object sender, EventArgs e)
         {
             base.Close();
         }
 
-        private void close_btn_Click(object a, EventArgs b)
+        private void close_btn_Click(object sender, EventArgs e)
         {
             base.Close();
         }
 
-        private void Zero_Btn_Click(object a, EventArgs b)
+        private void Zero_Btn_Click(object sender, EventArgs e)
         {
             // Backspace does nothing on an empty box, so Substring never gets a negative length.
             if (txt.TextLength > 0)
@@ -47,15 +47,15 @@ namespace CCWin.SkinControl
             }
         }
 
-        private void KeyPress_Click(object a, EventArgs b)
+        private void KeyPress_Click(object sender, EventArgs e)
         {
-            SkinButton sb = (SkinButton)a;
+            SkinButton sb = (SkinButton)sender;
             // Each key types the caption it currently shows, so the case and symbol toggles decide
             // what goes into the box.
             txt.AppendText(sb.Text);
         }
 
-        private void Cc_btn_Click(object a, EventArgs b)
+        private void Cc_btn_Click(object sender, EventArgs e)
         {
             CaseMark = !CaseMark;
             mark = !mark;
@@ -75,19 +75,19 @@ namespace CCWin.SkinControl
             // when it is turned off.
             if (mark)
             {
-                normal_image = this.cc_btn.NormlBack;
-                mark_image = this.cc_btn.MouseBack;
+                cc_normal_image = this.cc_btn.NormlBack;
+                cc_mouse_image = this.cc_btn.MouseBack;
                 this.cc_btn.NormlBack = this.cc_btn.DownBack;
                 this.cc_btn.MouseBack = this.cc_btn.DownBack;
                 return;
             }
             // The images restored here are the ones saved on the last switch-on. This only works
             // if every "off" follows an "on".
-            this.cc_btn.NormlBack = normal_image;
-            this.cc_btn.MouseBack = mark_image;
+            this.cc_btn.NormlBack = cc_normal_image;
+            this.cc_btn.MouseBack = cc_mouse_image;
         }
 
-        private void DotRadio_Click(object a, EventArgs b)
+        private void DotRadio_Click(object sender, EventArgs e)
         {
             dot = !dot;
             // The letters keep the case that CaseMark, and so the case toggle's pressed image,
@@ -111,23 +111,23 @@ namespace CCWin.SkinControl
             }
             if (dot)
             {
-                normal_imgae_qh = this.dot_radio.NormlBack;
-                qh_image = this.dot_radio.MouseBack;
+                dot_normal_image = this.dot_radio.NormlBack;
+                dot_mouse_image = this.dot_radio.MouseBack;
                 this.dot_radio.NormlBack = this.dot_radio.DownBack;
                 this.dot_radio.MouseBack = this.dot_radio.DownBack;
                 return;
             }
-            this.dot_radio.NormlBack = normal_imgae_qh;
-            this.dot_radio.MouseBack = qh_image;
+            this.dot_radio.NormlBack = dot_normal_image;
+            this.dot_radio.MouseBack = dot_mouse_image;
         }
 
-        private void PassKey_FormClosing(object a, FormClosingEventArgs b)
+        private void PassKey_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The flags passed to AnimateWindow play a hide animation before the window closes.
             NativeMethods.AnimateWindow(this.Handle, 0, 589824);
         }
 
-        private void PassKey_Load(object a, EventArgs b)
+        private void PassKey_Load(object sender, EventArgs e)
         {
             // The form is moved to the position given to the constructor before the show animation
             // runs, so it appears in that spot.
@@ -150,12 +150,12 @@ namespace CCWin.SkinControl
         private int pointx;
         private int pointy;
         private bool mark;
-        private Image mark_image;
-        private Image normal_image;
+        private Image cc_mouse_image;
+        private Image cc_normal_image;
         private bool dot;
         private bool CaseMark = false;
-        private Image qh_image;
-        private Image normal_imgae_qh;
+        private Image dot_mouse_image;
+        private Image dot_normal_image;
         private System.ComponentModel.IContainer components;
         private SkinButton skinButton1;
         private SkinButton cc_btn;

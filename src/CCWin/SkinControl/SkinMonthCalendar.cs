@@ -51,7 +51,7 @@ namespace CCWin.SkinControl
             // The month and year buttons move on from that month; a day click and the close
             // button change nothing, because their handlers check for a null picker first.
             Currentdate = new DateTime(2010, 2, 1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace CCWin.SkinControl
             // today, so the calendar first opens on the current month.
             Currentdate = DateTime.Today;
             CreateDayLabels();
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
             // The weekday names are indexed by DayOfWeek, which numbers Sunday as 0. The week
             // array must therefore start on Sunday and hold exactly seven entries, or this lookup
             // shows the wrong day or throws.
@@ -132,7 +132,7 @@ namespace CCWin.SkinControl
         /// </summary>
         private System.Windows.Forms.Control GetControl(string s)
         {
-            return this.Controls[s] as System.Windows.Forms.Control;
+            return this.Controls[s];
         }
         #endregion
         #region 寻找指定父容器的子控件
@@ -167,15 +167,15 @@ namespace CCWin.SkinControl
         }
         #endregion
         #region 选择日期
-        private void SkinDateTimePicker_MouseClick(object a, MouseEventArgs b)
+        private void SkinDateTimePicker_MouseClick(object sender, MouseEventArgs e)
         {
-            var span = (SkinLabel)a;
+            var span = (SkinLabel)sender;
             // The calendar can exist without an owning picker, as the parameterless constructor
             // shows. A day click then does nothing.
             if (SkinTimerPicker != null)
             {
 
-                // The date is the one HandleMounth kept in the clicked cell's Tag, so a day of a
+                // The date is the one HandleMonth kept in the clicked cell's Tag, so a day of a
                 // neighbouring month is written with its own month: clicking "5" in March 2024
                 // writes "2024-3-5".
                 DateTime dt = Convert.ToDateTime(span.Tag);
@@ -188,7 +188,7 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 退出控件
         /// </summary>
-        private void SkinDateTimePicker_CloseEventHandle(object a, System.EventArgs b)
+        private void SkinDateTimePicker_CloseEventHandle(object sender, System.EventArgs e)
         {
             // Closing is left to the owning picker. Without a picker, the close button only
             // changes the status text on hover.
@@ -202,9 +202,9 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 移入
         /// </summary>
-        private void SkinDateTimePicker_MouseEnter(object a, System.EventArgs b)
+        private void SkinDateTimePicker_MouseEnter(object sender, System.EventArgs e)
         {
-            var s = (SkinLabel)a;
+            var s = (SkinLabel)sender;
             s.BackColor = Color.FromArgb(168, 219, 255);
             if (s.Tag != null)
             {
@@ -222,9 +222,9 @@ namespace CCWin.SkinControl
         /// <summary>
         /// 离开
         /// </summary>
-        private void SkinDateTimePicker_MouseLeave(object a, System.EventArgs b)
+        private void SkinDateTimePicker_MouseLeave(object sender, System.EventArgs e)
         {
-            var s = (SkinLabel)a;
+            var s = (SkinLabel)sender;
             s.BackColor = Color.Transparent;
         }
         #endregion
@@ -256,7 +256,7 @@ namespace CCWin.SkinControl
             // February 2024, one year on gives 28 February 2025. The month and year are always
             // valid, but the day may shift.
             Currentdate = Currentdate.AddYears(-1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 上一月
@@ -264,7 +264,7 @@ namespace CCWin.SkinControl
         private void SkinButton1_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddMonths(-1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 下一月
@@ -272,7 +272,7 @@ namespace CCWin.SkinControl
         private void SkinButton2_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddMonths(1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         /// <summary>
         /// 下一年
@@ -280,7 +280,7 @@ namespace CCWin.SkinControl
         private void SkinButton4_Click(object sender, EventArgs e)
         {
             Currentdate = Currentdate.AddYears(1);
-            HandleMounth(Currentdate.Year, Currentdate.Month);
+            HandleMonth(Currentdate.Year, Currentdate.Month);
         }
         #endregion
         #region 按钮事件
