@@ -234,7 +234,7 @@ namespace CCWin.SkinControl
 
             drawCaptionInternal(graph, CaptionRec);
 
-            BpFOwBeQ5w(graph, this.ClientRectangle);
+            DrawBorder(graph, this.ClientRectangle);
         }
 
         private void drawCaptionInternal(Graphics canvas, Rectangle layoutRectangle)
