@@ -179,14 +179,25 @@ namespace CCWin
             if (!Image.IsCanonicalPixelFormat(bitmap.PixelFormat) || !Image.IsAlphaPixelFormat(bitmap.PixelFormat))
                 throw new ApplicationException("The bitmap must have a 32 bit alpha pixel format.");
 
+            SetLayeredBits(this, bitmap, 255);
+            graphics.Dispose();
+            bitmap.Dispose();
+        }
+
+        /// <summary>
+        /// Shows <paramref name="bitmap"/> on the layered <paramref name="window"/> with its per-pixel
+        /// alpha, faded by <paramref name="opacity"/> (255: not faded), through UpdateLayeredWindow.
+        /// </summary>
+        internal static void SetLayeredBits(Form window, Bitmap bitmap, byte opacity)
+        {
             var oldBitmap = IntPtr.Zero;
             IntPtr screenDc = NativeMethods.GetDC(IntPtr.Zero);
             var hBitmap = IntPtr.Zero;
             var memDc = NativeMethods.CreateCompatibleDC(screenDc);
             try
             {
-                var screenPosition = new NativeMethods.Point(Left, Top);
-                var windowSize = new NativeMethods.Size(Width, Height);
+                var screenPosition = new NativeMethods.Point(window.Left, window.Top);
+                var windowSize = new NativeMethods.Size(window.Width, window.Height);
                 var blend = new NativeMethods.BLENDFUNCTION();
                 var sourcePosition = new NativeMethods.Point(0, 0);
                 // GetHbitmap with a fully transparent background keeps the alpha channel in the
@@ -194,15 +205,15 @@ namespace CCWin
                 hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
                 oldBitmap = NativeMethods.SelectObject(memDc, hBitmap);
                 blend.BlendOp = 0;
-                blend.SourceConstantAlpha = 255;
+                blend.SourceConstantAlpha = opacity;
                 // AlphaFormat 1 (AC_SRC_ALPHA) tells Windows to use each pixel's alpha; with 0 the
                 // whole window would be opaque and the transparent area would show black.
                 blend.AlphaFormat = 1;
                 blend.BlendFlags = 0;
                 // Position and size are passed together with the bitmap, so one call both moves
-                // the window and repaints it; the Location set above only keeps the managed
+                // the window and repaints it; the caller's Location only keeps the managed
                 // properties in step.
-                NativeMethods.UpdateLayeredWindow(this.Handle, screenDc, ref screenPosition, ref windowSize, memDc, ref sourcePosition, 0, ref blend, 2);//ULW_ALPHA
+                NativeMethods.UpdateLayeredWindow(window.Handle, screenDc, ref screenPosition, ref windowSize, memDc, ref sourcePosition, 0, ref blend, 2);//ULW_ALPHA
             }
             finally
             {
@@ -217,8 +228,6 @@ namespace CCWin
                 // was created and must be destroyed with DeleteDC.
                 NativeMethods.ReleaseDC(IntPtr.Zero, screenDc);
                 NativeMethods.DeleteDC(memDc);
-                graphics.Dispose();
-                bitmap.Dispose();
             }
         }
 
