@@ -5,27 +5,19 @@ using CCWin.SkinClass;
 
 namespace CCWin.SkinControl
 {
-    /// <summary>
-    /// A tool strip drawn by a <see cref="SkinToolStripRenderer"/> in its own colours; clicking
-    /// its item n selects page n of the bound tab control.
-    /// </summary>
+    /// <summary>A tool strip drawn by a <see cref="SkinToolStripRenderer"/> in its own colours.</summary>
     public class SkinToolStrip : ToolStrip
     {
         private ToolStripColorTable _colorTable = new ToolStripColorTable();
-        private TabControl _bindTabControl;
 
         public SkinToolStrip()
         {
             Renderer = new SkinToolStripRenderer(_colorTable);
         }
 
-        /// <summary>The tab control whose pages the strip's items select, by position.</summary>
+        /// <summary>A tab control bound to the strip; the strip only keeps it.</summary>
         [Category("Skin"), DefaultValue(null)]
-        public TabControl BindTabControl
-        {
-            get { return _bindTabControl; }
-            set { _bindTabControl = value; }
-        }
+        public TabControl BindTabControl { get; set; }
 
         /// <summary>The colour of the arrows.</summary>
         [Category("Skin")]
