@@ -320,25 +320,24 @@ static Window toplevel(Display *d, Window w)
 static void track(uintptr_t hwnd, int edge)
 {
     Display *d = stub_display();
-    Window root, top, child, r, c;
-    XWindowAttributes a;
-    int x0, y0, px, py, nx, ny, wx, wy, x, y, w, h, lx, ly, lw, lh;
+    Window root, top, r, c;
+    RECT start;
+    int px, py, nx, ny, wx, wy, x, y, w, h, lx, ly, lw, lh;
     unsigned mask;
     if (!d)
         return;
     root = DefaultRootWindow(d);
     top = toplevel(d, (Window)hwnd);
-    if (!XGetWindowAttributes(d, top, &a))
+    if (!window_rect(top, &start))
         return;
-    XTranslateCoordinates(d, top, root, 0, 0, &x0, &y0, &child);
     if (!XQueryPointer(d, root, &r, &c, &px, &py, &wx, &wy, &mask) || !(mask & Button1Mask))
         return;
-    lx = x0, ly = y0, lw = a.width, lh = a.height;
+    lx = start.left, ly = start.top, lw = start.right - start.left, lh = start.bottom - start.top;
     for (;;) {
         struct timespec ts = { 0, 10 * 1000 * 1000 };
         if (!XQueryPointer(d, root, &r, &c, &nx, &ny, &wx, &wy, &mask))
             break;
-        x = x0, y = y0, w = a.width, h = a.height;
+        x = start.left, y = start.top, w = start.right - start.left, h = start.bottom - start.top;
         if (edge == 0) {
             x += nx - px;
             y += ny - py;
