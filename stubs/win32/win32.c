@@ -112,6 +112,15 @@ static int handle_kind(uintptr_t h)
     return handles[h - HANDLE_BASE].kind;
 }
 
+/* Frees a table handle of the given kind; 0 when h is not one. */
+static BOOL free_handle(uintptr_t h, int kind)
+{
+    if (handle_kind(h) != kind)
+        return 0;
+    handles[h - HANDLE_BASE].kind = H_FREE;
+    return 1;
+}
+
 /*
  * The DC of a window (not the screen's) is a libgdiplus graphics on that X window, which
  * Graphics.FromHdc accepts, so what is drawn through it reaches the window. The screen's DC
@@ -155,10 +164,7 @@ int ReleaseDC(uintptr_t hwnd, uintptr_t hdc)
             XFlush(stub_display());
             return 1;
         }
-    if (handle_kind(hdc) != H_DC)
-        return 0;
-    handles[hdc - HANDLE_BASE].kind = H_FREE;
-    return 1;
+    return free_handle(hdc, H_DC);
 }
 
 void *CreateDCA(const char *driver, const char *device, const char *output, int init)
@@ -198,22 +204,15 @@ BOOL DeleteObject(uintptr_t obj)
 {
     if (obj == STOCK_BITMAP)
         return 1;
-    if (obj > HANDLE_BASE && obj < HANDLE_BASE + MAX_HANDLES) {
-        if (handle_kind(obj) != H_BITMAP)
-            return 0;
-        handles[obj - HANDLE_BASE].kind = H_FREE;
-        return 1;
-    }
+    if (obj > HANDLE_BASE && obj < HANDLE_BASE + MAX_HANDLES)
+        return free_handle(obj, H_BITMAP);
     /* A bitmap handle made elsewhere (e.g. Bitmap.GetHbitmap) is let go by its maker. */
     return obj != 0;
 }
 
 BOOL DeleteDC(uintptr_t hdc)
 {
-    if (handle_kind(hdc) != H_DC)
-        return 0;
-    handles[hdc - HANDLE_BASE].kind = H_FREE;
-    return 1;
+    return free_handle(hdc, H_DC);
 }
 
 BOOL BitBlt(uintptr_t dst, int x, int y, int w, int h, uintptr_t src, int sx, int sy, int rop)
