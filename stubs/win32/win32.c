@@ -22,7 +22,7 @@ typedef struct { unsigned char BlendOp, BlendFlags, SourceConstantAlpha, AlphaFo
 /* ---- one X connection of our own, used on the caller's (UI) thread ---- */
 static Display *display;
 
-Display *stub_display(void)
+static Display *stub_display(void)
 {
     if (!display)
         display = XOpenDisplay(NULL);
