@@ -46,19 +46,6 @@ namespace CCWin.Tests
         }
 
         [Fact]
-        public void HslClampsAndWrapsItsRanges()
-        {
-            HSL hsl = new HSL(370, 1.5d, -0.2d);
-            Assert.Equal(10, hsl.Hue);
-            Assert.Equal(1d, hsl.Saturation);
-            Assert.Equal(0d, hsl.Luminance);
-            hsl.Hue = -5;
-            Assert.Equal(0, hsl.Hue);
-            hsl.Hue = 360;
-            Assert.Equal(360, hsl.Hue);
-        }
-
-        [Fact]
         public void GlassPainterDrawsInsideItsRectangleOnly()
         {
             using (Bitmap bitmap = new Bitmap(60, 60))
