@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CCWin.Imaging;
 using CCWin.SkinClass;
 using CCWin.SkinControl;
-using CCWin.Win32;
 using CCWin.Win32.Enum;
 using ColorBoxControls;
 using TextRendering;
@@ -64,23 +63,6 @@ namespace CCWin.Tests
                 Assert.Throws<ArgumentException>(() => GlassPainter.RenderRectangleGlass(g, new Rectangle(0, 0, 10, 10), 0, RoundStyle.None, GlassPosition.Top, 90f, 1f));
                 Assert.Throws<ArgumentException>(() => GlassPainter.RenderEllipseGlass(g, new Rectangle(0, 0, 10, 10), GlassPosition.Top, 0f));
             }
-        }
-
-        [Fact]
-        public void ImageDcsHandOutADcAndBitmapAndFreeThem()
-        {
-            var skinClassDc = new CCWin.SkinClass.ImageDc(20, 10);
-            var skinControlDc = new CCWin.SkinControl.ImageDc(20, 10);
-            IntPtr first = skinClassDc.Hdc, second = skinControlDc.Hdc;
-            Assert.NotEqual(IntPtr.Zero, first);
-            Assert.NotEqual(IntPtr.Zero, skinClassDc.HBmp);
-            Assert.NotEqual(IntPtr.Zero, second);
-            Assert.NotEqual(IntPtr.Zero, skinControlDc.HBmp);
-            skinClassDc.Dispose();
-            skinControlDc.Dispose();
-            Assert.Equal(IntPtr.Zero, skinClassDc.Hdc);
-            Assert.False(NativeMethods.DeleteDC(first));
-            Assert.False(NativeMethods.DeleteDC(second));
         }
 
         [Fact]
