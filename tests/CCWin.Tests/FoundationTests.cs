@@ -16,7 +16,7 @@ namespace CCWin.Tests
 {
     public class FoundationTests
     {
-        internal static void Call(object target, string method, params object[] args)
+        private static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
                 null, Array.ConvertAll(args, a => a.GetType()), null).Invoke(target, args);
