@@ -364,6 +364,17 @@ namespace CCWin.Tests
             }
         }
 
+        /// <summary>Asserts that the red text the bar paints takes the columns of text, within a pixel.</summary>
+        private static void AssertShowsText(SkinProgressBar bar, string text)
+        {
+            Point shown;
+            using (Bitmap b = PaintProgress(bar))
+                shown = RedSpan(b);
+            Point expected = ExpectedSpan(bar, text);
+            Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
+            Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+        }
+
         [Fact]
         public void TextShowsThePercentageOrTheProportion()
         {
@@ -371,26 +382,13 @@ namespace CCWin.Tests
             {
                 // The default format is applied to the fraction: 30 of 0..200 prints 15.0%.
                 Assert.Equal(SkinProgressBar.TxtFormat.Percentage, bar.TextFormat);
-                Point shown;
-                using (Bitmap b = PaintProgress(bar))
-                    shown = RedSpan(b);
-                Point expected = ExpectedSpan(bar, "15.0%");
-                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
-                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+                AssertShowsText(bar, "15.0%");
 
                 bar.FormatString = "{0:0%}";
-                using (Bitmap b = PaintProgress(bar))
-                    shown = RedSpan(b);
-                expected = ExpectedSpan(bar, "15%");
-                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
-                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+                AssertShowsText(bar, "15%");
 
                 bar.TextFormat = SkinProgressBar.TxtFormat.Proportion;
-                using (Bitmap b = PaintProgress(bar))
-                    shown = RedSpan(b);
-                expected = ExpectedSpan(bar, "30 / 200");
-                Assert.InRange(shown.X, expected.X - 1, expected.X + 1);
-                Assert.InRange(shown.Y, expected.Y - 1, expected.Y + 1);
+                AssertShowsText(bar, "30 / 200");
 
                 bar.TextFormat = SkinProgressBar.TxtFormat.None;
                 using (Bitmap b = PaintProgress(bar))
