@@ -381,8 +381,7 @@ namespace CCWin.Tests
 
                 if (xdo == null)
                 {
-                    Point centre = new Point(dialog.Left + dialog.Width / 2, dialog.Top + dialog.Height / 2);
-                    xdo = Xdo(new[] { "mousemove " + centre.X + " " + centre.Y }.Concat(steps).ToArray());
+                    xdo = Xdo(Over(dialog).Concat(steps).ToArray());
                     timer.Interval = 10000;
                 }
                 else
