@@ -84,8 +84,6 @@ namespace CCWin.Tests
             Assert.Equal(expected.ToArgb(), actual.ToArgb());
         }
 
-        // --- Jobs ---
-
         [Fact]
         public void OpensOnTheChosenImageCentredAndSizedToIt()
         {
@@ -306,8 +304,6 @@ namespace CCWin.Tests
             f.Close();
             Assert.True(f.IsDisposed);
         }
-
-        // --- Rules the jobs rest on ---
 
         [Fact]
         public void WheelZoomStepsTenPointsFromTheUnzoomedImageWithinTenToFiveHundred()
