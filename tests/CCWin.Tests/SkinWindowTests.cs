@@ -502,6 +502,7 @@ namespace CCWin.Tests
                     m.skin.Dispose();
             }
         }
+
         [Fact]
         public void SkinButtonDrawsItsStateImageAndWithoutOneItsColourFill()
         {
