@@ -87,7 +87,7 @@ int SetWindowLong(uintptr_t hwnd, int index, int value)
 /* ---- GDI handles: DCs, bitmaps, and what each DC has selected ---- */
 #define MAX_HANDLES 1024
 enum { H_FREE, H_DC, H_BITMAP };
-static struct { int kind; uintptr_t selected; uintptr_t hwnd; } handles[MAX_HANDLES];
+static struct { int kind; uintptr_t selected; } handles[MAX_HANDLES];
 #define HANDLE_BASE 0x1000
 #define STOCK_BITMAP (HANDLE_BASE - 1)
 
@@ -97,7 +97,6 @@ static uintptr_t new_handle(int kind)
         if (handles[i].kind == H_FREE) {
             handles[i].kind = kind;
             handles[i].selected = kind == H_DC ? STOCK_BITMAP : 0;
-            handles[i].hwnd = 0;
             return HANDLE_BASE + i;
         }
     return 0;
@@ -134,7 +133,6 @@ static void *window_dcs[MAX_WINDOW_DCS];
 void *GetDC(uintptr_t hwnd)
 {
     Display *d = stub_display();
-    uintptr_t h;
     if (hwnd && d && hwnd != DefaultRootWindow(d)) {
         XWindowAttributes a;
         void *graphics = NULL;
@@ -149,10 +147,7 @@ void *GetDC(uintptr_t hwnd)
             return NULL;
         }
     }
-    h = new_handle(H_DC);
-    if (h)
-        handles[h - HANDLE_BASE].hwnd = hwnd;
-    return (void *)h;
+    return (void *)new_handle(H_DC);
 }
 
 int ReleaseDC(uintptr_t hwnd, uintptr_t hdc)
