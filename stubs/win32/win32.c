@@ -22,7 +22,7 @@ typedef struct { unsigned char BlendOp, BlendFlags, SourceConstantAlpha, AlphaFo
 /* ---- one X connection of our own, used on the caller's (UI) thread ---- */
 static Display *display;
 
-Display *stub_display(void)
+static Display *stub_display(void)
 {
     if (!display)
         display = XOpenDisplay(NULL);
@@ -87,7 +87,7 @@ int SetWindowLong(uintptr_t hwnd, int index, int value)
 /* ---- GDI handles: DCs, bitmaps, and what each DC has selected ---- */
 #define MAX_HANDLES 1024
 enum { H_FREE, H_DC, H_BITMAP };
-static struct { int kind; uintptr_t selected; uintptr_t hwnd; } handles[MAX_HANDLES];
+static struct { int kind; uintptr_t selected; } handles[MAX_HANDLES];
 #define HANDLE_BASE 0x1000
 #define STOCK_BITMAP (HANDLE_BASE - 1)
 
@@ -97,7 +97,6 @@ static uintptr_t new_handle(int kind)
         if (handles[i].kind == H_FREE) {
             handles[i].kind = kind;
             handles[i].selected = kind == H_DC ? STOCK_BITMAP : 0;
-            handles[i].hwnd = 0;
             return HANDLE_BASE + i;
         }
     return 0;
@@ -110,6 +109,15 @@ static int handle_kind(uintptr_t h)
     if (h <= HANDLE_BASE || h >= HANDLE_BASE + MAX_HANDLES)
         return H_FREE;
     return handles[h - HANDLE_BASE].kind;
+}
+
+/* Frees a table handle of the given kind; 0 when h is not one. */
+static BOOL free_handle(uintptr_t h, int kind)
+{
+    if (handle_kind(h) != kind)
+        return 0;
+    handles[h - HANDLE_BASE].kind = H_FREE;
+    return 1;
 }
 
 /*
@@ -125,7 +133,6 @@ static void *window_dcs[MAX_WINDOW_DCS];
 void *GetDC(uintptr_t hwnd)
 {
     Display *d = stub_display();
-    uintptr_t h;
     if (hwnd && d && hwnd != DefaultRootWindow(d)) {
         XWindowAttributes a;
         void *graphics = NULL;
@@ -140,10 +147,7 @@ void *GetDC(uintptr_t hwnd)
             return NULL;
         }
     }
-    h = new_handle(H_DC);
-    if (h)
-        handles[h - HANDLE_BASE].hwnd = hwnd;
-    return (void *)h;
+    return (void *)new_handle(H_DC);
 }
 
 int ReleaseDC(uintptr_t hwnd, uintptr_t hdc)
@@ -155,10 +159,7 @@ int ReleaseDC(uintptr_t hwnd, uintptr_t hdc)
             XFlush(stub_display());
             return 1;
         }
-    if (handle_kind(hdc) != H_DC)
-        return 0;
-    handles[hdc - HANDLE_BASE].kind = H_FREE;
-    return 1;
+    return free_handle(hdc, H_DC);
 }
 
 void *CreateDCA(const char *driver, const char *device, const char *output, int init)
@@ -198,22 +199,15 @@ BOOL DeleteObject(uintptr_t obj)
 {
     if (obj == STOCK_BITMAP)
         return 1;
-    if (obj > HANDLE_BASE && obj < HANDLE_BASE + MAX_HANDLES) {
-        if (handle_kind(obj) != H_BITMAP)
-            return 0;
-        handles[obj - HANDLE_BASE].kind = H_FREE;
-        return 1;
-    }
+    if (obj > HANDLE_BASE && obj < HANDLE_BASE + MAX_HANDLES)
+        return free_handle(obj, H_BITMAP);
     /* A bitmap handle made elsewhere (e.g. Bitmap.GetHbitmap) is let go by its maker. */
     return obj != 0;
 }
 
 BOOL DeleteDC(uintptr_t hdc)
 {
-    if (handle_kind(hdc) != H_DC)
-        return 0;
-    handles[hdc - HANDLE_BASE].kind = H_FREE;
-    return 1;
+    return free_handle(hdc, H_DC);
 }
 
 BOOL BitBlt(uintptr_t dst, int x, int y, int w, int h, uintptr_t src, int sx, int sy, int rop)
@@ -320,25 +314,24 @@ static Window toplevel(Display *d, Window w)
 static void track(uintptr_t hwnd, int edge)
 {
     Display *d = stub_display();
-    Window root, top, child, r, c;
-    XWindowAttributes a;
-    int x0, y0, px, py, nx, ny, wx, wy, x, y, w, h, lx, ly, lw, lh;
+    Window root, top, r, c;
+    RECT start;
+    int px, py, nx, ny, wx, wy, x, y, w, h, lx, ly, lw, lh;
     unsigned mask;
     if (!d)
         return;
     root = DefaultRootWindow(d);
     top = toplevel(d, (Window)hwnd);
-    if (!XGetWindowAttributes(d, top, &a))
+    if (!window_rect(top, &start))
         return;
-    XTranslateCoordinates(d, top, root, 0, 0, &x0, &y0, &child);
     if (!XQueryPointer(d, root, &r, &c, &px, &py, &wx, &wy, &mask) || !(mask & Button1Mask))
         return;
-    lx = x0, ly = y0, lw = a.width, lh = a.height;
+    lx = start.left, ly = start.top, lw = start.right - start.left, lh = start.bottom - start.top;
     for (;;) {
         struct timespec ts = { 0, 10 * 1000 * 1000 };
         if (!XQueryPointer(d, root, &r, &c, &nx, &ny, &wx, &wy, &mask))
             break;
-        x = x0, y = y0, w = a.width, h = a.height;
+        x = start.left, y = start.top, w = start.right - start.left, h = start.bottom - start.top;
         if (edge == 0) {
             x += nx - px;
             y += ny - py;
