@@ -31,20 +31,19 @@ namespace CCWin.SkinControl
         /// The value a point stands for: point p gives the value nearest to
         /// p * (ValueCount - 1) / (PointCount - 1), halves rounded up.
         /// </summary>
-        public bool GetExactValueIndexFromPointIndex(int pointIndex, out int valueIndex)
+        public void GetExactValueIndexFromPointIndex(int pointIndex, out int valueIndex)
         {
             valueIndex = 0;
             if (pointCount <= 0 || valueCount <= 0)
-                return false;
+                return;
             if (pointIndex < 0)
                 pointIndex = 0;
             if (pointIndex > pointCount - 1)
                 pointIndex = pointCount - 1;
             if (pointCount == 1)
-                return true;
+                return;
             long p = pointIndex, v1 = valueCount - 1, p1 = pointCount - 1;
             valueIndex = (int)((2 * p * v1 + p1) / (2 * p1));
-            return true;
         }
 
         /// <summary>
