@@ -41,7 +41,7 @@ namespace CCWin.SkinControl
         }
 
         /// <summary>Whether the watermark is shown now.</summary>
-        protected bool ShowsWaterText
+        private bool ShowsWaterText
         {
             get { return Text.Length == 0 && !Focused && !string.IsNullOrEmpty(waterText); }
         }
@@ -58,7 +58,7 @@ namespace CCWin.SkinControl
         }
 
         /// <summary>Draws the watermark in the text area, aligned as the text would be.</summary>
-        protected void DrawWaterText(Graphics g)
+        private void DrawWaterText(Graphics g)
         {
             TextFormatFlags flags = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPadding;
             if (TextAlign == HorizontalAlignment.Center)
