@@ -75,7 +75,7 @@ namespace CCWin.SkinControl
         {
             base.OnPaintBackground(g, clipRect);
             Color back = PickColor(theme.BackColorNormal, theme.BackColorHover, theme.BackColorPressed, theme.BackColorDisabled);
-            BasicBlockPainter.RenderFlatBackground(g, Bounds, back, BorderType, theme.RoundedRadius, RoundStyle.All);
+            BasicBlockPainter.RenderFlatBackground(g, Bounds, back, BorderType, 0, RoundStyle.All);
         }
 
         protected override void OnPaintContent(Graphics g, Rectangle clipRect)
@@ -121,10 +121,8 @@ namespace CCWin.SkinControl
         protected override void OnPaintBorder(Graphics g, Rectangle clipRect)
         {
             base.OnPaintBorder(g, clipRect);
-            if (!theme.DrawBorder)
-                return;
             Color border = PickColor(theme.BorderColorNormal, theme.BorderColorHover, theme.BorderColorPressed, theme.BorderColorDisabled);
-            BasicBlockPainter.RenderBorder(g, Bounds, border, BorderType, theme.RoundedRadius, RoundStyle.All);
+            BasicBlockPainter.RenderBorder(g, Bounds, border, BorderType, 0, RoundStyle.All);
         }
     }
 }

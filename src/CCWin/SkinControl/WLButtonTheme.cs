@@ -2,13 +2,11 @@ using System.Drawing;
 
 namespace CCWin.SkinControl
 {
-    /// <summary>The colours and corner radius a <see cref="WLButton"/> draws with.</summary>
+    /// <summary>The colours a <see cref="WLButton"/> draws with.</summary>
     public class WLButtonTheme
     {
         public WLButtonTheme()
         {
-            RoundedRadius = 0;
-            DrawBorder = true;
             BackColorNormal = Color.FromArgb(205, 205, 205);
             BackColorHover = Color.FromArgb(166, 166, 166);
             BackColorPressed = Color.FromArgb(96, 96, 96);
@@ -22,9 +20,6 @@ namespace CCWin.SkinControl
             ForeColorPressed = Color.White;
             ForeColorDisabled = Color.FromArgb(170, 170, 170);
         }
-
-        public int RoundedRadius { get; set; }
-        public bool DrawBorder { get; set; }
 
         public Color BackColorNormal { get; set; }
         public Color BackColorHover { get; set; }
