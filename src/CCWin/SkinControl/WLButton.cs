@@ -81,7 +81,7 @@ namespace CCWin.SkinControl
         protected override void OnPaintContent(Graphics g, Rectangle clipRect)
         {
             base.OnPaintContent(g, clipRect);
-            if (ForePathGetter == null || ForePathSize.Width <= 0 || ForePathSize.Height <= 0)
+            if (ForePathGetter == null)
                 return;
 
             Rectangle b = Bounds;
@@ -91,8 +91,6 @@ namespace CCWin.SkinControl
 
             using (GraphicsPath path = ForePathGetter(rect))
             {
-                if (path == null)
-                    return;
                 if (RotateDirection != ForePathRatoteDirection.Up)
                 {
                     using (Matrix m = new Matrix())
