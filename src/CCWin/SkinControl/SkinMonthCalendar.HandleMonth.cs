@@ -10,7 +10,7 @@ namespace CCWin.SkinControl
         /// Fills the 42 day cells for the month: the first of the month sits in its weekday's
         /// column (Sunday first, as the headings), the cells before and after it show the
         /// neighbouring months' days in grey, and today is drawn in red. Each cell keeps its date
-        /// in its Tag and in dayValue.
+        /// in its Tag.
         /// </summary>
         private void HandleMonth(int year, int month)
         {
@@ -20,7 +20,6 @@ namespace CCWin.SkinControl
             for (int i = 0; i < 42; i++)
             {
                 DateTime day = start.AddDays(i);
-                dayValue[i] = day;
                 Control cell = GetControl("day" + i);
                 cell.Text = day.Day.ToString();
                 cell.Tag = day;
