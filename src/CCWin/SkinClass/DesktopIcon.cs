@@ -54,6 +54,50 @@ namespace CCWin.SkinClass
             return SendMessage(listViewHandle, 4112U, itemIndex, position) != 0;
         }
 
+        /// <summary>
+        /// Reads the caption of one item of the shell's list view, through the scratch block
+        /// allocated in the shell's memory.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private string ReadItemText(IntPtr listViewHandle, IntPtr processHandle, IntPtr remoteBuffer, int itemIndex)
+        {
+            // 256 bytes holds 128 UTF-16 characters, including the terminating NUL.
+            byte[] textBuffer = new byte[256];
+            var itemBuffer = new ListViewItemBuffer[1];
+            itemBuffer[0].Mask = itemMask;
+            itemBuffer[0].ItemIndex = itemIndex;
+            itemBuffer[0].SubItemIndex = 0;
+            itemBuffer[0].TextMaxLength = textBuffer.Length;
+            // The text buffer sits right after the struct in the same 4096-byte remote
+            // block, so the struct size plus the 256-byte buffer must stay within that
+            // page.
+            itemBuffer[0].TextPointer = remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer));
+            // Both arrays are pinned while native code reads and writes them.
+            GCHandle itemPin = GCHandle.Alloc(itemBuffer, GCHandleType.Pinned);
+            GCHandle textPin = GCHandle.Alloc(textBuffer, GCHandleType.Pinned);
+            try
+            {
+                var itemAddress = Marshal.UnsafeAddrOfPinnedArrayElement(itemBuffer, 0);
+                uint byteCount = 0U;
+                // The struct must be copied into the shell's memory because the list view
+                // can only follow pointers in its own address space.
+                WriteProcessMemory(processHandle, remoteBuffer, itemAddress, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref byteCount);
+                // 4171 is LVM_GETITEMTEXTW. The list view writes the caption into the
+                // remote buffer that TextPointer names, inside the shell process.
+                SendMessage(listViewHandle, 4171u, itemIndex, remoteBuffer);
+                ReadProcessMemory(processHandle, remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer)), Marshal.UnsafeAddrOfPinnedArrayElement(textBuffer, 0), textBuffer.Length, ref byteCount);
+                // The read byte count decides the length. Decoding as UTF-16 and cutting at
+                // the first NUL drops the rest of the 256-byte buffer, where a longer
+                // earlier caption may remain.
+                return Encoding.Unicode.GetString(textBuffer, 0, (int)byteCount).Split(new char[1])[0];
+            }
+            finally
+            {
+                itemPin.Free();
+                textPin.Free();
+            }
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetSysVer()
         {
@@ -90,41 +134,7 @@ namespace CCWin.SkinClass
             {
                 for (int i = 0; i < itemCount; i++)
                 {
-                    // 256 bytes holds 128 UTF-16 characters, including the terminating NUL.
-                    byte[] textBuffer = new byte[256];
-                    var itemBuffer = new ListViewItemBuffer[1];
-                    itemBuffer[0].Mask = itemMask;
-                    itemBuffer[0].ItemIndex = i;
-                    itemBuffer[0].SubItemIndex = 0;
-                    itemBuffer[0].TextMaxLength = textBuffer.Length;
-                    // The text buffer sits right after the struct in the same 4096-byte remote
-                    // block, so the struct size plus the 256-byte buffer must stay within that
-                    // page.
-                    itemBuffer[0].TextPointer = remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer));
-                    // Both arrays are pinned while native code reads and writes them.
-                    GCHandle itemPin = GCHandle.Alloc(itemBuffer, GCHandleType.Pinned);
-                    GCHandle textPin = GCHandle.Alloc(textBuffer, GCHandleType.Pinned);
-                    try
-                    {
-                        var itemAddress = Marshal.UnsafeAddrOfPinnedArrayElement(itemBuffer, 0);
-                        uint byteCount = 0U;
-                        // The struct must be copied into the shell's memory because the list view
-                        // can only follow pointers in its own address space.
-                        WriteProcessMemory(processHandle, remoteBuffer, itemAddress, Marshal.SizeOf(typeof(ListViewItemBuffer)), ref byteCount);
-                        // 4171 is LVM_GETITEMTEXTW. The list view writes the caption into the
-                        // remote buffer that TextPointer names, inside the shell process.
-                        SendMessage(listViewHandle, 4171u, i, remoteBuffer);
-                        ReadProcessMemory(processHandle, remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer)), Marshal.UnsafeAddrOfPinnedArrayElement(textBuffer, 0), textBuffer.Length, ref byteCount);
-                        // The read byte count decides the length. Decoding as UTF-16 and cutting at
-                        // the first NUL drops the rest of the 256-byte buffer, where a longer
-                        // earlier caption may remain.
-                        names[i] = Encoding.Unicode.GetString(textBuffer, 0, (int)byteCount).Split(new char[1])[0];
-                    }
-                    finally
-                    {
-                        itemPin.Free();
-                        textPin.Free();
-                    }
+                    names[i] = ReadItemText(listViewHandle, processHandle, remoteBuffer, i);
                 }
             }
             catch (Exception ex)
@@ -162,45 +172,26 @@ namespace CCWin.SkinClass
             {
                 for (int i = 0; i < itemCount; i++)
                 {
-                    byte[] textBuffer = new byte[256];
-                    var itemBuffer = new ListViewItemBuffer[1];
-                    itemBuffer[0].Mask = itemMask;
-                    itemBuffer[0].ItemIndex = i;
-                    itemBuffer[0].SubItemIndex = 0;
-                    itemBuffer[0].TextMaxLength = textBuffer.Length;
-                    itemBuffer[0].TextPointer =
-                    remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer));
-                    GCHandle itemPin = GCHandle.Alloc(itemBuffer, GCHandleType.Pinned);
-                    GCHandle textPin = GCHandle.Alloc(textBuffer, GCHandleType.Pinned);
-                    GCHandle pointPin = GCHandle.Alloc(itemPosition, GCHandleType.Pinned);
-                    try
+                    var text = ReadItemText(listViewHandle, processHandle, remoteBuffer, i);
+                    // The comparison is exact and case-sensitive. Every matching item is
+                    // processed, so the last match wins. With no match, the result is
+                    // Point.Empty (0,0).
+                    if (text == icoName)
                     {
-                        var itemAddress = Marshal.UnsafeAddrOfPinnedArrayElement(itemBuffer, 0);
-                        uint byteCount = 0U;
-                        WriteProcessMemory(processHandle, remoteBuffer, itemAddress, Marshal.SizeOf(typeof(ListViewItemBuffer)),
-                        ref byteCount);
-                        SendMessage(listViewHandle, 4171U, i, remoteBuffer);
-                        ReadProcessMemory(processHandle,
-                         remoteBuffer + Marshal.SizeOf(typeof(ListViewItemBuffer)),
-                         Marshal.UnsafeAddrOfPinnedArrayElement(textBuffer, 0), textBuffer.Length, ref byteCount);
-                        var text = Encoding.Unicode.GetString(textBuffer, 0, (int)byteCount).Split(new char[1])[0];
-                        // The comparison is exact and case-sensitive. Every matching item is
-                        // processed, so the last match wins. With no match, the result is
-                        // Point.Empty (0,0).
-                        if (text == icoName)
+                        // The position overwrites the start of the scratch block. That is fine
+                        // because this item's text has already been read.
+                        GetItemPosition(listViewHandle, i, remoteBuffer);
+                        GCHandle pointPin = GCHandle.Alloc(itemPosition, GCHandleType.Pinned);
+                        try
                         {
-                            // The position overwrites the start of the scratch block. That is fine
-                            // because this item's text has already been read.
-                            GetItemPosition(listViewHandle, i, remoteBuffer);
+                            uint byteCount = 0U;
                             ReadProcessMemory(processHandle, remoteBuffer, Marshal.UnsafeAddrOfPinnedArrayElement(itemPosition, 0),
                             Marshal.SizeOf(typeof(Point)), ref byteCount);
                         }
-                    }
-                    finally
-                    {
-                        itemPin.Free();
-                        textPin.Free();
-                        pointPin.Free();
+                        finally
+                        {
+                            pointPin.Free();
+                        }
                     }
                 }
             }
