@@ -25,11 +25,9 @@ namespace CCWin.SkinClass
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
             using (SolidBrush brush = new SolidBrush(backColor))
+            using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, roundType))
             {
-                using (GraphicsPath path = SkinTools.CreateRoundPath(rect, radius, roundType))
-                {
-                    g.FillPath(brush, path);
-                }
+                g.FillPath(brush, path);
             }
         }
 
@@ -41,11 +39,9 @@ namespace CCWin.SkinClass
             if (outline.Width <= 0 || outline.Height <= 0)
                 return;
             using (Pen pen = new Pen(borderColor))
+            using (GraphicsPath path = SkinTools.CreateRoundPath(outline, radius, roundType))
             {
-                using (GraphicsPath path = SkinTools.CreateRoundPath(outline, radius, roundType))
-                {
-                    g.DrawPath(pen, path);
-                }
+                g.DrawPath(pen, path);
             }
         }
     }
