@@ -541,9 +541,9 @@ namespace CCWin.SkinControl
                     // With Create on, the window region is rebuilt from the stretched background
                     // image. UpdateRegion only rebuilds it when it is handed a different Bitmap
                     // object.
-                    using (Bitmap backBitmap = new Bitmap(this.Back, this.Size))
+                    if (Create)
                     {
-                        if (Create)
+                        using (Bitmap backBitmap = new Bitmap(this.Back, this.Size))
                             UpdateRegion(backBitmap);
                     }
                     g.DrawImage(this.Back, rect);
