@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -75,13 +74,13 @@ namespace CCWin.SkinControl
         {
             base.OnPaintBackground(g, clipRect);
             Color back = PickColor(theme.BackColorNormal, theme.BackColorHover, theme.BackColorPressed, theme.BackColorDisabled);
-            BasicBlockPainter.RenderFlatBackground(g, Bounds, back, BorderType, theme.RoundedRadius, RoundStyle.All);
+            BasicBlockPainter.RenderFlatBackground(g, Bounds, back, BorderType, 0, RoundStyle.All);
         }
 
         protected override void OnPaintContent(Graphics g, Rectangle clipRect)
         {
             base.OnPaintContent(g, clipRect);
-            if (ForePathGetter == null || ForePathSize.Width <= 0 || ForePathSize.Height <= 0)
+            if (ForePathGetter == null)
                 return;
 
             Rectangle b = Bounds;
@@ -91,8 +90,6 @@ namespace CCWin.SkinControl
 
             using (GraphicsPath path = ForePathGetter(rect))
             {
-                if (path == null)
-                    return;
                 if (RotateDirection != ForePathRatoteDirection.Up)
                 {
                     using (Matrix m = new Matrix())
@@ -121,10 +118,8 @@ namespace CCWin.SkinControl
         protected override void OnPaintBorder(Graphics g, Rectangle clipRect)
         {
             base.OnPaintBorder(g, clipRect);
-            if (!theme.DrawBorder)
-                return;
             Color border = PickColor(theme.BorderColorNormal, theme.BorderColorHover, theme.BorderColorPressed, theme.BorderColorDisabled);
-            BasicBlockPainter.RenderBorder(g, Bounds, border, BorderType, theme.RoundedRadius, RoundStyle.All);
+            BasicBlockPainter.RenderBorder(g, Bounds, border, BorderType, 0, RoundStyle.All);
         }
     }
 }
